@@ -1,0 +1,8 @@
+/*
+ * Empty component class; attaching it to an object adds no behaviour.
+ */
+using UnityEngine;
+
+public class AndroidFullscreen:MonoBehaviour
+{
+}

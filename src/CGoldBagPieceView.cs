@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.SceneManagement;
+
+public class CGoldBagPieceView : GoldPlantPiece
+{
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using I2;
+
+public class CLevelUILabelSetter : AttachedComponent<tk2dTextMesh>
+{
+    string m_stringFormat = "WorldLevel< - {0}";
+
+    void Update()
+    {
+    }
+}

@@ -1,0 +1,7 @@
+public class CVikingShooterPiece : CVikingPieceView<CLogicVikingShooterPiece> {
+
+	protected override void InitPieceLogic() {
+		base.InitPieceLogic();
+	}
+
+}

@@ -1,0 +1,7 @@
+public class CVikingSneakyPiece : CVikingPieceView<CLogicVikingSneakyPiece> {
+
+	protected override void InitPieceLogic() {
+		base.InitPieceLogic();
+	}
+
+}

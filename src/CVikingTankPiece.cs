@@ -1,0 +1,1 @@
+public class CVikingTankPiece : CVikingPieceView<CLogicVikingTankPiece> { public CVikingTankPiece() { } }

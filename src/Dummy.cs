@@ -1,0 +1,15 @@
+using UnityEngine;
+using System.Collections;
+using CAssets;
+
+public class Dummy : MonsterView<LogicDummyPiece>
+{
+	#region Metodos Predefenidos
+
+	protected override IEnumerator PieceDemonstration ()
+	{
+		yield return null;
+	}
+	
+	#endregion
+}

@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+
+public class CEventSlot<T, K, L>: IEventTrigger<T, K, L>, IEventRegister<T, K, L>
+{
+    private CEventSlot _generic = new CEventSlot();
+    private CEventSlot<T> _genericT = new CEventSlot<T>();
+    private CEventSlot<T, K> _genericTK = new CEventSlot<T, K>();
+
+    private List<IEventTrigger<T, K, L>> _listeners = new List<IEventTrigger<T, K, L>>();
+
+    public bool IsValid { get { return true; } }
+ 
+    public void Trigger(T t, K k, L l)
+    {
+        for(int i=_listeners.Count-1; i>=0; i-- )
+        {
+            IEventTrigger<T,K,L> caller = _listeners[i];
+            if (caller.IsValid)
+            {
+                caller.Trigger(t, k,l);
+            }
+            if(!caller.IsValid)
+            {
+                _listeners.RemoveAt(i);
+            }
+        }
+
+        _genericTK.Trigger(t, k);
+        _genericT.Trigger(t);
+        _generic.Trigger();
+    }
+
+    public void Register(IEventTrigger<T, K, L> listener)
+    {
+        _listeners.Add(listener);
+    }
+
+    public void Register(IEventTrigger<T, K> listener)
+    {
+        _genericTK.Register(listener);
+    }
+
+    public void Register(IEventTrigger<T> listener)
+    {
+        _genericT.Register(listener);
+    }
+
+    public void Register(IEventTrigger listener)
+    {
+        _generic.Register(listener);
+    }
+
+    public void Register(Action<T, K, L> listener)
+    {
+        _listeners.Add(new ActionEventCapsule<T, K, L>(listener));
+    }
+
+    public void Register(Action<T, K> listener)
+    {
+        _genericTK.Register(listener);
+    }
+
+    public void Register(Action<T> listener)
+    {
+        _genericT.Register(listener);
+    }
+
+    public void Register(Action listener)
+    {
+        _generic.Register(listener);
+    }
+
+    public bool Unregister(IEventTrigger<T, K, L> listener)
+    {
+        return _listeners.Remove(listener);
+    }
+
+    public bool Unregister(IEventTrigger<T, K> listener)
+    {
+        return _genericTK.Unregister(listener);
+    }
+
+    public bool Unregister(IEventTrigger<T> listener)
+    {
+        return _genericT.Unregister(listener);
+    }
+
+    public bool Unregister(IEventTrigger listener)
+    {
+        return _generic.Unregister(listener);
+    }
+
+    public bool Unregister(Action<T, K, L> listener)
+    {
+        return _listeners.Remove(new ActionEventCapsule<T, K, L>(listener));
+    }
+
+    public bool Unregister(Action<T, K> listener)
+    {
+        return _genericTK.Unregister(listener);
+    }
+
+    public bool Unregister(Action<T> listener)
+    {
+        return _genericT.Unregister(listener);
+    }
+
+    public bool Unregister(Action listener)
+    {
+        return _generic.Unregister(listener);
+    }
+}
+
+public class CBindedEvent<T> : IEventTrigger<T>
+{
+    IEventTrigger m_binded;
+
+    public CBindedEvent(IEventTrigger binded)
+    {
+        m_binded = binded;
+    }
+
+    bool IEventTrigger<T>.IsValid { get { return true; } }
+
+    public void Trigger(T val)
+    {
+        m_binded.Trigger();
+    }
+}
+
+public class CBindedEvent<T,K> : IEventTrigger<T, K>
+{
+    IEventTrigger m_binded;
+
+    public CBindedEvent(IEventTrigger binded)
+    {
+        m_binded = binded;
+    }
+
+    bool IEventTrigger<T, K>.IsValid { get { return true; } }
+
+    public void Trigger(T val, K val2)
+    {
+        m_binded.Trigger();
+    }
+}

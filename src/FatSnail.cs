@@ -1,0 +1,15 @@
+using UnityEngine;
+using System.Collections;
+using EmptyBoard;
+
+public class FatSnail : MonsterView<LogicFatSnailPiece>
+{
+	#region Metodos Predefenidos
+
+	protected override IEnumerator PieceDemonstration ()
+	{
+		yield return null;
+	}
+
+	#endregion
+}

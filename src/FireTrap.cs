@@ -1,0 +1,7 @@
+public class FireTrap : ArrowTrap
+{
+	public FireTrap() : base()
+	{
+
+	}
+}

@@ -1,0 +1,6 @@
+public interface IAnomalyModifier:IModifier {
+    int MinimalInterval { get; }
+    int MaximumInterval { get; }
+
+    int Damage { get; }
+}

@@ -1,0 +1,9 @@
+public interface IBlueBackpackBalance {
+    int Moviments {
+        get;
+    }
+
+    IItem Random {
+        get;
+    }
+}

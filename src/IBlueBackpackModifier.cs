@@ -1,0 +1,5 @@
+public interface IBlueBackpackModifier:IModifier {
+    IBlueBackpackBalance Balance {
+        get;
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public interface IBoardGuideLines {
+    void AddExitSemaphore(int id, string boolName, object requester);
+    void RemoveExitSemaphore(int id, string boolName, object requester);
+    Transform Transform { get; }
+    Vector3 GetInitialPosition(int lane);
+    Vector3 RealCellPosition(int x, int y);
+    Vector3 CellPosition(PiecePosition pos);
+    float GetLaneScale(int lane);
+    void SetLaneScale(PieceView p);
+    int RealY(int y);
+}

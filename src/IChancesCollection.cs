@@ -1,0 +1,5 @@
+using System;
+
+public interface IChancesCollection {
+    Nullable<float> GetChance(string name);
+}

@@ -1,0 +1,3 @@
+public interface ICountableDuration:IDuration {
+    int Count { get; }
+}

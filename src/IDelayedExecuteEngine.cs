@@ -1,0 +1,3 @@
+public interface IDelayedExecuteEngine {
+	void Post(IExecutable executable, float delay);
+}

@@ -1,0 +1,6 @@
+public interface IDialog {
+	bool IsValid { get; }
+    bool TryCombine(IDialogActor actor, IDialogLine newDialog);
+    void Show();
+    bool Skip();
+}

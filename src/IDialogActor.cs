@@ -1,0 +1,12 @@
+using UnityEngine;
+public interface IDialogActor : ITransformPositionProvider {
+	float BallonDelay { get; }
+	bool Randomize { get; }
+
+	IDialogActor RequestInstance();
+	void Apear();
+	void Kill();
+	void SetTalking(bool talking);
+	void NotifyNewLine(bool hasVoice);
+	void NotifyGlyph();
+}

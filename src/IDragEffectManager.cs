@@ -1,0 +1,5 @@
+public interface IDragEffectManager {
+    void UpdatePosition(PiecePosition position);
+    void Clear();
+    PiecePosition GetLastPosition();
+}

@@ -1,0 +1,6 @@
+public interface IDrop {
+    void Collect();
+    bool IsCollected { get; }
+    TransformTag.ETransformTag Tag { get; }
+    string Name { get; }
+}

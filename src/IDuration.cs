@@ -1,0 +1,6 @@
+public interface IDuration {
+    IEventRegister OnExpiration { get; }
+    bool IsExpired { get; }  
+    string SuccinctTextCode { get; }
+    void ForceExpiration();
+}

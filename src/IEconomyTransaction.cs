@@ -1,0 +1,4 @@
+public interface IEconomyTransaction {
+    uint GoldPrice { get; }
+    uint FuelPrice { get; }
+}

@@ -1,0 +1,7 @@
+public interface IFlagSemaphore {
+    IEventRegister<string,bool> OnChangeState { get; }
+    void Lock(string lockName, object activator);
+    void Release(string lockName, object releaser);
+    bool Locked(string lockName);
+    void Clear();
+}

@@ -1,0 +1,4 @@
+public interface IFutureBase {
+	bool IsWarned { get; }
+	bool IsComplete { get; }
+}

@@ -1,0 +1,4 @@
+public interface IGameEventsCollection {
+    void Activate(ILevelPart part);
+    void Deactivate();
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public interface IGoldViewProvider {
+    GameObject GetView(IPiece piece);
+}

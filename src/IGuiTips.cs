@@ -1,0 +1,4 @@
+public interface IGuiTips {
+    bool Tip(string name);
+    void NotifyLearn(string name);
+}

@@ -1,0 +1,8 @@
+public interface IHeroStatusHolder {
+    IHeroStatus Status {
+        get;
+    }
+    bool isValid {
+        get;
+    }
+}

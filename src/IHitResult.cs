@@ -1,0 +1,5 @@
+public interface IHitResult {
+    int InitialHitPower { get; }
+    int AccountedHitPower { get; }
+    IPiece Target { get; }
+}

@@ -1,0 +1,10 @@
+public interface IItemList {
+    void NextPage();
+    void PreviousPage();
+
+    void Show();
+    void Hide();
+    void Close();
+
+    void SetActivity(bool active);
+}

@@ -1,0 +1,8 @@
+public interface ILevelAction {
+	bool isPlaying { get; }
+    bool RepeatOnRetry { get; }
+
+    void Start();
+    void Stop();
+    void Destroy();
+}

@@ -1,0 +1,5 @@
+public interface ILevelEvent {
+    void Trigger(IBoardEvent ev);
+    bool Activate(ILevelPart partData);
+    bool Deactivate();
+}

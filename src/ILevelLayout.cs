@@ -1,0 +1,4 @@
+public interface ILevelLayout {
+    ISlotBalance Balance(PiecePosition position);
+    int Cap(PieceUtils.EType piece);
+}

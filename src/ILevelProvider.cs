@@ -1,0 +1,3 @@
+public interface ILevelProvider {
+    ILevelData BuildLevelData();
+}

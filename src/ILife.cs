@@ -1,0 +1,4 @@
+public interface ILife:ILifeComponent {
+    void Heal(int heal);
+    void TakeDamage(int hitPower);
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Gives callers access to the energy component a piece carries.
+/// </summary>
+public interface ILogicSpellPiece
+{
+    EnergyComponent Energy { get; }
+}

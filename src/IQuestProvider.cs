@@ -1,0 +1,7 @@
+/// <summary>
+/// Supplies one quest through its Get property.
+/// </summary>
+public interface IQuestProvider
+{
+    IQuest Get { get; }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// A reward that can be granted and described to the player.
+/// </summary>
+public interface IReward
+{
+    void Give();
+    string Description { get; }
+}

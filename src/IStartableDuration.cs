@@ -1,0 +1,8 @@
+/// <summary>
+/// Duration with an explicit Start and a started flag.
+/// </summary>
+public interface IStartableDuration : IDuration
+{
+    bool IsStarted { get; }
+    void Start();
+}

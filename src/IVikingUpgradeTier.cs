@@ -1,0 +1,9 @@
+/// <summary>
+/// Upgrade tier with one attribute upgrade and two option upgrades.
+/// </summary>
+public interface IVikingUpgradeTier
+{
+    VikingUpgrade Attribute { get; }
+    VikingUpgrade Option1 { get; }
+    VikingUpgrade Option2 { get; }
+}

@@ -1,0 +1,7 @@
+public class LogicGoldBushPiece : CLogicGoldPiece
+{
+    public LogicGoldBushPiece(PiecePosition pos, ILogicBoard board)
+        : base(pos, board)
+    {
+    }
+}

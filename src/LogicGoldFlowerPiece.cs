@@ -1,0 +1,6 @@
+public class LogicGoldFlowerPiece : CLogicGoldPiece
+{
+	public LogicGoldFlowerPiece(PiecePosition pos, ILogicBoard board) : base(pos, board)
+    {
+    }
+}

@@ -1,0 +1,23 @@
+public class LogicTempleSnailPiece : CLogicEnemy
+{
+	public LogicTempleSnailPiece (PiecePosition pos, ILogicBoard board) : base (pos, board, 4)
+	{
+	}
+	
+	public override int BaseAttackPower
+	{
+		get{ return 2; }
+	}
+
+	public override void React (IPiece piece)
+	{
+		PiecePosition pos = new PiecePosition(Position.X - 1, Position.Y);
+		CCommand cmd = Board.CommandFactory.CreateHitCommand(this, pos, AttackHitInfo, 0, new EventTriggerFilter<IHitResult>(_OnAttack));
+		Board.GameStack.AddCommand(cmd);
+	}
+
+	public override uint XP
+	{
+		get{ return 200; }
+	}
+}

@@ -1,0 +1,2 @@
+public class MeleeSnail : MonsterView<LogicMeleeSnailPiece> {
+}

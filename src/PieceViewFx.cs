@@ -1,0 +1,32 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class PieceViewFx : BasePieceViewFx
+{
+    [SerializeField]
+    private List<PieceFxInstance> _fxs;
+
+    protected override IEnumerator TryStart()
+    {
+        while (true)
+        {
+            var pieceView = GetComponent<PieceView>();
+            var piece = pieceView.LogicPiece;
+            if (piece == null)
+            {
+                yield return null;
+                continue;
+            }
+
+            for (int i = 0; i < _fxs.Count; i++)
+            {
+                if (_fxs[i] != null)
+                {
+                    _fxs[i].Start(piece, transform);
+                }
+            }
+            yield break;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+
+public class PiecesIconGenerator : MonoBehaviour {
+
+    [SerializeField]
+    CBoard _board;
+    
+    void Start()
+    {
+    
+    }
+    
+
+    void Update()
+    {
+    
+    }
+}

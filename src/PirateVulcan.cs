@@ -1,0 +1,7 @@
+public class PirateVulcan : MonsterView<LogicPirateVulcanPiece>
+{
+	protected override void InitPieceLogic()
+	{
+		base.InitPieceLogic();		
+	}
+}

@@ -1,0 +1,5 @@
+public class StoneTrap : ArrowTrap {
+    public StoneTrap()
+    : base() {
+    }
+}

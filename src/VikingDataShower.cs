@@ -1,0 +1,74 @@
+using System.Collections;
+using UnityEngine;
+
+public abstract class VikingDataShower : MonoBehaviour
+{
+    [SerializeField]
+    float _updateFrequency = 0.0f;
+
+    protected int? _baseLayer = null;
+
+    IVikingData _viking = null;
+
+    private CEventSlot<IVikingData> _onVikingDataSet = new CEventSlot<IVikingData>();
+
+
+	static EventSlot _resetTrigger = new EventSlot();
+
+	public IVikingData Viking { get { return _viking; } }
+	public static IEventTrigger Reset { get { return _resetTrigger; } }
+    public IEventRegister<IVikingData> OnVikingDataSet { get { return _onVikingDataSet; } }
+
+    void Start()
+    {
+        StartCoroutine(UpdateData());
+    }
+
+    void OnEnable()
+    {
+        _resetTrigger.Register(UpdateDataNow);
+    }
+
+    void OnDisable()
+    {
+        _resetTrigger.Unregister(UpdateDataNow);
+    }
+
+    void UpdateDataNow()
+    {
+        if (_viking != null)
+            SetAndAdjust(_viking);
+    }
+
+    IEnumerator UpdateData()
+    {
+        while (_updateFrequency > 0)
+        {
+            UpdateDataNow();
+            yield return new WaitForSeconds(1.0f / _updateFrequency);
+        }
+    }
+
+    void SetAndAdjust(IVikingData data)
+    {
+        if (data != null)
+        {
+            this.Set(data);
+            if (_baseLayer != null)
+                Algorithm.SetSortingOrderUpTo(this.gameObject, _baseLayer.Value);
+        }
+    }
+
+    protected abstract void Set(IVikingData data);
+
+    public void SetViking(IVikingData data, int? baseLayer = null)
+    {
+        this._baseLayer = baseLayer;
+        if ((data == null && _viking != null) || data != _viking)
+        {
+            _viking = data;
+            SetAndAdjust(_viking);
+            _onVikingDataSet.Trigger(_viking);
+        }
+    }
+}

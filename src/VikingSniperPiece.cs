@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class VikingSniperPiece : CVikingPieceView<LogicVikingSniperPiece>
+{
+    protected override void InitPieceLogic()
+    {
+        base.InitPieceLogic();
+    }
+}

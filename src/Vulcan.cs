@@ -1,0 +1,7 @@
+public class Vulcan : MonsterView<LogicVulcanPiece>
+{
+	protected override void InitPieceLogic ()
+	{
+		base.InitPieceLogic ();
+	}
+}

@@ -1,0 +1,7 @@
+public class VulcanArmored : MonsterView<LogicVulcanArmoredPiece>
+{
+	protected override void InitPieceLogic ()
+	{
+		base.InitPieceLogic ();
+	}
+}

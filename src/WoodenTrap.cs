@@ -1,0 +1,6 @@
+public class WoodenTrap : ArrowTrap
+{
+	public WoodenTrap() : base()
+	{
+	}
+}
