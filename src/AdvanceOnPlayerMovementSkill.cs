@@ -25,8 +25,8 @@ public class AdvanceOnPlayerMovementSkill
 	public IEventRegister OnAttack{ get{ return _onAttack; } }
 	public IEventRegister OnWalkStep{ get{ return _onWalkStep; } }
 	
-	EventSlot _onAttack = new EventSlot();
-	EventSlot _onWalkStep = new EventSlot();
+	CEventSlot _onAttack = new CEventSlot();
+	CEventSlot _onWalkStep = new CEventSlot();
 	
 	public void Activate ()
 	{

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using CAssets;
 
 public class Ambassador : MonsterView<LogicAmbassadorPiece>
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 public class Anomaly : BaseSlotStatus
 {
     int _damage = 1;
-    EventSlot _onBlast = new EventSlot();
+    CEventSlot _onBlast = new CEventSlot();
 
     internal Anomaly(ILogicBoard board, PiecePosition pos, int damage = 1)
         : base(board, pos)

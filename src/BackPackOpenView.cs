@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using I2;
 
 public class BackPackOpenView : MonoBehaviour
 {
@@ -26,8 +25,8 @@ public class BackPackOpenView : MonoBehaviour
 		public tk2dTextMesh m_itemDescription;
 	}
 
-	static EventSlot _onOpen = new EventSlot();
-	static EventSlot _onClose = new EventSlot();
+	static CEventSlot _onOpen = new CEventSlot();
+	static CEventSlot _onClose = new CEventSlot();
 
 	public static IEventRegister OnOpen { get { return _onOpen; } }
 	public static IEventRegister OnClose { get { return _onClose; } }
@@ -134,7 +133,7 @@ public class BackPackOpenView : MonoBehaviour
 			{
 				usedQuickly = true;
 
-				BlueBackpackLogic.UseItem(i, current.Board);
+				BlueBackpackLogic.UseItem(i, current.Board, new PiecePosition[0]);
 			}
 		}
 		else
@@ -144,7 +143,7 @@ public class BackPackOpenView : MonoBehaviour
 			if (item.QuickUse)
 			{
 				usedQuickly = true;
-				backpack.UseItem(i, current.Board);
+				backpack.UseItem(i, current.Board, new PiecePosition[0]);
 			}
 		}
 

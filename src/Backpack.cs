@@ -15,7 +15,7 @@ public class Backpack : IBackPack {
 		Load ();
 	}
 
-	EventSlot _onItemExchangedForGold = new EventSlot();
+	CEventSlot _onItemExchangedForGold = new CEventSlot();
 
 	public class ItemSlot {
 		public ItemSlot() {
@@ -34,7 +34,7 @@ public class Backpack : IBackPack {
 
 	ItemSlot[] _slots = new ItemSlot[5]; //5 is max
 
-	EventSlot<int, IItem> _onSlotChange = new EventSlot<int, IItem>();
+	CEventSlot<int, IItem> _onSlotChange = new CEventSlot<int, IItem>();
 
 	static string K_BACKPACK_FILE_PATH = "Backpack.svd";
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using I2;
 
 public class BackpackItemTopLeftViewController : MonoBehaviour
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 public abstract class BaseVikingSkill : IVikingSkill {
-	EventSlot _onUse = new EventSlot();
+	CEventSlot _onUse = new CEventSlot();
 
 	public BaseVikingSkill(LogicVikingPiece viking, ILogicBoard board, IEventTrigger onUse) {
 		Viking = viking; 

@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 
-public interface IBlueBackpackBalance {
-    IItem Random { get; }
-    int Moviments { get; }
-}
-
 public class TestBackpack: IBlueBackpackBalance {
     public IItem Random {
         get {

@@ -68,7 +68,7 @@ public class CBoard : MonoBehaviour, IDelayedExecuteEngine
 
     private bool _first = true;
 
-    private EventSlot _onStart = new EventSlot();
+    private CEventSlot _onStart = new CEventSlot();
     public IEventRegister OnSceneStart
     {
         get

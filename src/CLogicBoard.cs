@@ -150,7 +150,7 @@ public class CLogicBoard : IEnumerable<IPiece>, ILogicBoard
 		}
 
 		// Adiciona Boss
-		ILevelObjective objective = level.Objectives;
+		IConditionsCollection objective = level.Objectives;
 		if (objective.HasActive<KillBossCondition>())
 		{
 			List<PiecePosition> bossPosiblePositions = new List<PiecePosition>();
@@ -1151,7 +1151,7 @@ public class CLogicBoard : IEnumerable<IPiece>, ILogicBoard
 		private class SquareExplosionCommand : CCommand
 		{
 			private IHitInfo _hitInfo;
-			private EventSlot _event = new EventSlot();
+			private CEventSlot _event = new CEventSlot();
 
 			public SquareExplosionCommand(IPiece source, CLogicBoard board, 
                                           PiecePosition pos, IHitInfo hitInfo, IEventTrigger trigger, 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Framework.Scripts.Core;
 using UnityEngine;
 using Object = System.Object;
 
@@ -56,7 +55,7 @@ public class CRun : IRun
         IEventRegister<ILogicBoard> IRunEvents.AfterBuildStage => _afterBuildStage;
         public IEventTrigger<ILogicBoard> AfterBuildStage => _afterBuildStage;
 
-        private EventSlot<IPiece> _beforeVikingFinish = new EventSlot<IPiece>();
+        private CEventSlot<IPiece> _beforeVikingFinish = new CEventSlot<IPiece>();
         IEventRegister<IPiece> IRunEvents.BeforeVikingFinish => _beforeVikingFinish;
         public IEventTrigger<IPiece> BeforeVikingFinish => _beforeVikingFinish;
     }

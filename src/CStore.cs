@@ -98,7 +98,7 @@ public class CStore : MonoBehaviour
 
         IEventRegister<int,int> IVikingData.OnLevelChanged
         {
-            get { return new EventSlot<int,int>(); }
+            get { return new CEventSlot<int,int>(); }
         }
 
         IVikingClass IVikingData.GetVikingClass()

@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public interface IViewDepencency
-{
-	float EventTimePrediction{ get; }
-}
-
 public class StackEventSelfRegister : StackEvent, IEventTrigger
 {
 	public StackEventSelfRegister( ELinkPlayMoment moment, float eventTimePrediction, Action act )
@@ -20,7 +15,7 @@ public class StackEventSelfRegister : StackEvent, IEventTrigger
 	{
 		CViewStack viewStack = Guaranteed<CBoard>.Instance.ViewStack;
 
-		if( Moment == ELinkPlayMoment.PRE )
+		if( Moment == ELinkPlayMoment.PRE_TICK )
 		{
     		viewStack.AddToPreTick( this );
 		}

@@ -4,17 +4,6 @@ using System.Linq;
 using UnityEngine;
 
 
-public enum EUpgradeApplyResult {
-    SUCCESS = 0,
-    NOT_ENOUGHT_MONEY = 1,
-    ALREADY_OWNED = 2,
-    NOT_ENOUGHT_UPGRADE_POINTS = 4,
-    UPGRADE_EXPIRED = 8,
-    UPGRADE_BLOCKED = 0x10,
-    THIS_UPGRADE_CANT_BE_APPLIED_TO_THIS_VIKING = 0x20,
-    UNDETERMINED_ERROR = 0x40
-}
-
 public class CVikingParty : IVikingParty {
     public const int MAX_PARTY_SIZE = 5;
 
@@ -859,7 +848,7 @@ public class CVikingParty : IVikingParty {
 
     #endregion PrivateData
 
-    EventSlot<IVikingData> _onVikingHire = new EventSlot<IVikingData>();
+    CEventSlot<IVikingData> _onVikingHire = new CEventSlot<IVikingData>();
 
     public IEventRegister<IVikingData> OnVikingHire {
         get {
@@ -867,7 +856,7 @@ public class CVikingParty : IVikingParty {
         }
     }
 
-    EventSlot<IVikingData, int, int> _onVikingLevelUp = new EventSlot<IVikingData, int, int>();
+    CEventSlot<IVikingData, int, int> _onVikingLevelUp = new CEventSlot<IVikingData, int, int>();
     public IEventRegister<IVikingData, int, int> OnVikingLevelUp {
         get {
             return _onVikingLevelUp;

@@ -6,7 +6,7 @@ public class CompleteValhallaQuestLogic : BasicQuestLogic
     private int _desiredCount;
     private VoidableEventTrigger<int> _eventListener;
 
-    private static readonly EventSlot<int> _onRankClear = new EventSlot<int>();
+    private static readonly CEventSlot<int> _onRankClear = new CEventSlot<int>();
 
     public IEventTrigger<int> RankClear
     {

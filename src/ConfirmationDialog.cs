@@ -5,7 +5,6 @@
  * permission callback can make Warning return false.
  */
 using UnityEngine;
-using GALLAVEL.GUI.Dialog;
 
 public class ConfirmationDialog : BaseDialog
 {
@@ -55,9 +54,9 @@ public class ConfirmationDialog : BaseDialog
     [SerializeField]
     private ButtonView _cancelText;
 
-    private EventSlot<bool> _onClose = new EventSlot<bool>();
+    private CEventSlot<bool> _onClose = new CEventSlot<bool>();
 
-    private EventSlot<float, bool> _onCloseWarning = new EventSlot<float, bool>();
+    private CEventSlot<float, bool> _onCloseWarning = new CEventSlot<float, bool>();
 
 	// Use this for initialization
     void Awake () 
@@ -88,7 +87,7 @@ public class ConfirmationDialog : BaseDialog
             UIPlaySoundGALLAVEL[] buttonSounds = _confirmationText.GetComponentsInChildren<UIPlaySoundGALLAVEL>();
             for(int i = 0; i < buttonSounds.Length; i++)
             {
-                if( buttonSounds[i].trigger == UIPlaySoundGALLAVEL.Trigger.OnClick)
+                if( buttonSounds[i].trigger == UIPlaySound.Trigger.OnClick)
                 {
                     buttonSounds[i]._sound = confirmOverrideSoung;
                 }

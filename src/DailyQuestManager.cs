@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using VikingEngine.LootFest;
 using System.Collections.Generic;
 
 public class DailyQuestManager

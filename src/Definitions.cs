@@ -1,7 +1,3 @@
-public enum API {
-    NONE, STEAM, GOG
-}
-
 public enum EBackpackType {
     NORMAL, BLUE
 }
@@ -14,7 +10,7 @@ public enum EDirection {
 }
 
 public enum EHatSelection {
-    EQUIP, RECYCLE, SELECT
+    EQUIP, RECYCLE, SELECT, VIEW
 }
 
 public enum EHatType {
@@ -33,7 +29,8 @@ public enum EHatType {
     BUFFALO,
     POWER,
     RAGNAROK,
-    LOKI
+    LOKI,
+    VIEW
 }
 
 public enum ELevelIconType {
@@ -84,7 +81,7 @@ public enum EPartActionType {
 }
 
 public enum EPartEventBoardPositionType {
-    ANY,
+    NONE,
     AT
 }
 
@@ -210,6 +207,7 @@ public enum EVikingCutomizationPart {
     HairBase,
     HairMultiply,
     AmbientLight,
+    Hat,
 }
 
 public enum EXpRewardType {

@@ -1,4 +1,3 @@
-using GALLAVEL.GameSave;
 using UnityEngine;
 using UnityEngine.Assertions;
 

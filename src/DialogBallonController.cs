@@ -81,7 +81,7 @@ public class DialogBallonController : MonoBehaviour, ILocalizable
         _height.Start(dim.y);
     }
 
-    private EventSlot _onDestroy = new EventSlot();
+    private CEventSlot _onDestroy = new CEventSlot();
     void OnDestroy()
     {
         _onDestroy.Trigger();

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using CAssets;
 
 public class Dummy : MonsterView<LogicDummyPiece>
 {

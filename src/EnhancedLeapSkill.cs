@@ -49,7 +49,7 @@ public class EnhancedLeapSkill : BaseVikingSkill {
 			for(int i = 0; i < Board.Columns; i++) {
 				if(i != target.X) {
 					PiecePosition attackPosition = new PiecePosition(i, target.Y);
-					Board.GameStack.AddCommand(Board.CommandFactory.CreateHitCommand(Viking, attackPosition, HitInfo.DefaultVikingHit(Damage)));
+					Board.GameStack.AddCommand(Board.CommandFactory.CreateHitCommand(Viking, attackPosition, HitInfo.DefaultVikingHit(Damage), -1));
 				}
 			}
 			return ESkillUseResult.USED;

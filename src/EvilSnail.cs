@@ -1,10 +1,9 @@
-using CBoard;
 
 public class EvilSnailActionTell
 {
     private bool _prepare;
-    private EventSlot _begin = new EventSlot();
-    private EventSlot _end = new EventSlot();
+    private CEventSlot _begin = new CEventSlot();
+    private CEventSlot _end = new CEventSlot();
     public EvilSnailActionTell(ILogicBoard board, IPiece piece)
     {
         Piece = piece;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using EmptyBoard;
 
 public class FatSnail : MonsterView<LogicFatSnailPiece>
 {

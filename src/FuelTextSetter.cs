@@ -1,5 +1,4 @@
 using UnityEngine;
-using I2;
 
 public class FuelTextSetter : AttachedComponent<tk2dTextMesh>
 {

@@ -67,8 +67,8 @@ public class HatOMaticDialog : MessageDialog
                 {
                     economy.Make(new FuelTransaction(CRAFT_FUEL_COST));
                     
-                    var h = Hat.Random();
-                    HatManager.Info(h);
+                    var h = Hat.Random(1);
+                    HatManager.Info(h, null);
                     HatManager.Add(h);
                 }
             };

@@ -7,7 +7,6 @@
  * comes from the row and column counts and a width and height in local units.
  */
 using GALLAVEL.Localization;
-using GALLAVEL.StaticData;
 using GALLAVEL.Utils.Unity;
 using System;
 using System.Collections.Generic;
@@ -56,7 +55,7 @@ public class HatSelectionDialog : MessageDialog
 	/// -1 means no page has been shown yet, and Start uses it to trigger the first fill.
 	/// </summary>
 	private int _id = -1;
-	private EventSlot<Hat> _onSelection = new EventSlot<Hat>();
+	private CEventSlot<Hat> _onSelection = new CEventSlot<Hat>();
 	public IEventRegister<Hat> OnSelection { get { return _onSelection; } }
 	public void TriggerSelection(Hat hat)
 	{

@@ -9,7 +9,7 @@ public class HireNewVikingQuestLogic : BasicQuestLogic
         _count = count;
     }
 
-    private static EventSlot _slot = new EventSlot();
+    private static CEventSlot _slot = new CEventSlot();
 
     public override bool IsCompleted
     {

@@ -28,4 +28,13 @@ public interface ILoopSFX
 	/// Finish in an estimated fade out time.
 	/// </summary>
 	void Finish();
+
+	/// <summary>
+	/// Plays the sound again from its start on the specified anchor with the given volume and pitch.
+	/// </summary>
+	/// <param name="anchor">Target anchor.</param>
+	/// <param name="volume">Volume.</param>
+	/// <param name="pitch">Pitch.</param>
+	/// <param name="loop">Whether the sound loops.</param>
+	void Replay(Transform anchor, float volume, float pitch, bool loop);
 }

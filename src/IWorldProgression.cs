@@ -3,7 +3,7 @@
 /// nodes are cleared, acquired or reachable. It also keeps an int state for each node or each
 /// origin-destination pair, with ways to remove a clear or reset an acquire.
 /// </summary>
-public interface IWorldProgression
+public interface IWorldProgression : IWorldNodeProgressionData
 {
     IGuiTips Tips { get; }
 
@@ -23,10 +23,6 @@ public interface IWorldProgression
     int LastState(IWorldNode origin, IWorldNode destination);
 
     void LastSetState(IWorldNode origin, IWorldNode destination, int state);
-
-    int LastState(IWorldNode node);
-
-    void LastSetState( IWorldNode node, int state );
 
     void RemoveClear(IWorldNode node);
 

@@ -55,7 +55,7 @@ public class ItemFactory
     {
         private TeleporterItem() { }
         private static readonly TeleporterItem _instance = new TeleporterItem();
-        private static EventSlot<PiecePosition, PiecePosition> _onUse = new EventSlot<PiecePosition, PiecePosition>();
+        private static CEventSlot<PiecePosition, PiecePosition> _onUse = new CEventSlot<PiecePosition, PiecePosition>();
 
         public static TeleporterItem Instance
         {
@@ -160,7 +160,7 @@ public class ItemFactory
     {
         private ReplecementItem() { }
         private static readonly ReplecementItem _instance = new ReplecementItem();
-        private static EventSlot<PiecePosition, PiecePosition> _onUse = new EventSlot<PiecePosition, PiecePosition>();
+        private static CEventSlot<PiecePosition, PiecePosition> _onUse = new CEventSlot<PiecePosition, PiecePosition>();
 
         public static ReplecementItem Instance
         {
@@ -238,7 +238,7 @@ public class ItemFactory
     }
     public abstract class EnergyPotionItem : OnlyOnItem<LogicVikingPiece>
     {
-        private static EventSlot<PiecePosition> _onUse = new EventSlot<PiecePosition>();
+        private static CEventSlot<PiecePosition> _onUse = new CEventSlot<PiecePosition>();
 
         public static IEventRegister<PiecePosition> OnUse
         {
@@ -266,7 +266,7 @@ public class ItemFactory
     {
         private SmallEnergyPotionItem() { }
         private static readonly SmallEnergyPotionItem _instance = new SmallEnergyPotionItem();
-        private static EventSlot<PiecePosition> _onSpecificUse = new EventSlot<PiecePosition>();
+        private static CEventSlot<PiecePosition> _onSpecificUse = new CEventSlot<PiecePosition>();
 
         public static SmallEnergyPotionItem Instance
         {
@@ -301,7 +301,7 @@ public class ItemFactory
     {
         private MinorEnergyPotionItem() { }
         private static readonly MinorEnergyPotionItem _instance = new MinorEnergyPotionItem();
-        private static EventSlot<PiecePosition> _onSpecificUse = new EventSlot<PiecePosition>();
+        private static CEventSlot<PiecePosition> _onSpecificUse = new CEventSlot<PiecePosition>();
 
         public static MinorEnergyPotionItem Instance
         {
@@ -336,7 +336,7 @@ public class ItemFactory
     {
         private MajorEnergyPotionItem() { }
         private static readonly MajorEnergyPotionItem _instance = new MajorEnergyPotionItem();
-        private static EventSlot<PiecePosition> _onSpecificUse = new EventSlot<PiecePosition>();
+        private static CEventSlot<PiecePosition> _onSpecificUse = new CEventSlot<PiecePosition>();
 
         public static MajorEnergyPotionItem Instance
         {
@@ -370,7 +370,7 @@ public class ItemFactory
     {
         private FullEnergyPotionItem() { }
         private static readonly FullEnergyPotionItem _instance = new FullEnergyPotionItem();
-        private static EventSlot<PiecePosition> _onSpecificUse = new EventSlot<PiecePosition>();
+        private static CEventSlot<PiecePosition> _onSpecificUse = new CEventSlot<PiecePosition>();
 
         public static FullEnergyPotionItem Instance
         {
@@ -402,7 +402,7 @@ public class ItemFactory
     }
     public abstract class LifePotionItem : OnlyOnItem<LogicVikingPiece>
     {
-        private static EventSlot<PiecePosition> _onUse = new EventSlot<PiecePosition>();
+        private static CEventSlot<PiecePosition> _onUse = new CEventSlot<PiecePosition>();
 
         public static IEventRegister<PiecePosition> OnUse
         {
@@ -430,7 +430,7 @@ public class ItemFactory
     {
         private SmallLifePotionItem() { }
         private static readonly SmallLifePotionItem _instance = new SmallLifePotionItem();
-        private static EventSlot<PiecePosition> _onSpecificUse = new EventSlot<PiecePosition>();
+        private static CEventSlot<PiecePosition> _onSpecificUse = new CEventSlot<PiecePosition>();
 
         public static SmallLifePotionItem Instance
         {
@@ -464,7 +464,7 @@ public class ItemFactory
     {
         private MinorLifePotionItem() { }
         private static readonly MinorLifePotionItem _instance = new MinorLifePotionItem();
-        private static EventSlot<PiecePosition> _onSpecificUse = new EventSlot<PiecePosition>();
+        private static CEventSlot<PiecePosition> _onSpecificUse = new CEventSlot<PiecePosition>();
 
         public static MinorLifePotionItem Instance
         {
@@ -498,7 +498,7 @@ public class ItemFactory
     {
         private MajorLifePotionItem() { }
         private static readonly MajorLifePotionItem _instance = new MajorLifePotionItem();
-        private static EventSlot<PiecePosition> _onSpecificUse = new EventSlot<PiecePosition>();
+        private static CEventSlot<PiecePosition> _onSpecificUse = new CEventSlot<PiecePosition>();
 
         public static MajorLifePotionItem Instance
         {
@@ -532,7 +532,7 @@ public class ItemFactory
     {
         private FullLifePotionItem() { }
         private static readonly FullLifePotionItem _instance = new FullLifePotionItem();
-        private static EventSlot<PiecePosition> _onSpecificUse = new EventSlot<PiecePosition>();
+        private static CEventSlot<PiecePosition> _onSpecificUse = new CEventSlot<PiecePosition>();
 
         public static FullLifePotionItem Instance
         {
@@ -566,7 +566,7 @@ public class ItemFactory
     {
         private MinorRejuvenationItem() { }
         private static readonly MinorRejuvenationItem _instance = new MinorRejuvenationItem();
-        private static EventSlot<PiecePosition> _onUse = new EventSlot<PiecePosition>();
+        private static CEventSlot<PiecePosition> _onUse = new CEventSlot<PiecePosition>();
 
         public static MinorRejuvenationItem Instance
         {
@@ -604,7 +604,7 @@ public class ItemFactory
     {
         private RejuvenationItem() { }
         private static readonly RejuvenationItem _instance = new RejuvenationItem();
-        private static EventSlot<PiecePosition> _onUse = new EventSlot<PiecePosition>();
+        private static CEventSlot<PiecePosition> _onUse = new CEventSlot<PiecePosition>();
         public static RejuvenationItem Instance
         {
             get { return _instance; }
@@ -641,7 +641,7 @@ public class ItemFactory
     {
         private ArmorItem() { }
         private static readonly ArmorItem _instance = new ArmorItem();
-        private static EventSlot<PiecePosition> _onUse = new EventSlot<PiecePosition>();
+        private static CEventSlot<PiecePosition> _onUse = new CEventSlot<PiecePosition>();
 
         public static ArmorItem Instance
         {
@@ -674,7 +674,7 @@ public class ItemFactory
     {
         private HeavyArmorItem() { }
         private static readonly HeavyArmorItem _instance = new HeavyArmorItem();
-        private static EventSlot<PiecePosition> _onUse = new EventSlot<PiecePosition>();
+        private static CEventSlot<PiecePosition> _onUse = new CEventSlot<PiecePosition>();
 
         public static HeavyArmorItem Instance
         {
@@ -707,7 +707,7 @@ public class ItemFactory
     {
         private SaltItem() { }
         private static readonly SaltItem _instance = new SaltItem();
-        private static EventSlot<PiecePosition> _onUse = new EventSlot<PiecePosition>();
+        private static CEventSlot<PiecePosition> _onUse = new CEventSlot<PiecePosition>();
 
         public static SaltItem Instance
         {
@@ -740,7 +740,7 @@ public class ItemFactory
     {
         private VibroAxeItem() { }
         private static readonly VibroAxeItem _instance = new VibroAxeItem();
-        private static EventSlot<PiecePosition> _onUse = new EventSlot<PiecePosition>();
+        private static CEventSlot<PiecePosition> _onUse = new CEventSlot<PiecePosition>();
 
         public static VibroAxeItem Instance
         {
@@ -772,7 +772,7 @@ public class ItemFactory
     {
         private RageItem() { }
         private static readonly RageItem _instance = new RageItem();
-        private static EventSlot<PiecePosition> _onUse = new EventSlot<PiecePosition>();
+        private static CEventSlot<PiecePosition> _onUse = new CEventSlot<PiecePosition>();
 
         public static RageItem Instance
         {
@@ -808,7 +808,7 @@ public class ItemFactory
     {
         private IceRifleItem() { }
         private static readonly IceRifleItem _instance = new IceRifleItem();
-        private static EventSlot<PiecePosition> _onUse = new EventSlot<PiecePosition>();
+        private static CEventSlot<PiecePosition> _onUse = new CEventSlot<PiecePosition>();
 
         public static IceRifleItem Instance
         {
@@ -859,7 +859,7 @@ public class ItemFactory
     {
         private OrbitalStrikeItem() { }
         private static readonly OrbitalStrikeItem _instance = new OrbitalStrikeItem();
-        private static EventSlot<PiecePosition> _onUse = new EventSlot<PiecePosition>();
+        private static CEventSlot<PiecePosition> _onUse = new CEventSlot<PiecePosition>();
 
         public static OrbitalStrikeItem Instance
         {
@@ -880,7 +880,7 @@ public class ItemFactory
             if (positions.Length == 0)
                 return false;
 
-            var cCommand = board.CommandFactory.CreateHitCommand(null, positions[0], HitInfo.DefaultVikingHit(2));
+            var cCommand = board.CommandFactory.CreateHitCommand(null, positions[0], HitInfo.DefaultVikingHit(2), -1);
             board.GameStack.AddCommand(cCommand);
             _onUse.Trigger(positions[0]);
 
@@ -915,9 +915,9 @@ public class ItemFactory
     {
         private LaserSweepItem() { }
         private static readonly LaserSweepItem _instance = new LaserSweepItem();
-        private static EventSlot<int> _onUseLine = new EventSlot<int>();
-        private static EventSlot<List<PiecePosition>> _onUsePositions = new EventSlot<List<PiecePosition>>();
-        private static EventSlot<PiecePosition> _onUsePosition = new EventSlot<PiecePosition>();
+        private static CEventSlot<int> _onUseLine = new CEventSlot<int>();
+        private static CEventSlot<List<PiecePosition>> _onUsePositions = new CEventSlot<List<PiecePosition>>();
+        private static CEventSlot<PiecePosition> _onUsePosition = new CEventSlot<PiecePosition>();
 
         public static LaserSweepItem Instance
         {
@@ -947,7 +947,7 @@ public class ItemFactory
                 return false;
 
             var line = positions[0].Y;
-            var cCommand = board.CommandFactory.LaseSweep(null, line, HitInfo.DefaultVikingHit(2));
+            var cCommand = board.CommandFactory.LaseSweep(null, line, HitInfo.DefaultVikingHit(2), -1);
             board.GameStack.AddCommand(cCommand);
 
             var retList = new List<PiecePosition>();
@@ -1011,9 +1011,9 @@ public class ItemFactory
     {
         private ChaosItem() { }
         private static readonly ChaosItem _instance = new ChaosItem();
-        private static EventSlot _onUseInstance = new EventSlot();
-        private static EventSlot<List<PiecePosition>> _onUsePositions = new EventSlot<List<PiecePosition>>();
-        private static EventSlot<PiecePosition> _onUsePosition = new EventSlot<PiecePosition>();
+        private static CEventSlot _onUseInstance = new CEventSlot();
+        private static CEventSlot<List<PiecePosition>> _onUsePositions = new CEventSlot<List<PiecePosition>>();
+        private static CEventSlot<PiecePosition> _onUsePosition = new CEventSlot<PiecePosition>();
 
         public static ChaosItem Instance
         {
@@ -1080,9 +1080,9 @@ public class ItemFactory
     {
         private MassRageItem() { }
         private static readonly MassRageItem _instance = new MassRageItem();
-        private static EventSlot _onUseInstance = new EventSlot();
-        private static EventSlot<List<PiecePosition>> _onUsePositions = new EventSlot<List<PiecePosition>>();
-        private static EventSlot<PiecePosition> _onUsePosition = new EventSlot<PiecePosition>();
+        private static CEventSlot _onUseInstance = new CEventSlot();
+        private static CEventSlot<List<PiecePosition>> _onUsePositions = new CEventSlot<List<PiecePosition>>();
+        private static CEventSlot<PiecePosition> _onUsePosition = new CEventSlot<PiecePosition>();
 
         public static MassRageItem Instance
         {
@@ -1139,7 +1139,7 @@ public class ItemFactory
     {
         private TimeMachineFowardItem() { }
         private static readonly TimeMachineFowardItem _instance = new TimeMachineFowardItem();
-        private static EventSlot _onUseInstance = new EventSlot();
+        private static CEventSlot _onUseInstance = new CEventSlot();
 
         public static TimeMachineFowardItem Instance
         {
@@ -1174,7 +1174,7 @@ public class ItemFactory
     {
         private TimeMachineSlowItem() { }
         private static readonly TimeMachineSlowItem _instance = new TimeMachineSlowItem();
-        private static EventSlot _onUseInstance = new EventSlot();
+        private static CEventSlot _onUseInstance = new CEventSlot();
 
         public static TimeMachineSlowItem Instance
         {

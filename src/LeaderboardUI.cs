@@ -1,5 +1,4 @@
 using UnityEngine;
-using Valhalla.GalaxyHelpers;
 using System.Collections.Generic;
 
 public class LeaderboardUI : MonoBehaviour

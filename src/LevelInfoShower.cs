@@ -1,7 +1,6 @@
 using UnityEngine;
 using GALLAVEL.Localization;
 using GALLAVEL.Utils.Unity;
-using GALLAVEL.Missions;
 using System.Collections.Generic;
 
 

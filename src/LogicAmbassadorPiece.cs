@@ -1,5 +1,4 @@
 using UnityEngine;
-using CBoard;
 
 public class LogicAmbassadorPiece : LogicUnreactableMonster
 {

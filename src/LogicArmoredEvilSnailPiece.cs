@@ -1,10 +1,9 @@
 using UnityEngine;
-using CBoard;
 
 public class LogicArmoredEvilSnailPiece : CLogicEnemy, IPositionProvider, IReactablePiece, ILogicLifePiece, IPiece, IWalkablePiece
 {
     private const int K_EVIL_SNAIL_LIFE = 6;
-    private EventSlot _fakeEvent = new EventSlot();
+    private CEventSlot _fakeEvent = new CEventSlot();
 	
     public LogicArmoredEvilSnailPiece(PiecePosition pos, ILogicBoard board)
         : base(pos, board, K_EVIL_SNAIL_LIFE)

@@ -1,12 +1,11 @@
 using System.Collections.Generic;
-using CBoard;
 using UnityEngine;
 
 public abstract class LogicBaseLavaSnailPiece : LogicUnreactableMonster
 {
-    private EventSlot _onTell1 = new EventSlot();
-    private EventSlot _onTell2 = new EventSlot();
-    private EventSlot _onReset = new EventSlot();
+    private CEventSlot _onTell1 = new CEventSlot();
+    private CEventSlot _onTell2 = new CEventSlot();
+    private CEventSlot _onReset = new CEventSlot();
 	private CEventSlot<PiecePosition> _onTargetHit = new CEventSlot<PiecePosition>();
     private int currentDelay;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CBoard;
 using UnityEngine;
 
 public class LogicBeastSnailPiece : LogicUnreactableMonster
@@ -12,10 +11,10 @@ public class LogicBeastSnailPiece : LogicUnreactableMonster
 	private int _totalDamage = 0;
 	private int currentDelay;
 
-    private EventSlot _onTellBegin = new EventSlot();
-    private EventSlot _onTellEnd = new EventSlot();
-	private EventSlot _onEscape = new EventSlot();
-	private EventSlot _onRealDeath = new EventSlot();
+    private CEventSlot _onTellBegin = new CEventSlot();
+    private CEventSlot _onTellEnd = new CEventSlot();
+	private CEventSlot _onEscape = new CEventSlot();
+	private CEventSlot _onRealDeath = new CEventSlot();
 	private CEventSlot<PiecePosition> _onTargetHit = new CEventSlot<PiecePosition>();
 
     protected int MinDelay

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CAssets;
 
 public class LogicCursedChestPiece : LogicUnreactableMonster, IPositionProvider, IReactablePiece, ILogicLifePiece, IPiece, IWalkablePiece, IDirectionalAttackPiece
 {
@@ -11,7 +10,7 @@ public class LogicCursedChestPiece : LogicUnreactableMonster, IPositionProvider,
     private CEventSlot _belowAttack = new CEventSlot();
     private CEventSlot _aboveAttack = new CEventSlot();
 	private CEventSlot _onTransform = new CEventSlot();
-	private EventSlot _untriggeredSlot = new EventSlot();
+	private CEventSlot _untriggeredSlot = new CEventSlot();
 	
     private const int K_INITIAL_LIFE = 2;
 	

@@ -1,10 +1,10 @@
 public abstract class LogicDirectionalTrapPiece : LogicTrapPiece, IPositionProvider, IReactablePiece, ILogicLifePiece, IPiece, IDirectionalAttackPiece
 {
   private SightLine _sight;
-  private EventSlot _onEastAttack = new EventSlot();
-  private EventSlot _onSouthAttack = new EventSlot();
-  private EventSlot _onNorthAttack = new EventSlot();
-  private EventSlot _onWestAttack = new EventSlot();
+  private CEventSlot _onEastAttack = new CEventSlot();
+  private CEventSlot _onSouthAttack = new CEventSlot();
+  private CEventSlot _onNorthAttack = new CEventSlot();
+  private CEventSlot _onWestAttack = new CEventSlot();
 
   protected LogicDirectionalTrapPiece(PiecePosition pos, ILogicBoard board, EDirection direction) : base(pos, board)
   {

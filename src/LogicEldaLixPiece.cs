@@ -19,7 +19,7 @@ public class LogicEldaLixPiece : LogicUnreactableMonster, IDirectionalAttackPiec
 	public IEventRegister OnNorthAttack{ get{ return m_adjacentAttack.OnAboveAttack; } }
 	public IEventRegister OnWestAttack{ get{ return _untriggeredSlot; } }
 	
-	EventSlot _untriggeredSlot = new EventSlot();
+	CEventSlot _untriggeredSlot = new CEventSlot();
 	
 	private void DeactivationsOnDeath()
 	{

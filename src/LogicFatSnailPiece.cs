@@ -1,4 +1,3 @@
-using CBoard;
 
 public class LogicFatSnailPiece : CLogicEnemy
 {

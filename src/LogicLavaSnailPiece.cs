@@ -1,4 +1,3 @@
-using CBoard;
 using UnityEngine;
 
 public class LogicLavaSnailPiece : LogicBaseLavaSnailPiece

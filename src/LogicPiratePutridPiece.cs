@@ -2,7 +2,7 @@ public class LogicPiratePutridPiece : CLogicEnemy, IPositionProvider, IReactable
 {
 	private AdjacentAttackMonsterSkill m_adjacentAttack;
 	
-	private EventSlot _untriggeredSlot = new EventSlot();
+	private CEventSlot _untriggeredSlot = new CEventSlot();
 	
 	public LogicPiratePutridPiece(PiecePosition pos, ILogicBoard board) : base(pos, board, 1)
 	{

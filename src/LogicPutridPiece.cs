@@ -2,7 +2,7 @@ public class LogicPutridPiece : CLogicEnemy, IPositionProvider, IReactablePiece,
 {
 	private AdjacentAttackMonsterSkill m_adjacentAttack;
 	
-	private EventSlot _untriggeredSlot = new EventSlot();
+	private CEventSlot _untriggeredSlot = new CEventSlot();
 	
 	public LogicPutridPiece(PiecePosition pos, ILogicBoard board) : base(pos, board, 1)
 	{

@@ -40,7 +40,7 @@ public class LogicSpiderPiece : LogicUnreactableMonster, IWalkablePiece, IDirect
 	public IEventRegister OnWestAttack{ get{ return _untriggeredSlot; } }
 	#endregion
 	
-	EventSlot _untriggeredSlot = new EventSlot();
+	CEventSlot _untriggeredSlot = new CEventSlot();
 	
 	private void DeactivationsOnDeath()
 	{

@@ -46,7 +46,7 @@ public class LogicToxicSpiderPiece : LogicUnreactableMonster, IWalkablePiece, ID
 	public IEventRegister OnWestAttack{ get{ return _untriggeredSlot; } }
 	#endregion
 	
-	EventSlot _untriggeredSlot = new EventSlot();
+	CEventSlot _untriggeredSlot = new CEventSlot();
 	
 	private void DeactivationsOnDeath()
 	{

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 public class FakeDuration : ICountableDuration
 {
 	private int _count;
-	private EventSlot _event = new EventSlot();
+	private CEventSlot _event = new CEventSlot();
 	
 	public FakeDuration(int _count)
 	{

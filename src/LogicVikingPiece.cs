@@ -102,7 +102,7 @@ public abstract class LogicVikingPiece : LogicPiece, ICaster, ISelectionEventBro
         internal CEventSlot m_onCriticalHit = new CEventSlot();
         internal CEventSlot m_onTouch = new CEventSlot();
         internal CEventSlot m_onOutOfManaWarning = new CEventSlot();
-        internal EventSlot _beforeLevelFinished = new EventSlot();
+        internal CEventSlot _beforeLevelFinished = new CEventSlot();
         internal CEventSlot _onBasicSkillUsed = new CEventSlot();
         internal CEventSlot _onEnhancedSkillUsed = new CEventSlot();
         internal CEventSlot _onReplacementSkillUsed = new CEventSlot();
@@ -704,7 +704,7 @@ public abstract class LogicVikingPiece : LogicPiece, ICaster, ISelectionEventBro
 
     class NullVikingSkill
     : IVikingSkill {
-        EventSlot _onUse = new EventSlot();
+        CEventSlot _onUse = new CEventSlot();
 
         ESkillUseResult IVikingSkill.TryUse(params PiecePosition[] positions) {
             return ESkillUseResult.CANCEL;

@@ -38,8 +38,8 @@ public class AnomalyLogic
   private static IRun _currentRun;
   private static IAnomalyModifier _balance;
 
-  private static EventSlot<int> _onCountChange = new EventSlot<int>();
-  private static EventSlot<bool> _onActivityChange = new EventSlot<bool>();
+  private static CEventSlot<int> _onCountChange = new CEventSlot<int>();
+  private static CEventSlot<bool> _onActivityChange = new CEventSlot<bool>();
 
   public static IEventRegister<bool> OnActivityChange { get { return _onActivityChange; } }
 
@@ -135,10 +135,10 @@ public static class BlueBackpackLogic
   private static int _counter;
   private static IRun _currentRun;
 
-  private static EventSlot<IItem> _onItemGain = new EventSlot<IItem>();
-  private static EventSlot<int> _onCountChange = new EventSlot<int>();
-  private static EventSlot<bool> _onActivityChange = new EventSlot<bool>();
-  private static EventSlot<int, IItem> _onSlotChange = new EventSlot<int, IItem>();
+  private static CEventSlot<IItem> _onItemGain = new CEventSlot<IItem>();
+  private static CEventSlot<int> _onCountChange = new CEventSlot<int>();
+  private static CEventSlot<bool> _onActivityChange = new CEventSlot<bool>();
+  private static CEventSlot<int, IItem> _onSlotChange = new CEventSlot<int, IItem>();
 
   private static IBlueBackpackBalance _balance = BlueBackpackBalance.Default;
 
@@ -425,8 +425,8 @@ public class FogLogic
 
   private static bool[,] _fog = new bool[Board.BOARD_SIZE_X, Board.BOARD_SIZE_Y];
 
-  private static EventSlot<int> _onCountChange = new EventSlot<int>();
-  private static EventSlot<bool> _onActivityChange = new EventSlot<bool>();
+  private static CEventSlot<int> _onCountChange = new CEventSlot<int>();
+  private static CEventSlot<bool> _onActivityChange = new CEventSlot<bool>();
 
   public static IEventRegister<bool> OnActivityChange { get { return _onActivityChange; } }
 

@@ -1,5 +1,4 @@
 using GALLAVEL.Utils.Unity;
-using tanks.normerel.oldmen.Model.Fsm.Logic;
 using UnityEngine;
 
 public class ModifiersList : MonoBehaviour

@@ -3,15 +3,6 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 
-public interface IRealMovimentManager {
-    int PossibleCommands { get; }
-    void RegisterMovementInterest(IPiece piece, PiecePosition destination);
-    void RegisterMovementInterest(IPiece piece, PiecePosition Destination, Action<PiecePosition> AfterMoveCommand = null);
-    void RegisterSwapInterest(PiecePosition a, PiecePosition b, IEventTrigger<PiecePosition, PiecePosition> trigger = null);
-    void RegisterVikingWalkDesire (LogicVikingPiece viking, PiecePosition destination, int steps);
-    string debug();
-}
-
 public class MovimentManager : IMovimentManager, IRealMovimentManager {
 
     private ILogicBoard Board;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GALLAVEL.Utils.Unity.Singleton;
 using UnityEngine;
 
 [System.Serializable]

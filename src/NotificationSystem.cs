@@ -2,8 +2,8 @@ using UnityEngine;
 
 public static class NotificationSystem
 {
-    static EventSlot<string> _notification = new EventSlot<string>();
-    static EventSlot _clear = new EventSlot();
+    static CEventSlot<string> _notification = new CEventSlot<string>();
+    static CEventSlot _clear = new CEventSlot();
 
     public static IEventRegister<string> OnNotify { get { return _notification; } }
 

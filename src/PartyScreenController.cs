@@ -39,11 +39,11 @@ public class PartyScreenController : MonoBehaviour
     private TipController _dragVikingTip;
     private TipController _upgradeVikingTip;
 
-    private EventSlot<bool> _onEditModeChanged = new EventSlot<bool>();
+    private CEventSlot<bool> _onEditModeChanged = new CEventSlot<bool>();
     public bool OnEditMode { get { return m_editMode; } private set { if (m_editMode != value) { m_editMode = value; _onEditModeChanged.Trigger(value); } } }
     public IEventRegister<bool> OnEditModeChanged { get { return _onEditModeChanged; } }
 
-    private EventSlot _onPlayPressed = new EventSlot();
+    private CEventSlot _onPlayPressed = new CEventSlot();
     public IEventRegister OnPlayPressed { get { return _onPlayPressed; } }
 
     private static IVikingParty Party { get { return PartyManager.Party; } }

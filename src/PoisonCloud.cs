@@ -21,7 +21,7 @@ public class PoisonCloud : BaseSlotStatus
         IPiece piece = Board.GetPiece(Position);
         if (piece.IsEmpty)
             return;
-        CCommand command = Board.CommandFactory.CreateHitCommand(null, Position, HitInfo.DefaultMonsterHit(1));
+        CCommand command = Board.CommandFactory.CreateHitCommand(null, Position, HitInfo.DefaultMonsterHit(1), -1);
         Board.GameStack.AddCommand(command);
     }
 }

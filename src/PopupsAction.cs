@@ -1,4 +1,3 @@
-using Logic.NewPuzzle;
 using UnityEngine;
 
 public class NewPiecePopupAction : BaseLevelAction

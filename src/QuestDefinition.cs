@@ -1,5 +1,4 @@
 using UnityEngine;
-using VikingEngine.LootFest;
 
 public class QuestDefinition : MonoBehaviour, IQuestProvider
 {

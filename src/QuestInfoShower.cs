@@ -1,6 +1,5 @@
 using UnityEngine;
 using GALLAVEL.Localization;
-using GALLAVEL.Missions;
 
 public class QuestInfoShower : MonoBehaviour
 {

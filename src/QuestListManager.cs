@@ -24,9 +24,9 @@ public class QuestListManager
 
     private IRun _currentRun;
 
-    private EventSlot<CompletedQuestCapsule> _completed = new EventSlot<CompletedQuestCapsule>();
-    private EventSlot _commited = new EventSlot();
-    private EventSlot _reverted = new EventSlot();
+    private CEventSlot<CompletedQuestCapsule> _completed = new CEventSlot<CompletedQuestCapsule>();
+    private CEventSlot _commited = new CEventSlot();
+    private CEventSlot _reverted = new CEventSlot();
 
     public IEventRegister<CompletedQuestCapsule> Completed
     {

@@ -87,7 +87,7 @@ public class DynamicQuest
 public abstract class BasicQuestLogic : IQuestLogic
 {
 	protected QuestPersistentData _persistentData;
-	private EventSlot _onCompletion = new EventSlot();
+	private CEventSlot _onCompletion = new CEventSlot();
 
 	protected BasicQuestLogic()
 	{ }

@@ -8,7 +8,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using GALLAVEL.Utils.Unity;
 
-using DataGathering;
+using static DataGathering;
 
 public class RewardScreen : MonoBehaviour {
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using GALLAVEL.Utils.Unity;
 using GALLAVEL.Localization;
 using System.Collections.Generic;
-using GALLAVEL.Highscores;
 
 [ExecuteInEditMode]
 public class RewardsLister : MonoBehaviour

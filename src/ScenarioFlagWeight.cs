@@ -2,15 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 
-public interface INamedChance {
-	string Name { get; }
-	float Chance { get; }
-}
-
-public interface IChancesCollection {
-	float? GetChance(string name);
-}
-
 public class FlagsCollectionGroup : IChancesCollection {
 	private List<IChancesCollection> _collections = new List<IChancesCollection>();
 

@@ -10,7 +10,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using DataGathering;
+using static DataGathering;
 
 
 public class ScoreboardController : MonoBehaviour {

@@ -39,6 +39,7 @@ public class SnapshotController : MonoBehaviour {
         InGameMenu,
         WorldMap,
         Temple,
+        Moon,
     }
     private static SnapshotController _instance;
 

@@ -4,7 +4,7 @@ using UnityEngine;
 public class TipController : MonoBehaviour {
     private Animator m_animator;
     protected tk2dTextMesh m_msg;
-    private EventSlot       _onKill = new EventSlot();
+    private CEventSlot       _onKill = new CEventSlot();
     private bool            _active = true;
 
     public IEventRegister   OnKill  { get { return _onKill; } }

@@ -13,7 +13,7 @@ public abstract class VikingDataShower : MonoBehaviour
     private CEventSlot<IVikingData> _onVikingDataSet = new CEventSlot<IVikingData>();
 
 
-	static EventSlot _resetTrigger = new EventSlot();
+	static CEventSlot _resetTrigger = new CEventSlot();
 
 	public IVikingData Viking { get { return _viking; } }
 	public static IEventTrigger Reset { get { return _resetTrigger; } }

@@ -10,7 +10,7 @@ namespace GALLAVEL.Localization
     {
         private string m_localizedText;
 
-        private EventSlot<string> _textChangedEvent = new EventSlot<string>();
+        private CEventSlot<string> _textChangedEvent = new CEventSlot<string>();
 
         public IEventRegister<string> OnTextChanged { get { return _textChangedEvent; } }
 

@@ -1,0 +1,375 @@
+/*
+ * Gathers what the player achieves and turns it into achievements. The game notifies it of first
+ * clears, combos, hats, quests, leaderboard friends and the acts entered, and asks it to check the
+ * party (viking levels, hats worn, ship upgrades, Valhalla ranks). Each achievement is unlocked
+ * once, kept with the counters behind it under Achievements/Data.svd, and, while GOG is signed in,
+ * set on GOG and stored there; InitGog sends all those already unlocked after a sign-in.
+ */
+using System;
+using System.Collections.Generic;
+using Galaxy.Api;
+using UnityEngine;
+
+public static class DataGathering
+{
+    private const string K_DATA_PATH = "Achievements/Data.svd";
+
+    [Serializable]
+    private class GatheredData
+    {
+        public List<string> Unlocked = new List<string>();
+        public int BestCombo;
+        public int HatsAcquired;
+        public int MainQuests;
+        public int SideQuests;
+        public int DailyQuests;
+    }
+
+    private static GatheredData s_data;
+
+    private static GatheredData Data
+    {
+        get
+        {
+            if (s_data == null)
+            {
+                Init();
+            }
+            return s_data;
+        }
+    }
+
+    /// <summary>
+    /// Reads what was gathered so far, anew on every call.
+    /// </summary>
+    public static void Init()
+    {
+        s_data = PersistencyAdapter.Current.LoadOrNew<GatheredData>(K_DATA_PATH);
+    }
+
+    /// <summary>
+    /// Sends every achievement unlocked so far to GOG, as after a sign-in.
+    /// </summary>
+    public static void InitGog()
+    {
+        if (!APIs.GOG)
+        {
+            return;
+        }
+        List<string> unlocked = Data.Unlocked;
+        for (int i = 0; i < unlocked.Count; i++)
+        {
+            GalaxyInstance.Stats().SetAchievement(unlocked[i]);
+        }
+        GalaxyInstance.Stats().StoreStatsAndAchievements();
+    }
+
+    /// <summary>
+    /// The act of a world is the one whose levels it holds.
+    /// </summary>
+    public static void NotifyEnterAct(WorldInstance world)
+    {
+        foreach (WorldNode node in world.NodeEnumerable)
+        {
+            if (node == null)
+            {
+                continue;
+            }
+            int act = Achievements.ActOf(node.SaveName);
+            if (act > 0)
+            {
+                Unlock(string.Format(Achievements.ENTER_ACT, act));
+                return;
+            }
+        }
+    }
+
+    private static void Unlock(string achievement)
+    {
+        GatheredData data = Data;
+        if (data.Unlocked.Contains(achievement))
+        {
+            return;
+        }
+
+        data.Unlocked.Add(achievement);
+        Save();
+        Debug.Log("Achievement unlocked: " + achievement);
+
+        if (APIs.GOG)
+        {
+            GalaxyInstance.Stats().SetAchievement(achievement);
+            GalaxyInstance.Stats().StoreStatsAndAchievements();
+        }
+    }
+
+    private static void Save()
+    {
+        PersistencyAdapter.Current.Save(K_DATA_PATH, s_data);
+    }
+
+    public static class Achievements
+    {
+        public const string FIRST_VICTORY = "FIRST_VICTORY";
+        /// <summary>
+        /// Formats with the act number: ACT2_COMPLETE.
+        /// </summary>
+        public const string ACT_COMPLETE = "ACT{0}_COMPLETE";
+        public const string ENTER_ACT = "ENTER_ACT{0}";
+        public const string COMBO = "COMBO_{0}";
+        public const string FIRST_HAT = "FIRST_HAT";
+        public const string HATS_ACQUIRED = "HATS_ACQUIRED_{0}";
+        public const string HAT_RANK = "HAT_RANK_{0}";
+        public const string ALL_HAT_TYPES = "ALL_HAT_TYPES";
+        public const string PARTY_HATS = "PARTY_HATS";
+        public const string FIRST_MAIN_QUEST = "FIRST_MAIN_QUEST";
+        public const string FIRST_SIDE_QUEST = "FIRST_SIDE_QUEST";
+        public const string FIRST_DAILY_QUEST = "FIRST_DAILY_QUEST";
+        public const string DAILY_QUESTS = "DAILY_QUESTS_{0}";
+        public const string VIKING_LEVEL = "VIKING_LEVEL_{0}";
+        public const string FIRST_SHIP_UPGRADE = "FIRST_SHIP_UPGRADE";
+        public const string ALL_SHIP_UPGRADES = "ALL_SHIP_UPGRADES";
+        public const string LEADERBOARD_FRIEND = "LEADERBOARD_FRIEND";
+        public const string VALHALLA_RANK = "VALHALLA_RANK_{0}";
+
+        private static readonly int[] COMBO_STEPS = { 5, 10, 20 };
+        private static readonly int[] HATS_ACQUIRED_STEPS = { 10 };
+        private const int K_TOP_HAT_RANK = 3;
+        private static readonly int[] DAILY_QUESTS_STEPS = { 10 };
+        private static readonly int[] VIKING_LEVEL_STEPS = { 10, Constants.K_MAX_LEVEL };
+        private static readonly int[] VALHALLA_RANK_STEPS = { 1, 10, 25 };
+
+        /// <summary>
+        /// The world nodes (save names, "node_level") of the levels of each act, in order; the last
+        /// one ends the act. Act n is the world Data/Worlds/Actn.
+        /// </summary>
+        public static readonly string[] ACT1_LEVELS =
+        {
+            "Level 1-1_Act1Level1-1",
+            "Level 1-2_Act1Level1-2",
+            "Level 1-3_Act1Level1-3"
+        };
+
+        public static readonly string[] ACT2_LEVELS =
+        {
+            "Level 2-1_Act2Level2-1",
+            "Level 2-2_Act2Level2-2",
+            "Level 2-3_Act2Level2-3"
+        };
+
+        public static readonly string[] ACT3_LEVELS =
+        {
+            "Level 3-1_Act3Level3-1",
+            "Level 3-2_Act3Level3-2",
+            "Level 3-3_Act3Level3-3"
+        };
+
+        public static readonly string[] ACT4_LEVELS =
+        {
+            "Level 4-1_Act4Level4-1",
+            "Level 4-2_Act4Level4-2",
+            "Level 4-3_Act4Level4-3"
+        };
+
+        private static readonly string[][] ACTS = { ACT1_LEVELS, ACT2_LEVELS, ACT3_LEVELS, ACT4_LEVELS };
+
+        /// <summary>
+        /// The act, from 1, holding the node, or 0 when none does.
+        /// </summary>
+        public static int ActOf(string saveName)
+        {
+            for (int act = 0; act < ACTS.Length; act++)
+            {
+                if (Array.IndexOf(ACTS[act], saveName) >= 0)
+                {
+                    return act + 1;
+                }
+            }
+            return 0;
+        }
+
+        public static void NotifyFirstClear(IWorldNode node)
+        {
+            if (node == null || !node.IsLevel)
+            {
+                return;
+            }
+            Unlock(FIRST_VICTORY);
+
+            IWorldProgression progression = PartyManager.Party.Progression;
+            for (int act = 0; act < ACTS.Length; act++)
+            {
+                bool cleared = true;
+                for (int i = 0; i < ACTS[act].Length && cleared; i++)
+                {
+                    cleared = progression.ClearedNode(ACTS[act][i]);
+                }
+                if (cleared)
+                {
+                    Unlock(string.Format(ACT_COMPLETE, act + 1));
+                }
+            }
+        }
+
+        public static void NotifyCombo(int combo)
+        {
+            GatheredData data = Data;
+            if (combo > data.BestCombo)
+            {
+                data.BestCombo = combo;
+                Save();
+            }
+            UnlockSteps(COMBO, COMBO_STEPS, data.BestCombo);
+        }
+
+        public static void NotifyHatAcquire()
+        {
+            GatheredData data = Data;
+            data.HatsAcquired++;
+            Save();
+            Unlock(FIRST_HAT);
+            UnlockSteps(HATS_ACQUIRED, HATS_ACQUIRED_STEPS, data.HatsAcquired);
+        }
+
+        /// <summary>
+        /// Owning a hat of the top rank, and owning one hat of every type.
+        /// </summary>
+        public static void CheckHatAcheivements()
+        {
+            HashSet<EHatType> types = new HashSet<EHatType>();
+            foreach (Hat hat in HatManager.All)
+            {
+                types.Add(hat.Type);
+                if (hat.Rank >= K_TOP_HAT_RANK)
+                {
+                    Unlock(string.Format(HAT_RANK, K_TOP_HAT_RANK));
+                }
+            }
+
+            bool all = true;
+            for (int i = 0; i < Hat.ALL_TYPES.Length && all; i++)
+            {
+                all = types.Contains(Hat.ALL_TYPES[i]);
+            }
+            if (all)
+            {
+                Unlock(ALL_HAT_TYPES);
+            }
+        }
+
+        /// <summary>
+        /// Every viking of the party wearing a hat.
+        /// </summary>
+        public static void CheckPartyHatAcheivements()
+        {
+            IVikingParty party = PartyManager.Party;
+            int vikings = 0;
+            for (int i = 0; i < party.PartySize; i++)
+            {
+                IVikingData data = party.GetVikingData(i);
+                if (data == null || CVikingParty.NullVikingClass.Equals(data.GetVikingClass()))
+                {
+                    continue;
+                }
+                Hat hat = HatManager.MyHat(data);
+                if (hat.Type == EHatType.DEFAULT || hat.Type == EHatType.NONE)
+                {
+                    return;
+                }
+                vikings++;
+            }
+            if (vikings > 0)
+            {
+                Unlock(PARTY_HATS);
+            }
+        }
+
+        /// <summary>
+        /// The prefix tells the quest line: QuestSystem.MAIN_QUEST_PREFIX, SIDE_ or DAILY_.
+        /// </summary>
+        public static void NotifyQuestComplete(IQuest quest, string prefix)
+        {
+            GatheredData data = Data;
+            if (prefix == QuestSystem.MAIN_QUEST_PREFIX)
+            {
+                data.MainQuests++;
+                Save();
+                Unlock(FIRST_MAIN_QUEST);
+            }
+            else if (prefix == QuestSystem.SIDE_QUEST_PREFIX)
+            {
+                data.SideQuests++;
+                Save();
+                Unlock(FIRST_SIDE_QUEST);
+            }
+            else if (prefix == QuestSystem.DAILY_QUEST_PREFIX)
+            {
+                data.DailyQuests++;
+                Save();
+                Unlock(FIRST_DAILY_QUEST);
+                UnlockSteps(DAILY_QUESTS, DAILY_QUESTS_STEPS, data.DailyQuests);
+            }
+        }
+
+        /// <summary>
+        /// The highest level among all the hired vikings.
+        /// </summary>
+        public static void CheckVikingLevelsAcheivements()
+        {
+            int best = 0;
+            List<IVikingData> pool = PartyManager.Party.Pool;
+            for (int i = 0; i < pool.Count; i++)
+            {
+                best = Mathf.Max(best, pool[i].CalculateLevel());
+            }
+            UnlockSteps(VIKING_LEVEL, VIKING_LEVEL_STEPS, best);
+        }
+
+        public static void CheckShipUpgrades()
+        {
+            IShip ship = PartyManager.Party.Ship;
+            if (ship.Upgrades.Count > 0)
+            {
+                Unlock(FIRST_SHIP_UPGRADE);
+            }
+
+            List<IShipUpgrade> all = ShipUpgradeFactory.All;
+            bool owned = true;
+            for (int i = 0; i < all.Count && owned; i++)
+            {
+                owned = ship.Contains(all[i]);
+            }
+            if (owned)
+            {
+                Unlock(ALL_SHIP_UPGRADES);
+            }
+        }
+
+        /// <summary>
+        /// The number of friends seen on the Valhalla leaderboard.
+        /// </summary>
+        public static void NotifyFriendsCount(int friends)
+        {
+            if (friends > 0)
+            {
+                Unlock(LEADERBOARD_FRIEND);
+            }
+        }
+
+        public static void CheckValhallaRankAcheivements()
+        {
+            UnlockSteps(VALHALLA_RANK, VALHALLA_RANK_STEPS, ValhallaManager.MaxRank);
+        }
+
+        private static void UnlockSteps(string format, int[] steps, int value)
+        {
+            for (int i = 0; i < steps.Length; i++)
+            {
+                if (value >= steps[i])
+                {
+                    Unlock(string.Format(format, steps[i]));
+                }
+            }
+        }
+    }
+}

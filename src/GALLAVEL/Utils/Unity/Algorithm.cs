@@ -1,0 +1,173 @@
+/*
+ * Layout and draw-order helpers for game object hierarchies: re-running the organizers below an
+ * object, lining up children in a row or a column by the size of their renderers, and moving all
+ * renderers below an object to start from a given sorting order while keeping their gaps.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace GALLAVEL.Utils.Unity
+{
+    public class Algorithm
+    {
+        protected Algorithm()
+        {
+        }
+
+        /// <summary>
+        /// Runs every organizer below the object, the deepest first, so each one lays out children
+        /// that are already laid out.
+        /// </summary>
+        public static void UpdateChildrenOrganizers(GameObject go)
+        {
+            BaseOrganizer[] organizers = go.GetComponentsInChildren<BaseOrganizer>();
+            for (int i = organizers.Length - 1; i >= 0; i--)
+            {
+                organizers[i].UpdateOrganization();
+            }
+        }
+
+        /// <summary>
+        /// Shifts the sorting orders of all renderers below the object, inactive ones too, so the
+        /// lowest becomes minOrder: orders 0 and 2 with a minOrder of 10 become 10 and 12.
+        /// </summary>
+        public static void SetSortingOrderUpTo(GameObject go, int minOrder)
+        {
+            Renderer[] renderers = go.GetComponentsInChildren<Renderer>(true);
+            if (renderers.Length == 0)
+            {
+                return;
+            }
+
+            int lowest = int.MaxValue;
+            for (int i = 0; i < renderers.Length; i++)
+            {
+                lowest = Mathf.Min(lowest, renderers[i].sortingOrder);
+            }
+
+            int delta = minOrder - lowest;
+            for (int i = 0; i < renderers.Length; i++)
+            {
+                renderers[i].sortingOrder += delta;
+            }
+        }
+
+        /// <summary>
+        /// Lines up the active children left to right, each as wide as its renderers, with spacing
+        /// between them, the row centred on the parent.
+        /// </summary>
+        public static void HorizontalOrganizer(Transform parent, float spacing = 0f, EOrganizerSort sort = EOrganizerSort.DIRECT)
+        {
+            List<Transform> children = ActiveChildren(parent, sort);
+            float scale = parent.lossyScale.x != 0f ? parent.lossyScale.x : 1f;
+
+            float[] widths = new float[children.Count];
+            float[] offsets = new float[children.Count];
+            float total = 0f;
+            for (int i = 0; i < children.Count; i++)
+            {
+                float min;
+                float max;
+                Extent(children[i], 0, out min, out max);
+                widths[i] = (max - min) / scale;
+                offsets[i] = ((min + max) / 2f - children[i].position.x) / scale;
+                total += widths[i] + (i > 0 ? spacing : 0f);
+            }
+
+            float x = -total / 2f;
+            for (int i = 0; i < children.Count; i++)
+            {
+                Vector3 position = children[i].localPosition;
+                position.x = x + widths[i] / 2f - offsets[i];
+                children[i].localPosition = position;
+                x += widths[i] + spacing;
+            }
+        }
+
+        /// <summary>
+        /// Stacks the active children top to bottom, each as tall as its renderers, with spacing
+        /// between them, the column centred on the parent.
+        /// </summary>
+        public static void VerticalOrganizer(Transform parent, float spacing = 0f, EOrganizerSort sort = EOrganizerSort.DIRECT)
+        {
+            List<Transform> children = ActiveChildren(parent, sort);
+            float scale = parent.lossyScale.y != 0f ? parent.lossyScale.y : 1f;
+
+            float[] heights = new float[children.Count];
+            float[] offsets = new float[children.Count];
+            float total = 0f;
+            for (int i = 0; i < children.Count; i++)
+            {
+                float min;
+                float max;
+                Extent(children[i], 1, out min, out max);
+                heights[i] = (max - min) / scale;
+                offsets[i] = ((min + max) / 2f - children[i].position.y) / scale;
+                total += heights[i] + (i > 0 ? spacing : 0f);
+            }
+
+            float y = total / 2f;
+            for (int i = 0; i < children.Count; i++)
+            {
+                Vector3 position = children[i].localPosition;
+                position.y = y - heights[i] / 2f - offsets[i];
+                children[i].localPosition = position;
+                y -= heights[i] + spacing;
+            }
+        }
+
+        private static List<Transform> ActiveChildren(Transform parent, EOrganizerSort sort)
+        {
+            List<Transform> children = new List<Transform>();
+            for (int i = 0; i < parent.childCount; i++)
+            {
+                Transform child = parent.GetChild(i);
+                if (child.gameObject.activeSelf)
+                {
+                    children.Add(child);
+                }
+            }
+            if (sort == EOrganizerSort.INVERSE)
+            {
+                children.Reverse();
+            }
+            return children;
+        }
+
+        /// <summary>
+        /// The world extent, on one axis, of the enabled renderers below the transform; a transform
+        /// without any has no size and sits on its own position.
+        /// </summary>
+        private static void Extent(Transform t, int axis, out float min, out float max)
+        {
+            min = float.MaxValue;
+            max = float.MinValue;
+            Renderer[] renderers = t.GetComponentsInChildren<Renderer>();
+            for (int i = 0; i < renderers.Length; i++)
+            {
+                if (!renderers[i].enabled)
+                {
+                    continue;
+                }
+                Bounds bounds = renderers[i].bounds;
+                min = Mathf.Min(min, bounds.min[axis]);
+                max = Mathf.Max(max, bounds.max[axis]);
+            }
+            if (min > max)
+            {
+                min = t.position[axis];
+                max = min;
+            }
+        }
+    }
+}
+
+/// <summary>
+/// The same helpers under the global name most callers use.
+/// </summary>
+public class Algorithm : GALLAVEL.Utils.Unity.Algorithm
+{
+    private Algorithm()
+    {
+    }
+}

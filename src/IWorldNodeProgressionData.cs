@@ -1,0 +1,6 @@
+public interface IWorldNodeProgressionData
+{
+    int LastState(IWorldNode node);
+
+    void LastSetState(IWorldNode node, int state);
+}

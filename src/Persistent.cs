@@ -1,0 +1,38 @@
+/// <summary>
+/// A value kept in a file at a full path, e.g. under StarVikingsFileInfo.PERSISTENT_PATH. Get
+/// reads the file each time (default(T) when it is missing) and Set writes it; setting null
+/// deletes the file.
+/// </summary>
+public class Persistent<T> : IValueCapsule<T>
+{
+    private static readonly IPersistencyAdapter _files = new BinaryFilePersistencyAdapter(string.Empty);
+
+    private string _path;
+
+    private Persistent(string path)
+    {
+        _path = path;
+    }
+
+    public static Persistent<T> At(string path)
+    {
+        return new Persistent<T>(path);
+    }
+
+    public T Get { get { return _files.Load<T>(_path); } }
+
+    public T Set
+    {
+        set
+        {
+            if (value == null)
+            {
+                _files.Delete(_path);
+            }
+            else
+            {
+                _files.Save(_path, value);
+            }
+        }
+    }
+}

@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Counts the blocks of each requesting object. It is Free while no object holds a block. Block
+/// adds one block for the object, BlockButDoNotIncrease adds one only if the object holds none,
+/// and Release removes one. OnBlock fires when it stops being free, OnRelease when it becomes free
+/// again, and OnStateChange passes the new Free value on both changes.
+/// </summary>
+public class Semaphore : ISemaphore
+{
+    private Dictionary<object, int> _blocks = new Dictionary<object, int>();
+
+    private CEventSlot _onBlock = new CEventSlot();
+    private CEventSlot _onRelease = new CEventSlot();
+    private CEventSlot<bool> _onStateChange = new CEventSlot<bool>();
+
+    public bool Free { get { return _blocks.Count == 0; } }
+
+    public IEventRegister OnBlock { get { return _onBlock; } }
+    public IEventRegister OnRelease { get { return _onRelease; } }
+    public IEventRegister<bool> OnStateChange { get { return _onStateChange; } }
+
+    public void Block(object obj)
+    {
+        bool wasFree = Free;
+
+        int count;
+        _blocks.TryGetValue(obj, out count);
+        _blocks[obj] = count + 1;
+
+        if (wasFree)
+        {
+            _onBlock.Trigger();
+            _onStateChange.Trigger(false);
+        }
+    }
+
+    public void BlockButDoNotIncrease(object obj)
+    {
+        if (!_blocks.ContainsKey(obj))
+        {
+            Block(obj);
+        }
+    }
+
+    /// <summary>
+    /// Releasing an object that holds no block does nothing.
+    /// </summary>
+    public void Release(object obj)
+    {
+        int count;
+        if (!_blocks.TryGetValue(obj, out count))
+        {
+            return;
+        }
+
+        if (count > 1)
+        {
+            _blocks[obj] = count - 1;
+            return;
+        }
+
+        _blocks.Remove(obj);
+
+        if (Free)
+        {
+            _onRelease.Trigger();
+            _onStateChange.Trigger(true);
+        }
+    }
+}

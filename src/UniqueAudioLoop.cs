@@ -1,0 +1,25 @@
+/*
+ * A looping sound shared by every object that requests it: it plays while at least one requester
+ * holds a request and fades out when the last one lets go. A requester counts once however often
+ * it asks, and unrequesting twice is harmless.
+ */
+using System.Collections.Generic;
+
+public class UniqueAudioLoop : AudioLoop
+{
+    private readonly HashSet<object> _requesters = new HashSet<object>();
+
+    public void Request(object requester)
+    {
+        _requesters.Add(requester);
+        Acquire(null);
+    }
+
+    public void Unrequest(object requester)
+    {
+        if (_requesters.Remove(requester) && _requesters.Count == 0)
+        {
+            Release();
+        }
+    }
+}

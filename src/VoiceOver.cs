@@ -1,0 +1,48 @@
+/*
+ * The recorded voice of a dialogue line, found by the line's text code under
+ * Resources/Audio/VoiceOver/. A line without a recording has no VoiceOver. Play starts the clip as
+ * a one-shot sound; Kill silences it before its end.
+ */
+using UnityEngine;
+
+public class VoiceOver : IVoiceOver
+{
+    public const string VOICE_OVER_RESOURCES_DIRECTORY = "Audio/VoiceOver/";
+
+    private readonly AudioClip _clip;
+
+    private AudioSource _source;
+
+    private VoiceOver(AudioClip clip)
+    {
+        _clip = clip;
+    }
+
+    /// <summary>
+    /// The voice of the line with this text code, or null when it has none.
+    /// </summary>
+    public static IVoiceOver GetDialog(string textCode)
+    {
+        AudioClip clip = Resources.Load<AudioClip>(VOICE_OVER_RESOURCES_DIRECTORY + textCode);
+        return clip != null ? new VoiceOver(clip) : null;
+    }
+
+    public AudioClip Clip => _clip;
+
+    public float Seconds => _clip.length;
+
+    public void Play()
+    {
+        Kill();
+        _source = Guaranteed<AudioManager>.Instance.PlayOnce(_clip, 1f);
+    }
+
+    public void Kill()
+    {
+        if (_source != null)
+        {
+            Object.Destroy(_source.gameObject);
+            _source = null;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for the GOG Galaxy SDK's GlobalFriendListListener: an IFriendListListener that registers itself when built and unregisters on Dispose.
+namespace Galaxy.Api
+{
+    public abstract class GlobalFriendListListener : IFriendListListener
+    {
+        protected GlobalFriendListListener()
+        {
+            GalaxyInstance.ListenerRegistrar().Register(ListenerType.FRIEND_LIST_RETRIEVE, this);
+        }
+
+        public override void Dispose()
+        {
+            GalaxyInstance.ListenerRegistrar().Unregister(ListenerType.FRIEND_LIST_RETRIEVE, this);
+            base.Dispose();
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for the GOG Galaxy SDK's GlobalLeaderboardEntriesRetrieveListener: an ILeaderboardEntriesRetrieveListener that registers itself when built and unregisters on Dispose.
+namespace Galaxy.Api
+{
+    public abstract class GlobalLeaderboardEntriesRetrieveListener : ILeaderboardEntriesRetrieveListener
+    {
+        protected GlobalLeaderboardEntriesRetrieveListener()
+        {
+            GalaxyInstance.ListenerRegistrar().Register(ListenerType.LEADERBOARD_ENTRIES_RETRIEVE, this);
+        }
+
+        public override void Dispose()
+        {
+            GalaxyInstance.ListenerRegistrar().Unregister(ListenerType.LEADERBOARD_ENTRIES_RETRIEVE, this);
+            base.Dispose();
+        }
+    }
+}

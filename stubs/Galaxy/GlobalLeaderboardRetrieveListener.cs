@@ -1,0 +1,17 @@
+// Stand-in for the GOG Galaxy SDK's GlobalLeaderboardRetrieveListener: an ILeaderboardRetrieveListener that registers itself when built and unregisters on Dispose.
+namespace Galaxy.Api
+{
+    public abstract class GlobalLeaderboardRetrieveListener : ILeaderboardRetrieveListener
+    {
+        protected GlobalLeaderboardRetrieveListener()
+        {
+            GalaxyInstance.ListenerRegistrar().Register(ListenerType.LEADERBOARD_RETRIEVE, this);
+        }
+
+        public override void Dispose()
+        {
+            GalaxyInstance.ListenerRegistrar().Unregister(ListenerType.LEADERBOARD_RETRIEVE, this);
+            base.Dispose();
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for the GOG Galaxy SDK's GlobalLeaderboardsRetrieveListener: an ILeaderboardsRetrieveListener that registers itself when built and unregisters on Dispose.
+namespace Galaxy.Api
+{
+    public abstract class GlobalLeaderboardsRetrieveListener : ILeaderboardsRetrieveListener
+    {
+        protected GlobalLeaderboardsRetrieveListener()
+        {
+            GalaxyInstance.ListenerRegistrar().Register(ListenerType.LEADERBOARDS_RETRIEVE, this);
+        }
+
+        public override void Dispose()
+        {
+            GalaxyInstance.ListenerRegistrar().Unregister(ListenerType.LEADERBOARDS_RETRIEVE, this);
+            base.Dispose();
+        }
+    }
+}

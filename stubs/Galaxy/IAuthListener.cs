@@ -1,0 +1,16 @@
+// Stand-in for the GOG Galaxy SDK's IAuthListener: the callbacks of sign-in.
+namespace Galaxy.Api
+{
+    public abstract class IAuthListener : IGalaxyListener
+    {
+        public enum FailureReason
+        {
+            FAILURE_REASON_UNDEFINED,
+            FAILURE_REASON_CONNECTION_FAILURE,
+        }
+
+        public abstract void OnAuthSuccess();
+        public abstract void OnAuthFailure(FailureReason failureReason);
+        public abstract void OnAuthLost();
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for the GOG Galaxy SDK's IFriendListListener: the callbacks of friend list retrieval.
+namespace Galaxy.Api
+{
+    public abstract class IFriendListListener : IGalaxyListener
+    {
+        public enum FailureReason
+        {
+            FAILURE_REASON_UNDEFINED,
+            FAILURE_REASON_CONNECTION_FAILURE,
+        }
+
+        public abstract void OnFriendListRetrieveSuccess();
+        public abstract void OnFriendListRetrieveFailure(FailureReason failureReason);
+    }
+}

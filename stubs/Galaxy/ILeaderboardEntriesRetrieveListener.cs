@@ -1,0 +1,16 @@
+// Stand-in for the GOG Galaxy SDK's ILeaderboardEntriesRetrieveListener: the callbacks of leaderboard entries retrieval.
+namespace Galaxy.Api
+{
+    public abstract class ILeaderboardEntriesRetrieveListener : IGalaxyListener
+    {
+        public enum FailureReason
+        {
+            FAILURE_REASON_UNDEFINED,
+            FAILURE_REASON_NOT_FOUND,
+            FAILURE_REASON_CONNECTION_FAILURE,
+        }
+
+        public abstract void OnLeaderboardEntriesRetrieveSuccess(string name, uint entryCount);
+        public abstract void OnLeaderboardEntriesRetrieveFailure(string name, FailureReason failureReason);
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for the GOG Galaxy SDK's ILeaderboardsRetrieveListener: the callbacks of leaderboard definitions retrieval.
+namespace Galaxy.Api
+{
+    public abstract class ILeaderboardsRetrieveListener : IGalaxyListener
+    {
+        public enum FailureReason
+        {
+            FAILURE_REASON_UNDEFINED,
+            FAILURE_REASON_CONNECTION_FAILURE,
+        }
+
+        public abstract void OnLeaderboardsRetrieveSuccess();
+        public abstract void OnLeaderboardsRetrieveFailure(FailureReason failureReason);
+    }
+}

@@ -1,0 +1,30 @@
+// Stand-in for NGUI's UIButton: a clickable widget whose isEnabled follows its collider.
+using UnityEngine;
+
+public class UIButton : MonoBehaviour
+{
+    public bool isEnabled
+    {
+        get
+        {
+            if (!enabled)
+            {
+                return false;
+            }
+            Collider col = GetComponent<Collider>();
+            return col == null || col.enabled;
+        }
+        set
+        {
+            Collider col = GetComponent<Collider>();
+            if (col != null)
+            {
+                col.enabled = value;
+            }
+            else
+            {
+                enabled = value;
+            }
+        }
+    }
+}

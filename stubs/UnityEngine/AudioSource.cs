@@ -1,0 +1,88 @@
+// Stand-in for Unity's AudioSource: keeps its settings and a playback clock on Time.time; outputs no sound.
+using UnityEngine.Audio;
+
+namespace UnityEngine
+{
+    public sealed class AudioSource : Behaviour
+    {
+        private AudioClip m_Clip;
+        private float m_Volume = 1f;
+        private float m_Pitch = 1f;
+        private bool m_Loop;
+        private AudioMixerGroup m_OutputAudioMixerGroup;
+        private bool m_Playing;
+        private float m_StartTime;
+        private float m_OneShotEnd = float.NegativeInfinity;
+
+        public AudioClip clip
+        {
+            get { return m_Clip; }
+            set { m_Clip = value; }
+        }
+
+        public float volume
+        {
+            get { return m_Volume; }
+            set { m_Volume = Mathf.Clamp01(value); }
+        }
+
+        public float pitch
+        {
+            get { return m_Pitch; }
+            set { m_Pitch = value; }
+        }
+
+        public bool loop
+        {
+            get { return m_Loop; }
+            set { m_Loop = value; }
+        }
+
+        public AudioMixerGroup outputAudioMixerGroup
+        {
+            get { return m_OutputAudioMixerGroup; }
+            set { m_OutputAudioMixerGroup = value; }
+        }
+
+        public bool isPlaying
+        {
+            get
+            {
+                if (Time.time < m_OneShotEnd)
+                {
+                    return true;
+                }
+                if (!m_Playing || m_Clip == null)
+                {
+                    return false;
+                }
+                return m_Loop || Time.time < m_StartTime + m_Clip.length;
+            }
+        }
+
+        public void Play()
+        {
+            PlayDelayed(0f);
+        }
+
+        public void PlayDelayed(float delay)
+        {
+            m_Playing = true;
+            m_StartTime = Time.time + delay;
+        }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+            if (clip != null)
+            {
+                m_OneShotEnd = Mathf.Max(m_OneShotEnd, Time.time + clip.length);
+            }
+        }
+
+        public void Stop()
+        {
+            m_Playing = false;
+            m_OneShotEnd = float.NegativeInfinity;
+        }
+    }
+}

@@ -1,0 +1,33 @@
+// Stand-in for Unity's ScriptableObject: a data asset whose Awake and OnEnable run when it is created or loaded.
+using System;
+
+namespace UnityEngine
+{
+    public class ScriptableObject : Object
+    {
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            ScriptableObject instance = (ScriptableObject)Activator.CreateInstance(type, true);
+            instance.RunAwakeAndEnable();
+            return instance;
+        }
+
+        public static T CreateInstance<T>() where T : ScriptableObject
+        {
+            return (T)CreateInstance(typeof(T));
+        }
+
+        internal void RunAwakeAndEnable()
+        {
+            Lifecycle.Call(Lifecycle.FindMethod(GetType(), "Awake"), this, null);
+            Lifecycle.Call(Lifecycle.FindMethod(GetType(), "OnEnable"), this, null);
+        }
+
+        internal override void DestroyNow()
+        {
+            Lifecycle.Call(Lifecycle.FindMethod(GetType(), "OnDisable"), this, null);
+            Lifecycle.Call(Lifecycle.FindMethod(GetType(), "OnDestroy"), this, null);
+            base.DestroyNow();
+        }
+    }
+}

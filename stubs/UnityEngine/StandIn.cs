@@ -1,0 +1,50 @@
+// The stand-in's own entry points (no Unity counterpart): the host or a test runs frames, resets the engine state and sets input through it.
+namespace UnityEngine
+{
+    public static class StandIn
+    {
+        public static bool QuitRequested { get; internal set; }
+
+        public static void RunFrame(float deltaTime)
+        {
+            Time.Advance(deltaTime);
+            MonoBehaviour.RunStarts();
+            MonoBehaviour.RunUpdates(false);
+            Coroutine.ResumeAll();
+            MonoBehaviour.RunInvokes();
+            MonoBehaviour.RunUpdates(true);
+            Object.ProcessPendingDestroys();
+            SceneManagement.SceneManager.FinishPendingLoads();
+        }
+
+        public static void Reset()
+        {
+            GameObject.DestroyAllInScene(false);
+            GameObject.ClearScene();
+            MonoBehaviour.ClearAll();
+            Coroutine.ClearAll();
+            Object.ClearPendingDestroys();
+            SceneManagement.SceneManager.Reset();
+            Time.Reset();
+            Input.Reset();
+            Resources.DropCache();
+            PlayerPrefs.DropCache();
+            QuitRequested = false;
+        }
+
+        public static void SetKey(KeyCode key, bool held)
+        {
+            Input.SetKey(key, held);
+        }
+
+        public static void SetMouseButton(int button, bool held)
+        {
+            Input.SetMouseButton(button, held);
+        }
+
+        public static void SetMousePosition(Vector3 position)
+        {
+            Input.SetMousePosition(position);
+        }
+    }
+}
