@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of every test: one persistentDataPath for the test process (the game keeps paths built
+/// from it in static fields), emptied before each test; the engine stand-in reset; the game's own
+/// clear-progress path (OptionsHandler) run; and the lazily loaded statics that path leaves
+/// dropped, so that each test starts from a new player.
+/// </summary>
+public abstract class GameTest
+{
+    public static readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataPath);
+        StandIn.Reset();
+        if (Directory.Exists(DataPath))
+        {
+            Directory.Delete(DataPath, true);
+        }
+        Directory.CreateDirectory(DataPath);
+        Drop(typeof(PartyManager), "s_party");
+        Drop(typeof(HatManager), "_hats");
+        Drop(typeof(ValhallaManager), "_valhallaData");
+        Drop(typeof(DataGathering), "s_data");
+        Drop(typeof(LevelManager), "_chosen");
+        Drop(typeof(LevelManager), "_activeWorld");
+
+        TimeCounter.Clear();
+        PersistencyAdapter.Current.DeleteAll();
+        PartyManager.ClearProgress();
+        QuestSystem.ClearProgress();
+        Backpack.Instance.ClearProgress();
+        WorldScreenData.Clear();
+        DialogService.m_dialogs.Clear();
+    }
+
+    /// <summary>Sets a static field of the game back to null, so the game loads it again when asked.</summary>
+    protected static void Drop(Type type, string field)
+    {
+        type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, null);
+    }
+
+    /// <summary>Runs frames of the engine stand-in, as the host does.</summary>
+    protected static void Frames(int count)
+    {
+        Program.RunFrames(count);
+    }
+}
