@@ -58,6 +58,11 @@ public class BoardHost : MonoBehaviour
     {
         Output = Console.Out;
         TimeCounter.Sync();
+        CBoard.s_scoreboardVikings.Clear();
+        foreach (IVikingData data in PartyManager.Party.Pool)
+        {
+            CBoard.s_levelBeginXP[data] = data.XP;
+        }
         Backpack.Instance.OnItemExchangedForGold.Register(() => Output.WriteLine("item exchanged for gold"));
         m_currentRun = new CRun();
         RegisterListeners(m_currentRun);
@@ -83,7 +88,7 @@ public class BoardHost : MonoBehaviour
         DataGathering.Init();
         ValhallaManager.ResetData();
         StartCoroutine(TickStack());
-        StartNextLevel();
+        StartNextLevel(m_currentRun.Level.Stage);
     }
 
     private void OnDestroy()
@@ -91,13 +96,13 @@ public class BoardHost : MonoBehaviour
         m_currentRun.Finish();
     }
 
-    private void StartNextLevel()
+    private void StartNextLevel(int stage)
     {
         foreach (IVikingData data in PartyManager.Party.Pool)
         {
             data.SnapXP();
         }
-        Output.WriteLine("part " + (m_currentRun.Level.Stage + 1) + " of " + m_currentRun.Level.Name);
+        Output.WriteLine("part " + (stage + 1) + " of " + m_currentRun.Level.Name);
         IsInGame = true;
     }
 
@@ -109,7 +114,7 @@ public class BoardHost : MonoBehaviour
         CollectAllDrops();
         PartyManager.RequestSave();
         TimeCounter.Sync();
-        StartNextLevel();
+        StartNextLevel(stage + 1);
     }
 
     private void CollectAllDrops()
@@ -157,7 +162,7 @@ public class BoardHost : MonoBehaviour
     {
         Failed = false;
         m_currentRun.ResetLevel();
-        StartNextLevel();
+        StartNextLevel(m_currentRun.Level.Stage);
     }
 
     public void SelectItem(int i)

@@ -127,7 +127,36 @@ public static class Program
         RunFrames(1);
         for (int i = 0; i < 1000 && host.Busy; i++)
         {
+            AnswerDialogs(host.Output);
             RunFrames(1);
+        }
+        // One frame on the empty stack, as the player has between moves: BoardHost's ticker then
+        // closes the move and gives its XP (XpAcumulator.EventsOver) before the party is shown.
+        RunFrames(1);
+    }
+
+    // The player's part while the level waits on a dialog: press OK on each message (a piece's
+    // description, a popup) and tap through a speech balloon, as InGameGestureManager's tap does.
+    private static void AnswerDialogs(TextWriter output)
+    {
+        while (DialogService.HasDialog)
+        {
+            MessageDialog dialog = DialogService.m_dialogs.OfType<MessageDialog>().FirstOrDefault();
+            if (dialog == null)
+            {
+                break;
+            }
+            tk2dTextMesh text = dialog.GetComponentInChildren<tk2dTextMesh>(true);
+            output.WriteLine("message: " + (text != null ? text.text : dialog.name));
+            dialog.Close();
+            for (int i = 0; i < 100 && dialog != null; i++)
+            {
+                RunFrames(1);
+            }
+        }
+        if (DialogSystem.IsActive)
+        {
+            DialogSystem.Skip();
         }
     }
 

@@ -11,7 +11,7 @@ public class ConstelationStar : MonoBehaviour {
 		_baseScale = transform.localScale;
 		_sprite = GetComponent<SpriteRenderer>( );
 		_color = _sprite.color;
-		_base = GALLAVEL.K10Random.Value * 100;
+		_base = K10Random.Value * 100;
 	}
 
 	public void SetColor(Color color) {

@@ -30,10 +30,11 @@ public static class DialogService
     private const int K_ORDER_STEP = 100;
 
     /// <summary>
-    /// Open dialogs, oldest first. _futures holds the future of the dialog at the same index.
+    /// Open dialogs, oldest first. _futures holds the future of each; it is kept by dialog, not by
+    /// index, so that clearing m_dialogs from outside leaves no future behind for another dialog.
     /// </summary>
     public static List<BaseDialog> m_dialogs = new List<BaseDialog>();
-    private static List<IFutureBase> _futures = new List<IFutureBase>();
+    private static Dictionary<BaseDialog, IFutureBase> _futures = new Dictionary<BaseDialog, IFutureBase>();
 
     public static bool HasDialog
     {
@@ -179,7 +180,7 @@ public static class DialogService
         if (dialog != null)
         {
             m_dialogs.Add(dialog);
-            _futures.Add(future);
+            _futures[dialog] = future;
         }
     }
 
@@ -187,11 +188,16 @@ public static class DialogService
     {
         for (int i = m_dialogs.Count - 1; i >= 0; i--)
         {
-            if (m_dialogs[i] == null || _futures[i].IsComplete)
+            IFutureBase future;
+            if (m_dialogs[i] == null || !_futures.TryGetValue(m_dialogs[i], out future) || future.IsComplete)
             {
+                _futures.Remove(m_dialogs[i]);
                 m_dialogs.RemoveAt(i);
-                _futures.RemoveAt(i);
             }
+        }
+        if (m_dialogs.Count == 0)
+        {
+            _futures.Clear();
         }
     }
 

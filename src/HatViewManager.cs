@@ -4,6 +4,7 @@
  * just above the head. Setting another viking replaces it.
  */
 using UnityEngine;
+using GALLAVEL.Utils.Unity;
 
 public class HatViewManager : MonoBehaviour
 {

@@ -3,6 +3,7 @@
  * renderers and _spacing apart, in child order or reversed.
  */
 using UnityEngine;
+using GALLAVEL.Utils.Unity;
 
 public class HorizontalOrganizer : BaseOrganizer
 {

@@ -164,6 +164,7 @@ public class Level : IOldPieceFactory, ILevel
         }
 
         _started = false;
+        UnregisterGameEvents();
 
         _events.Finish.Trigger();
 

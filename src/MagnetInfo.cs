@@ -1,4 +1,5 @@
 using UnityEngine;
+using GALLAVEL.Utils.Unity;
 
 public class MagnetInfo
 {

@@ -108,6 +108,11 @@ public class QuestListManager
     public void Save()
     {
         _commited.Trigger();
+        Quest current = Current != null ? Current.Get as Quest : null;
+        if (current != null)
+        {
+            current.Save();
+        }
         PersistencyAdapter.Current.Save(QueuePath, Queue);
         PersistencyAdapter.Current.Save(CompletedQuestsPath, CompletedQuests);
     }

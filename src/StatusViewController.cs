@@ -1,4 +1,5 @@
 using UnityEngine;
+using GALLAVEL.Utils.Unity;
 using System.Collections.Generic;
 
 public class StatusViewController : MonoBehaviour

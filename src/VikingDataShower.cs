@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using GALLAVEL.Utils.Unity;
 
 public abstract class VikingDataShower : MonoBehaviour
 {

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Reflection;
+using Fungus;
+using GALLAVEL.Localization;
 using UnityEngine;
 using Xunit;
 
@@ -31,6 +33,16 @@ public abstract class GameTest
         Drop(typeof(DataGathering), "s_data");
         Drop(typeof(LevelManager), "_chosen");
         Drop(typeof(LevelManager), "_activeWorld");
+        Drop(typeof(XpAcumulator), "m_candidate");
+        Drop(typeof(XpAcumulator), "m_acc");
+        Drop(typeof(RosettaStone), "_currentCulture");
+        Drop(typeof(WorldScreenData), "_worlds");
+        Drop(typeof(WorldScreenData), "_dict");
+        Drop(typeof(LeaderboardManager), "s_initialized");
+        Drop(typeof(GogLeaderboardRetrieveListener), "_instance");
+        Drop(typeof(GogFriendListListener), "_instance");
+        Drop(typeof(GogLeaderboardListener), "_instance");
+        Drop(typeof(SayDialog), "activeSayDialog");
 
         TimeCounter.Clear();
         PersistencyAdapter.Current.DeleteAll();
@@ -39,6 +51,7 @@ public abstract class GameTest
         Backpack.Instance.ClearProgress();
         WorldScreenData.Clear();
         DialogService.m_dialogs.Clear();
+        QuestSystem.ReloadResources();
     }
 
     /// <summary>Sets a static field of the game back to null, so the game loads it again when asked.</summary>

@@ -8,12 +8,8 @@ using UnityEngine;
 
 namespace GALLAVEL.Utils.Unity
 {
-    public class Algorithm
+    public static class Algorithm
     {
-        protected Algorithm()
-        {
-        }
-
         /// <summary>
         /// Runs every organizer below the object, the deepest first, so each one lays out children
         /// that are already laid out.
@@ -159,15 +155,5 @@ namespace GALLAVEL.Utils.Unity
                 max = min;
             }
         }
-    }
-}
-
-/// <summary>
-/// The same helpers under the global name most callers use.
-/// </summary>
-public class Algorithm : GALLAVEL.Utils.Unity.Algorithm
-{
-    private Algorithm()
-    {
     }
 }

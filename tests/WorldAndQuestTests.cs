@@ -1,0 +1,142 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class WorldAndQuestTests : GameTest
+{
+    private const int PATH_BUYABLE = 2;
+    private const int PATH_OWNED = 3;
+
+    private static WorldInstance Act1
+    {
+        get { return WorldScreenData.AllWorlds.Single(w => w.CodeName == "Act1"); }
+    }
+
+    private static WorldNode Node(WorldInstance world, string name)
+    {
+        return world.NodeEnumerable.Single(n => n.name == name);
+    }
+
+    private static void SaveLastDailyDate(DateTime date)
+    {
+        PersistencyAdapter.Current.Save(DailyQuestManager.LAST_DAILY_DATE_PATH, date);
+    }
+
+    [Fact]
+    public void NodeBehindAClearedOneIsBoughtWithGoldAndFuelAndItsBriefingChoosesTheLevel()
+    {
+        WorldInstance world = UnityEngine.Object.Instantiate(Act1.gameObject).GetComponent<WorldInstance>();
+        WorldNode first = Node(world, "Level 1-1"), second = Node(world, "Level 1-2"), boss = Node(world, "Level 1-3");
+        IVikingParty party = PartyManager.Party;
+        IWorldProgression progression = party.Progression;
+        Assert.True(progression.CanReach(first));
+        Assert.False(second.CanBuy);
+
+        progression.Clear(first);
+        Frames(1);
+        Assert.True(second.CanBuy);
+        Assert.False(boss.CanBuy);
+        Assert.Equal(PATH_BUYABLE, progression.LastState(first, second));
+
+        Assert.True(party.Economy.Make(new GoldAndFuelTransaction(second.GoldCost, second.FuelCost)).Successful);
+        progression.Acquire(second);
+        progression.Clear(second);
+        Frames(1);
+        Assert.Equal(PATH_OWNED, progression.LastState(first, second));
+        Assert.True(boss.CanBuy);
+        ulong gold = party.Economy.Gold, fuel = party.Economy.Fuel;
+
+        Assert.True(party.Economy.Make(new GoldAndFuelTransaction(boss.GoldCost, boss.FuelCost)).Successful);
+        progression.Acquire(boss);
+        Assert.Equal(gold - 100, party.Economy.Gold);
+        Assert.Equal(fuel - 2, party.Economy.Fuel);
+        Assert.True(progression.CanReach(boss));
+
+        LevelManager.Choose(boss, (LevelInstance)boss.Data);
+        IWorldLevel chosen = LevelManager.RequestChosen();
+        Assert.Equal("Act1Level1-3", chosen.Level.Name);
+    }
+
+    [Fact]
+    public void FirstClearUnlocksMainQuestRunsAdvanceItAndCompletionRewardsAndStartsTheNextQuests()
+    {
+        PersistencyAdapter.Current.Save("Quests/Data/M01_SnailHunt.svd", new QuestPersistentData { Count = 4 });
+        PartyManager.Party.Progression.Clear(Node(Act1, "Level 1-1"));
+        QuestSystem.Update();
+        IQuest hunt = QuestSystem.MainQuests.Current.Get;
+        Assert.Equal("M01_SnailHunt", hunt.CodeName);
+        Assert.Equal(4, hunt.Progress);
+
+        BoardHost.ChooseLevel("Act1Level1-1");
+        Program.Play(new StringReader("drag 0 2 5 2\ndrag 1 2 8 2\n"), TextWriter.Null);
+        Assert.Equal(5, hunt.Progress);
+        ulong gold = PartyManager.Party.Economy.Gold;
+
+        QuestSystem.Update();
+        Assert.Equal(gold + 100, PartyManager.Party.Economy.Gold);
+        Assert.Equal("M02_ClearAct1", QuestSystem.MainQuests.Current.Name);
+        Assert.Equal("S01_GoldRush", QuestSystem.SideQuests.Current.Name);
+        Assert.Contains(QuestSystem.MainQuests.CompletedQuests, c => c.Quest.Name == "M01_SnailHunt");
+
+        PartyManager.Party.Economy.GiveGold(30);
+        Assert.Equal(30, QuestSystem.SideQuests.Current.Get.Progress);
+    }
+
+    [Fact]
+    public void CompletedQuestsAndProgressAreSavedAndReadBack()
+    {
+        PersistencyAdapter.Current.Save("Quests/Data/M01_SnailHunt.svd", new QuestPersistentData { Count = 5 });
+        QuestSystem.MainQuests.AddToQueue(QuestSystem.MainQuests.Get("M01_SnailHunt"));
+        QuestSystem.Update();
+        PartyManager.Party.Economy.GiveGold(120);
+        QuestSystem.SaveState();
+
+        StandIn.Reset();
+        QuestSystem.ReloadResources();
+        QuestSystem.Revert();
+
+        Assert.Contains(QuestSystem.MainQuests.CompletedQuests, c => c.Quest.Name == "M01_SnailHunt");
+        Assert.Equal("M02_ClearAct1", QuestSystem.MainQuests.Current.Name);
+        Assert.Equal(120, QuestSystem.SideQuests.Current.Get.Progress);
+    }
+
+    [Fact]
+    public void DailyQuestIsDrawnAfterTheRenewalFromTheClearedActPoolAndRewardsOnCompletion()
+    {
+        SaveLastDailyDate(DateTime.Now.AddDays(-2));
+        QuestSystem.DailyQuests.Update();
+        Assert.False(QuestSystem.DailyQuests.Current.Get.IsValid);
+
+        foreach (WorldNode node in Act1.NodeEnumerable.Where(n => n.IsLevel))
+        {
+            PartyManager.Party.Progression.Clear(node);
+        }
+        SaveLastDailyDate(DateTime.Now.AddDays(-2));
+        UnityEngine.Random.InitState(4);
+        QuestSystem.DailyQuests.Update();
+        DailyQuestManager.DynamicQuest daily = QuestSystem.DailyQuests.Current.Get;
+        Assert.True(daily.IsValid);
+        Assert.Equal("GetFuelQuestLogic_DESCRIPTION&<1>", daily.Description);
+        Assert.True(QuestSystem.DailyQuests.DueDate > DateTime.Now);
+
+        int xp = PartyManager.Party.Pool.Sum(v => v.XP);
+        ulong fuel = PartyManager.Party.Economy.Fuel;
+        PartyManager.Party.Economy.GiveFuel(1);
+        QuestSystem.DailyQuests.Update();
+        Assert.Equal(fuel + 1 + 2, PartyManager.Party.Economy.Fuel);
+        Assert.True(PartyManager.Party.Pool.Sum(v => v.XP) > xp);
+        Assert.False(QuestSystem.DailyQuests.Current.Get.IsValid);
+    }
+
+    [Theory]
+    [InlineData("2024-03-10 08:30", "2024-03-10 09:00")]
+    [InlineData("2024-03-10 09:00", "2024-03-11 09:00")]
+    [InlineData("2024-03-10 23:45", "2024-03-11 09:00")]
+    public void NextDailyQuestIsDueAtTheFirstNineOClockAfterTheLastOne(string last, string due)
+    {
+        SaveLastDailyDate(DateTime.Parse(last));
+        Assert.Equal(DateTime.Parse(due), QuestSystem.DailyQuests.DueDate);
+    }
+}
