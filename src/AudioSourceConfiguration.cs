@@ -24,16 +24,9 @@ public class AudioSourceConfiguration
     [Range(0, 3)]
     private float _maxPitch = 1f;
 
-    /// <summary>
-    /// Mixer group of the sources; when null, the group the caller passes is used.
-    /// </summary>
-    public AudioMixerGroup Group => _group;
-
     public float Volume => _volume;
 
     public float MinPitch => _minPitch;
-
-    public float MaxPitch => _maxPitch;
 
     public bool IsValid => _volume > 0f && _minPitch > 0f && _minPitch <= _maxPitch;
 

@@ -48,17 +48,6 @@ namespace Fungus
             return true;
         }
 
-        public void Stop()
-        {
-            if (!_executing)
-            {
-                return;
-            }
-
-            _executing = false;
-            ExitActiveCommand();
-        }
-
         internal void Continue(Command command)
         {
             if (!_executing || command != _activeCommand)

@@ -21,47 +21,6 @@ namespace Fungus
             return block;
         }
 
-        public Block FindBlock(string blockName)
-        {
-            foreach (Block block in GetComponents<Block>())
-            {
-                if (block.blockName == blockName)
-                {
-                    return block;
-                }
-            }
-            return null;
-        }
-
-        public bool ExecuteBlock(string blockName)
-        {
-            Block block = FindBlock(blockName);
-            if (block == null)
-            {
-                Debug.LogError("Block " + blockName + " does not exist");
-                return false;
-            }
-            return ExecuteBlock(block);
-        }
-
-        public bool ExecuteBlock(Block block)
-        {
-            selectedBlock = block;
-            return block.Execute();
-        }
-
-        public bool HasExecutingBlocks()
-        {
-            foreach (Block block in GetComponents<Block>())
-            {
-                if (block.IsExecuting())
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         /// <summary>
         /// Replaces flowchart variables in the text. This flowchart defines no variables, so the
         /// text comes back unchanged.

@@ -5,9 +5,7 @@ namespace Galaxy.Api
     {
         public enum FailureReason
         {
-            FAILURE_REASON_UNDEFINED,
             FAILURE_REASON_NOT_FOUND,
-            FAILURE_REASON_CONNECTION_FAILURE,
         }
 
         public abstract void OnLeaderboardEntriesRetrieveSuccess(string name, uint entryCount);

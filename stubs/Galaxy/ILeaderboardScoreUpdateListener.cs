@@ -5,9 +5,7 @@ namespace Galaxy.Api
     {
         public enum FailureReason
         {
-            FAILURE_REASON_UNDEFINED,
             FAILURE_REASON_NO_IMPROVEMENT,
-            FAILURE_REASON_CONNECTION_FAILURE,
         }
 
         public abstract void OnLeaderboardScoreUpdateSuccess(string name, int score, uint oldRank, uint newRank);

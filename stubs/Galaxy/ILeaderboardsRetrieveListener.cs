@@ -5,8 +5,6 @@ namespace Galaxy.Api
     {
         public enum FailureReason
         {
-            FAILURE_REASON_UNDEFINED,
-            FAILURE_REASON_CONNECTION_FAILURE,
         }
 
         public abstract void OnLeaderboardsRetrieveSuccess();

@@ -81,23 +81,6 @@ namespace Galaxy.Api
                 listener => listener.OnLeaderboardRetrieveSuccess(name));
         }
 
-        public void FindOrCreateLeaderboard(string name, string displayName, LeaderboardSortMethod sortMethod, LeaderboardDisplayType displayType)
-        {
-            if (!m_leaderboards.ContainsKey(name))
-            {
-                Leaderboard board = new Leaderboard();
-                board.sortMethod = sortMethod;
-                m_leaderboards.Add(name, board);
-            }
-            GalaxyInstance.Post<ILeaderboardRetrieveListener>(ListenerType.LEADERBOARD_RETRIEVE,
-                listener => listener.OnLeaderboardRetrieveSuccess(name));
-        }
-
-        public void SetLeaderboardScore(string name, int score, bool forceUpdate = false)
-        {
-            SetLeaderboardScoreWithDetails(name, score, new byte[0], 0, forceUpdate);
-        }
-
         public void SetLeaderboardScoreWithDetails(string name, int score, byte[] details, uint detailsSize, bool forceUpdate = false)
         {
             Leaderboard board = Board(name);
@@ -123,11 +106,6 @@ namespace Galaxy.Api
             uint newRank = entry.rank;
             GalaxyInstance.Post<ILeaderboardScoreUpdateListener>(ListenerType.LEADERBOARD_SCORE_UPDATE,
                 listener => listener.OnLeaderboardScoreUpdateSuccess(name, score, oldRank, newRank));
-        }
-
-        public void RequestLeaderboardEntriesGlobal(string name, uint rangeStart, uint rangeEnd)
-        {
-            DeliverEntries(name, Board(name).entries.Where(e => e.rank - 1 >= rangeStart && e.rank - 1 <= rangeEnd));
         }
 
         public void RequestLeaderboardEntriesAroundUser(string name, int countBefore, int countAfter)

@@ -14,11 +14,6 @@ namespace Galaxy.Api
             GalaxyInstance.Post<IAuthListener>(ListenerType.AUTH, listener => listener.OnAuthSuccess());
         }
 
-        public bool SignedIn()
-        {
-            return m_signedIn;
-        }
-
         public bool IsLoggedOn()
         {
             return m_signedIn;

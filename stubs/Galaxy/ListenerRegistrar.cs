@@ -7,9 +7,8 @@ namespace Galaxy.Api
     {
         public enum GalaxyListenerType
         {
-            AUTH = ListenerType.AUTH,
             FRIEND_LIST_RETRIEVE = ListenerType.FRIEND_LIST_RETRIEVE,
-            STATS_AND_ACHIEVEMENTS_STORE = ListenerType.STATS_AND_ACHIEVEMENTS_STORE,
+
             LEADERBOARDS_RETRIEVE = ListenerType.LEADERBOARDS_RETRIEVE,
             LEADERBOARD_RETRIEVE = ListenerType.LEADERBOARD_RETRIEVE,
             LEADERBOARD_ENTRIES_RETRIEVE = ListenerType.LEADERBOARD_ENTRIES_RETRIEVE,

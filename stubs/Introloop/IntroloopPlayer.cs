@@ -42,19 +42,9 @@ public class IntroloopPlayer : MonoBehaviour
         }
     }
 
-    public void Play(IntroloopAudio audio)
-    {
-        m_currentAudio = audio;
-    }
-
     public void PlayFade(IntroloopAudio audio, float fadeLengthSeconds)
     {
         m_currentAudio = audio;
-    }
-
-    public void Stop()
-    {
-        m_currentAudio = null;
     }
 
     public void StopFade(float fadeLengthSeconds)

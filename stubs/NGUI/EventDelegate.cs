@@ -20,12 +20,6 @@ public class EventDelegate
         m_callback = call;
     }
 
-    public EventDelegate(MonoBehaviour target, string methodName)
-    {
-        m_target = target;
-        m_methodName = methodName;
-    }
-
     public bool Execute()
     {
         if (m_callback != null)
@@ -89,23 +83,5 @@ public class EventDelegate
         EventDelegate del = new EventDelegate(callback);
         list.Add(del);
         return del;
-    }
-
-    public static bool Remove(List<EventDelegate> list, Callback callback)
-    {
-        if (list == null)
-        {
-            return false;
-        }
-        for (int i = 0; i < list.Count; ++i)
-        {
-            EventDelegate del = list[i];
-            if (del != null && del.m_callback != null && del.m_callback.Equals(callback))
-            {
-                list.RemoveAt(i);
-                return true;
-            }
-        }
-        return false;
     }
 }

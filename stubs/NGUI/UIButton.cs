@@ -3,28 +3,4 @@ using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
-    public bool isEnabled
-    {
-        get
-        {
-            if (!enabled)
-            {
-                return false;
-            }
-            Collider col = GetComponent<Collider>();
-            return col == null || col.enabled;
-        }
-        set
-        {
-            Collider col = GetComponent<Collider>();
-            if (col != null)
-            {
-                col.enabled = value;
-            }
-            else
-            {
-                enabled = value;
-            }
-        }
-    }
 }

@@ -11,9 +11,6 @@ public class UIPlaySound : MonoBehaviour
         OnPress,
         OnRelease,
     }
-
-    public AudioClip audioClip;
-    public Trigger trigger = Trigger.OnClick;
     public float volume = 1f;
     public float pitch = 1f;
 }

@@ -21,12 +21,6 @@ public abstract class UITweener : MonoBehaviour
     private float m_factor;
     private float m_direction = 1f;
 
-    public float tweenFactor
-    {
-        get { return m_factor; }
-        set { m_factor = Mathf.Clamp01(value); }
-    }
-
     private float amountPerDelta
     {
         get { return duration > 0f ? m_direction / duration : m_direction * 1000f; }

@@ -19,11 +19,6 @@ namespace UnityEngine
             m_Curve = new Keyframe[0];
         }
 
-        public Keyframe[] keys
-        {
-            get { return (Keyframe[])m_Curve.Clone(); }
-        }
-
         public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));

@@ -40,11 +40,6 @@ namespace UnityEngine
             Set(m_Bools, name, true);
         }
 
-        public void ResetTrigger(string name)
-        {
-            Set(m_Bools, name, false);
-        }
-
         public void SetBool(string name, bool value)
         {
             Set(m_Bools, name, value);
@@ -60,19 +55,9 @@ namespace UnityEngine
             Set(m_Integers, name, value);
         }
 
-        public int GetInteger(string name)
-        {
-            return Get(m_Integers, name);
-        }
-
         public void SetFloat(string name, float value)
         {
             Set(m_Floats, name, value);
-        }
-
-        public float GetFloat(string name)
-        {
-            return Get(m_Floats, name);
         }
 
         private static T Get<T>(List<Parameter<T>> parameters, string name)

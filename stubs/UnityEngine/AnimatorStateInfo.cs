@@ -24,16 +24,6 @@ namespace UnityEngine
             get { return m_FullPath; }
         }
 
-        public int shortNameHash
-        {
-            get { return m_Name; }
-        }
-
-        public float normalizedTime
-        {
-            get { return m_NormalizedTime; }
-        }
-
         public bool IsName(string name)
         {
             int hash = Animator.StringToHash(name);

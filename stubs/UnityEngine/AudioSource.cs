@@ -44,22 +44,6 @@ namespace UnityEngine
             set { m_OutputAudioMixerGroup = value; }
         }
 
-        public bool isPlaying
-        {
-            get
-            {
-                if (Time.time < m_OneShotEnd)
-                {
-                    return true;
-                }
-                if (!m_Playing || m_Clip == null)
-                {
-                    return false;
-                }
-                return m_Loop || Time.time < m_StartTime + m_Clip.length;
-            }
-        }
-
         public void Play()
         {
             PlayDelayed(0f);

@@ -23,11 +23,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled
-        {
-            get { return m_enabled && m_gameObject != null && m_gameObject.activeInHierarchy; }
-        }
-
         internal override void SyncState()
         {
             bool shouldBeEnabled = m_enabled && !m_destroyed && m_gameObject.m_inScene && m_gameObject.activeInHierarchy;

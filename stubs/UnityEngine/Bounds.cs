@@ -16,11 +16,6 @@ namespace UnityEngine
             m_Extents = size * 0.5f;
         }
 
-        public Vector3 center
-        {
-            get { return m_Center; }
-        }
-
         public Vector3 size
         {
             get { return m_Extents * 2f; }
@@ -35,14 +30,6 @@ namespace UnityEngine
         public Vector3 max
         {
             get { return m_Center + m_Extents; }
-        }
-
-        public void Encapsulate(Bounds bounds)
-        {
-            Vector3 lo = Vector3.Min(min, bounds.min);
-            Vector3 hi = Vector3.Max(max, bounds.max);
-            m_Center = (lo + hi) * 0.5f;
-            m_Extents = (hi - lo) * 0.5f;
         }
 
         public bool IntersectRay(Ray ray, out float distance)

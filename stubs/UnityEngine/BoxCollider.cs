@@ -9,18 +9,6 @@ namespace UnityEngine
         [SerializeField]
         private Vector3 m_Size = Vector3.one;
 
-        public Vector3 center
-        {
-            get { return m_Center; }
-            set { m_Center = value; }
-        }
-
-        public Vector3 size
-        {
-            get { return m_Size; }
-            set { m_Size = value; }
-        }
-
         public override Bounds bounds
         {
             get { return new Bounds(WorldCenter(m_Center), Vector3.Scale(m_Size, AbsoluteLossyScale())); }

@@ -48,15 +48,5 @@ namespace UnityEngine
         {
             return new Ray(new Vector3(position.x, position.y, -1000f), Vector3.forward);
         }
-
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            return position;
-        }
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            return position;
-        }
     }
 }

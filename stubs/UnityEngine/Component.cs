@@ -31,19 +31,9 @@ namespace UnityEngine
             m_gameObject.name = value;
         }
 
-        public bool CompareTag(string tag)
-        {
-            return m_gameObject.CompareTag(tag);
-        }
-
         public T GetComponent<T>()
         {
             return m_gameObject.GetComponent<T>();
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return m_gameObject.GetComponents<T>();
         }
 
         public T GetComponentInChildren<T>()

@@ -30,11 +30,6 @@ namespace UnityEngine
             return ChangedThisFrame(s_keys, key, true);
         }
 
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return ChangedThisFrame(s_keys, key, false);
-        }
-
         public static bool GetMouseButton(int button)
         {
             return Held(s_mouseButtons, button);
@@ -72,21 +67,6 @@ namespace UnityEngine
             state.Held = held;
             state.ChangeFrame = Time.frameCount + 1;
             states[key] = state;
-        }
-
-        internal static void SetKey(KeyCode key, bool held)
-        {
-            Set(s_keys, key, held);
-        }
-
-        internal static void SetMouseButton(int button, bool held)
-        {
-            Set(s_mouseButtons, button, held);
-        }
-
-        internal static void SetMousePosition(Vector3 position)
-        {
-            s_mousePosition = position;
         }
 
         internal static void Reset()

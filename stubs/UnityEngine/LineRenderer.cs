@@ -23,30 +23,6 @@ namespace UnityEngine
             }
         }
 
-        public float startWidth
-        {
-            get { return m_StartWidth; }
-            set { m_StartWidth = value; }
-        }
-
-        public float endWidth
-        {
-            get { return m_EndWidth; }
-            set { m_EndWidth = value; }
-        }
-
-        public Color startColor
-        {
-            get { return m_StartColor; }
-            set { m_StartColor = value; }
-        }
-
-        public Color endColor
-        {
-            get { return m_EndColor; }
-            set { m_EndColor = value; }
-        }
-
         public void SetVertexCount(int count)
         {
             positionCount = count;
@@ -55,11 +31,6 @@ namespace UnityEngine
         public void SetPosition(int index, Vector3 position)
         {
             m_Positions[index] = position;
-        }
-
-        public Vector3 GetPosition(int index)
-        {
-            return m_Positions[index];
         }
 
         public void SetWidth(float start, float end)

@@ -165,11 +165,6 @@ namespace UnityEngine
             return routine == null ? null : Coroutine.Start(this, routine, methodName);
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Coroutine.Stop(this, c => c.m_routine == routine);
-        }
-
         public void StopCoroutine(Coroutine routine)
         {
             Coroutine.Stop(this, c => c == routine);
@@ -178,11 +173,6 @@ namespace UnityEngine
         public void StopCoroutine(string methodName)
         {
             Coroutine.Stop(this, c => c.m_methodName == methodName);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Coroutine.StopAll(this);
         }
     }
 }

@@ -34,11 +34,6 @@ namespace UnityEngine
             m_name = value;
         }
 
-        public int GetInstanceID()
-        {
-            return m_instanceId;
-        }
-
         public override int GetHashCode()
         {
             return m_instanceId;
@@ -95,19 +90,9 @@ namespace UnityEngine
             return Cloner.Clone(original, null, true, false, Vector3.zero, Quaternion.identity);
         }
 
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Clone(original, parent, false, false, Vector3.zero, Quaternion.identity);
-        }
-
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             return Cloner.Clone(original, null, true, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Clone(original, parent, true, true, position, rotation);
         }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -115,19 +100,9 @@ namespace UnityEngine
             return (T)Instantiate((Object)original);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Instantiate((Object)original, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation, parent);
         }
 
         public static void Destroy(Object obj)
@@ -245,11 +220,6 @@ namespace UnityEngine
             Object[] result = (Object[])Array.CreateInstance(type, found.Count);
             found.CopyTo(result);
             return result;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            return (T[])FindObjectsOfType(typeof(T));
         }
     }
 }

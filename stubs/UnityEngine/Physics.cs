@@ -10,16 +10,6 @@ namespace UnityEngine
             return Cast(ray, 0f, float.PositiveInfinity, DefaultRaycastLayers, out hitInfo);
         }
 
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Cast(ray, 0f, maxDistance, DefaultRaycastLayers, out hitInfo);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
-        {
-            return Cast(ray, 0f, maxDistance, layerMask, out hitInfo);
-        }
-
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
         {
             return Cast(new Ray(origin, direction), 0f, float.PositiveInfinity, DefaultRaycastLayers, out hitInfo);

@@ -41,22 +41,6 @@ namespace UnityEngine
             return value != null && value.Type == type ? value : null;
         }
 
-        public static void SetInt(string key, int value)
-        {
-            Set(key, new JValue(value));
-        }
-
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
-        }
-
-        public static int GetInt(string key, int defaultValue)
-        {
-            JToken value = Get(key, JTokenType.Integer);
-            return value == null ? defaultValue : value.Value<int>();
-        }
-
         public static void SetFloat(string key, float value)
         {
             Set(key, new JValue((double)value));
@@ -92,18 +76,6 @@ namespace UnityEngine
         public static bool HasKey(string key)
         {
             return Values[key] != null;
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.RemoveAll();
-            Save();
         }
 
         public static void Save()

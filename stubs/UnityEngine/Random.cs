@@ -8,12 +8,6 @@ namespace UnityEngine
         private static int s_seed = Environment.TickCount;
         private static System.Random s_random = new System.Random(s_seed);
 
-        public static int seed
-        {
-            get { return s_seed; }
-            set { InitState(value); }
-        }
-
         public static void InitState(int seed)
         {
             s_seed = seed;

@@ -15,11 +15,6 @@ namespace UnityEngine
             set { m_Enabled = value; }
         }
 
-        public bool isVisible
-        {
-            get { return m_Enabled && gameObject.activeInHierarchy; }
-        }
-
         public int sortingOrder
         {
             get { return m_SortingOrder; }
@@ -30,12 +25,6 @@ namespace UnityEngine
         {
             get { return m_SortingLayerID; }
             set { m_SortingLayerID = value; }
-        }
-
-        public string sortingLayerName
-        {
-            get { return SortingLayer.IDToName(m_SortingLayerID); }
-            set { m_SortingLayerID = SortingLayer.NameToID(value); }
         }
 
         public Material sharedMaterial

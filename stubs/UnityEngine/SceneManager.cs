@@ -6,7 +6,6 @@ namespace UnityEngine.SceneManagement
     public enum LoadSceneMode
     {
         Single = 0,
-        Additive = 1
     }
 
     public struct Scene
@@ -26,11 +25,6 @@ namespace UnityEngine.SceneManagement
         public bool isLoaded
         {
             get { return m_name != null && SceneManager.s_loaded.Contains(m_name); }
-        }
-
-        public bool IsValid()
-        {
-            return isLoaded;
         }
     }
 

@@ -5,18 +5,6 @@ namespace UnityEngine
 {
     public class ScriptableObject : Object
     {
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            ScriptableObject instance = (ScriptableObject)Activator.CreateInstance(type, true);
-            instance.RunAwakeAndEnable();
-            return instance;
-        }
-
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
-
         internal void RunAwakeAndEnable()
         {
             Lifecycle.Call(Lifecycle.FindMethod(GetType(), "Awake"), this, null);

@@ -34,11 +34,6 @@ namespace UnityEngine
             get { return m_Name; }
         }
 
-        public int value
-        {
-            get { return m_Value; }
-        }
-
         public static SortingLayer[] layers
         {
             get { return (SortingLayer[])s_layers.Clone(); }
@@ -54,18 +49,6 @@ namespace UnityEngine
                 }
             }
             return 0;
-        }
-
-        public static string IDToName(int id)
-        {
-            foreach (SortingLayer layer in s_layers)
-            {
-                if (layer.m_Id == id)
-                {
-                    return layer.m_Name;
-                }
-            }
-            return "<unknown layer>";
         }
     }
 }

@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         private Sprite m_Sprite;
         private Color m_Color = Color.white;
-        private bool m_FlipX;
-        private bool m_FlipY;
 
         public Sprite sprite
         {
@@ -18,18 +16,6 @@ namespace UnityEngine
         {
             get { return m_Color; }
             set { m_Color = value; }
-        }
-
-        public bool flipX
-        {
-            get { return m_FlipX; }
-            set { m_FlipX = value; }
-        }
-
-        public bool flipY
-        {
-            get { return m_FlipY; }
-            set { m_FlipY = value; }
         }
     }
 }

@@ -31,20 +31,5 @@ namespace UnityEngine
             PlayerPrefs.DropCache();
             QuitRequested = false;
         }
-
-        public static void SetKey(KeyCode key, bool held)
-        {
-            Input.SetKey(key, held);
-        }
-
-        public static void SetMouseButton(int button, bool held)
-        {
-            Input.SetMouseButton(button, held);
-        }
-
-        public static void SetMousePosition(Vector3 position)
-        {
-            Input.SetMousePosition(position);
-        }
     }
 }

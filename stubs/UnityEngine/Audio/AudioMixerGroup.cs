@@ -6,7 +6,5 @@ namespace UnityEngine.Audio
         internal AudioMixerGroup()
         {
         }
-
-        public AudioMixer audioMixer { get; internal set; }
     }
 }
