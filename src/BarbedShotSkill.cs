@@ -1,60 +1,16 @@
-using System.Collections.Generic;
-
-public class BarbedShotSkill : BaseVikingSkill {
-
-	int _critBonus;
-	int _recoverChance;
-	bool _hunter;
-	IEventTrigger _onBullseye;
-	IEventTrigger _onHunter;
+public class BarbedShotSkill : PiercingShotSkill {
 
 	public BarbedShotSkill(LogicVikingPiece viking, ILogicBoard board, IEventTrigger onUse, int critBonus, int burnBonus, bool burn,
-		IEventTrigger onBullseye, IEventTrigger onHunter) : base(viking, board, onUse)
+		IEventTrigger onBullseye, IEventTrigger onHunter) : base(viking, board, onUse, critBonus, burnBonus, burn, onBullseye, onHunter)
 	{
-		_critBonus = critBonus;
-		_recoverChance = burnBonus;
-		_hunter = burn;
-		_onBullseye = onBullseye;
-		_onHunter = onHunter;
-		viking.Events.OnSkillDeploy.Register(Skirmish);
 	}
 
-	int Damage { get { return 2 + DamageBonus; } }
-
-	void Skirmish() {
-		if(GameDice.Predict(_recoverChance, Viking.PassiveBonus, "Skirmisher"))
-			Viking.Energy.Recover(1);
-	}
-
-	public override void RemoveFocus() {
-	}
-
-	public override List<PiecePosition> ValidPositions {
-		get {
-			List<PiecePosition> l = new List<PiecePosition>();
-			l.Add(Viking.Position);
-			return l;
-		}
-	}
-
-	public override ESkillUseResult Use(params PiecePosition[] positions) {
-		if(positions.Length > 1 || !ValidPositions.Contains(positions[0]))
-			return ESkillUseResult.CANCEL;
-
-		int damage = Damage;
-		if(GameDice.Predict(_critBonus, Viking.PassiveBonus, "Bullseye")) {
-			damage += Constants.K_SNIPER_BULLSEYE_DAMAGE_BONUS;
-			_onBullseye.Trigger();
-		}
-		if(_hunter) {
+	protected override CCommand Shot(int damage, bool hunter) {
+		if(hunter)
 			damage += Constants.K_SNIPER_HUNTER_BARBED_PIERCE_DAMAGE_BONUS;
-			_onHunter.Trigger();
-		}
 
 		// Two barbed arrows down the lane: each one stops in the first piece it hits.
-		Board.GameStack.AddCommand(Board.CommandFactory.PierceShotSequence(Viking, HitInfo.DefaultVikingHit(damage), 1, EDirection.EAST, EDirection.EAST));
-
-		return ESkillUseResult.USED;
+		return Board.CommandFactory.PierceShotSequence(Viking, HitInfo.DefaultVikingHit(damage), 1, EDirection.EAST, EDirection.EAST);
 	}
 
 	public override string Name { get { return "BARBED_SHOT_SKILL"; } }

@@ -31,10 +31,14 @@ public class MotarSkill : BaseVikingSkill {
 			return ESkillUseResult.CANCEL;
 
 		PiecePosition target = positions[0];
-		Board.GameStack.AddCommand(Board.CommandFactory.CreateHitCommand(Viking, target, HitInfo.DefaultVikingHit(Damage), -1));
+		Strike(target, HitInfo.DefaultVikingHit(Damage));
 		_onTargetHit.Trigger(target);
 
 		return ESkillUseResult.USED;
+	}
+
+	protected virtual void Strike(PiecePosition target, IHitInfo hit) {
+		Board.GameStack.AddCommand(Board.CommandFactory.CreateHitCommand(Viking, target, hit, -1));
 	}
 
 	public override string Name { get { return "MORTAR_SKILL"; } }

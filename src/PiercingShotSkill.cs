@@ -19,7 +19,7 @@ public class PiercingShotSkill : BaseVikingSkill {
 		viking.Events.OnSkillDeploy.Register(Skirmish);
 	}
 
-	int Pierces { get { return 2; } }
+	protected virtual int Pierces { get { return 2; } }
 
 	int Damage { get { return 2 + DamageBonus; } }
 
@@ -44,20 +44,25 @@ public class PiercingShotSkill : BaseVikingSkill {
 			return ESkillUseResult.CANCEL;
 
 		int damage = Damage;
-		int pierces = Pierces;
 		if(GameDice.Predict(_critBonus, Viking.PassiveBonus, "Bullseye")) {
 			damage += Constants.K_SNIPER_BULLSEYE_DAMAGE_BONUS;
 			_onBullseye.Trigger();
 		}
-		if(_hunter) {
-			damage += Constants.K_SNIPER_HUNTER_DAMAGE_BONUS;
-			pierces += Constants.K_SNIPER_HUNTER_PIERCE_BONUS;
+		if(_hunter)
 			_onHunter.Trigger();
-		}
 
-		Board.GameStack.AddCommand(Board.CommandFactory.PierceShotSequence(Viking, HitInfo.DefaultVikingHit(damage), pierces, EDirection.EAST));
+		Board.GameStack.AddCommand(Shot(damage, _hunter));
 
 		return ESkillUseResult.USED;
+	}
+
+	protected virtual CCommand Shot(int damage, bool hunter) {
+		int pierces = Pierces;
+		if(hunter) {
+			damage += Constants.K_SNIPER_HUNTER_DAMAGE_BONUS;
+			pierces += Constants.K_SNIPER_HUNTER_PIERCE_BONUS;
+		}
+		return Board.CommandFactory.PierceShotSequence(Viking, HitInfo.DefaultVikingHit(damage), pierces, EDirection.EAST);
 	}
 
 	public override string Name { get { return "PIERCING_SHOT_SKILL"; } }
