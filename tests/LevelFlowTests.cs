@@ -278,6 +278,7 @@ public class LevelFlowTests : GameTest
         Assert.Contains("destroyed LogicPutridPiece at [4,4]", output);
         Assert.Equal(5, output.Count(l => l.StartsWith("message: A giant snail.")));
         Assert.True(xp.Count(d => d == 50) >= 5);
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<DialogBallonController>());
     }
 
     [Fact]
