@@ -1,13 +1,9 @@
-using System.Collections.Generic;
-
-public class RicochetMotarSkill : BaseVikingSkill {
+public class RicochetMotarSkill : TwoStepSkill {
 
 	IEventTrigger<PiecePosition> _onLeft;
 	IEventTrigger<PiecePosition> _onRight;
 	IEventTrigger<PiecePosition> _onUp;
 	IEventTrigger<PiecePosition> _onDown;
-
-	PiecePosition _target;
 
 	public RicochetMotarSkill(LogicVikingPiece viking, ILogicBoard board, IEventTrigger onUse,
 		IEventTrigger<PiecePosition> onLeft,
@@ -23,52 +19,16 @@ public class RicochetMotarSkill : BaseVikingSkill {
 
 	int Damage { get { return 2 + DamageBonus; } }
 
-	public override void RemoveFocus() {
-		_target = null;
-	}
-
-	bool IsTarget(PiecePosition p) {
-		if(!Board.Contains(p))
-			return false;
+	protected override bool IsFirst(PiecePosition p) {
 		IPiece piece = Board.GetPiece(p);
 		return !piece.IsEmpty && !piece.IsViking && piece.IsDestructable;
 	}
 
-	public override List<PiecePosition> ValidPositions {
-		get {
-			List<PiecePosition> l = new List<PiecePosition>();
-
-			foreach(IPiece piece in Board) {
-				if(IsTarget(piece.Position))
-					l.Add(piece.Position);
-			}
-
-			return l;
-		}
+	protected override bool IsSecond(PiecePosition target, PiecePosition ricochet) {
+		return ricochet.IsAdjacent(target) && Board.Contains(ricochet);
 	}
 
-	public override List<PiecePosition> SecondValidPositions {
-		get {
-			if(_target == null)
-				return new List<PiecePosition>();
-			return Board.GetAdjacents(_target).FindAll(Board.Contains);
-		}
-	}
-
-	public override ESkillUseResult Use(params PiecePosition[] positions) {
-		PiecePosition target = positions[0];
-		if(!IsTarget(target))
-			return ESkillUseResult.CANCEL;
-
-		_target = target;
-		if(positions.Length < 2)
-			return ESkillUseResult.NOT_USED;
-
-		PiecePosition ricochet = positions[positions.Length - 1];
-		_target = null;
-		if(!ricochet.IsAdjacent(target) || !Board.Contains(ricochet))
-			return ESkillUseResult.CANCEL;
-
+	protected override void Cast(PiecePosition target, PiecePosition ricochet) {
 		// Hits the target, then bounces to the chosen adjacent cell.
 		IHitInfo hit = HitInfo.DefaultVikingHit(Damage);
 		Board.GameStack.AddCommand(Board.CommandFactory.CreateHitCommand(Viking, target, hit, -1));
@@ -82,8 +42,6 @@ public class RicochetMotarSkill : BaseVikingSkill {
 			_onUp.Trigger(ricochet);
 		else
 			_onDown.Trigger(ricochet);
-
-		return ESkillUseResult.USED;
 	}
 
 	public override string Name { get { return "RICOCHET_MORTAR_SKILL"; } }
