@@ -1,14 +1,12 @@
 using System.Collections.Generic;
 
-public class LanceStrikeSkill : BaseVikingSkill {
+// Moves like a leap, to a free cell beside the viking in any direction, and strikes the piece beyond it.
+public class LanceStrikeSkill : LeapSkill {
 
-	public LanceStrikeSkill(LogicVikingPiece viking, ILogicBoard board, IEventTrigger onUse) : base(viking, board, onUse) {
+	public LanceStrikeSkill(LogicVikingPiece viking, ILogicBoard board, IEventTrigger onUse) : base(viking, board, onUse, 0) {
 	}
 
 	int Damage { get { return Constants.K_TANK_LANCE_STRIKE_HIT + DamageBonus; } }
-
-	public override void RemoveFocus() {
-	}
 
 	public override List<PiecePosition> ValidPositions {
 		get {
@@ -27,27 +25,15 @@ public class LanceStrikeSkill : BaseVikingSkill {
 	}
 
 	public override ESkillUseResult Use(params PiecePosition[] positions) {
-		List<PiecePosition> l = ValidPositions;
-		PiecePosition target = null;
-
-		for(int i = 0; i < positions.Length; i++) {
-			PiecePosition p = positions[i];
-			if(!l.Contains(p))
-				return ESkillUseResult.CANCEL;
-			if(target == null && !p.Equals(Viking.Position))
-				target = p;
-		}
-
-		if(target != null) {
-			// Charges into the free cell and strikes the piece beyond it.
+		ESkillUseResult result = base.Use(positions);
+		if(result == ESkillUseResult.USED) {
+			// The leap's target is the first position that is not the viking's own.
+			PiecePosition target = System.Array.Find(positions, (p) => !p.Equals(Viking.Position));
 			PiecePosition strikePosition = new PiecePosition(2 * target.X - Viking.Position.X, 2 * target.Y - Viking.Position.Y);
-			Board.MovementManager.RegisterMovementInterest(Viking, target, null);
 			if(Board.Contains(strikePosition))
 				Board.GameStack.AddCommand(Board.CommandFactory.CreateHitCommand(Viking, strikePosition, HitInfo.DefaultVikingHit(Damage), -1));
-			return ESkillUseResult.USED;
 		}
-
-		return ESkillUseResult.NOT_USED;
+		return result;
 	}
 
 	public override string Name { get { return "LANCE_STRIKE_SKILL"; } }

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 
-public class ScoutAheadSkill : BaseVikingSkill {
+// Moves like a leap, to any free cell ahead on the viking's lane.
+public class ScoutAheadSkill : LeapSkill {
 
-	public ScoutAheadSkill(LogicVikingPiece viking, ILogicBoard board, IEventTrigger onUse) : base(viking, board, onUse) {
-	}
-
-	public override void RemoveFocus() {
+	public ScoutAheadSkill(LogicVikingPiece viking, ILogicBoard board, IEventTrigger onUse) : base(viking, board, onUse, 0) {
 	}
 
 	public override List<PiecePosition> ValidPositions {
@@ -24,26 +22,6 @@ public class ScoutAheadSkill : BaseVikingSkill {
 
 			return l;
 		}
-	}
-
-	public override ESkillUseResult Use(params PiecePosition[] positions) {
-		List<PiecePosition> l = ValidPositions;
-		PiecePosition target = null;
-
-		for(int i = 0; i < positions.Length; i++) {
-			PiecePosition p = positions[i];
-			if(!l.Contains(p))
-				return ESkillUseResult.CANCEL;
-			if(target == null && !p.Equals(Viking.Position))
-				target = p;
-		}
-
-		if(target != null) {
-			Board.MovementManager.RegisterMovementInterest(Viking, target, null);
-			return ESkillUseResult.USED;
-		}
-
-		return ESkillUseResult.NOT_USED;
 	}
 
 	public override string Name { get { return "SCOUT_AHEAD_SKILL"; } }

@@ -54,30 +54,7 @@ namespace GALLAVEL.Utils.Unity
         /// </summary>
         public static void HorizontalOrganizer(Transform parent, float spacing = 0f, EOrganizerSort sort = EOrganizerSort.DIRECT)
         {
-            List<Transform> children = ActiveChildren(parent, sort);
-            float scale = parent.lossyScale.x != 0f ? parent.lossyScale.x : 1f;
-
-            float[] widths = new float[children.Count];
-            float[] offsets = new float[children.Count];
-            float total = 0f;
-            for (int i = 0; i < children.Count; i++)
-            {
-                float min;
-                float max;
-                Extent(children[i], 0, out min, out max);
-                widths[i] = (max - min) / scale;
-                offsets[i] = ((min + max) / 2f - children[i].position.x) / scale;
-                total += widths[i] + (i > 0 ? spacing : 0f);
-            }
-
-            float x = -total / 2f;
-            for (int i = 0; i < children.Count; i++)
-            {
-                Vector3 position = children[i].localPosition;
-                position.x = x + widths[i] / 2f - offsets[i];
-                children[i].localPosition = position;
-                x += widths[i] + spacing;
-            }
+            Organize(parent, spacing, sort, 0, 1f);
         }
 
         /// <summary>
@@ -86,29 +63,37 @@ namespace GALLAVEL.Utils.Unity
         /// </summary>
         public static void VerticalOrganizer(Transform parent, float spacing = 0f, EOrganizerSort sort = EOrganizerSort.DIRECT)
         {
-            List<Transform> children = ActiveChildren(parent, sort);
-            float scale = parent.lossyScale.y != 0f ? parent.lossyScale.y : 1f;
+            Organize(parent, spacing, sort, 1, -1f);
+        }
 
-            float[] heights = new float[children.Count];
+        /// <summary>
+        /// Lines up the active children along an axis (0 = x, 1 = y), going its way (1) or against it (-1).
+        /// </summary>
+        private static void Organize(Transform parent, float spacing, EOrganizerSort sort, int axis, float direction)
+        {
+            List<Transform> children = ActiveChildren(parent, sort);
+            float scale = parent.lossyScale[axis] != 0f ? parent.lossyScale[axis] : 1f;
+
+            float[] sizes = new float[children.Count];
             float[] offsets = new float[children.Count];
             float total = 0f;
             for (int i = 0; i < children.Count; i++)
             {
                 float min;
                 float max;
-                Extent(children[i], 1, out min, out max);
-                heights[i] = (max - min) / scale;
-                offsets[i] = ((min + max) / 2f - children[i].position.y) / scale;
-                total += heights[i] + (i > 0 ? spacing : 0f);
+                Extent(children[i], axis, out min, out max);
+                sizes[i] = (max - min) / scale;
+                offsets[i] = ((min + max) / 2f - children[i].position[axis]) / scale;
+                total += sizes[i] + (i > 0 ? spacing : 0f);
             }
 
-            float y = total / 2f;
+            float at = -direction * total / 2f;
             for (int i = 0; i < children.Count; i++)
             {
                 Vector3 position = children[i].localPosition;
-                position.y = y - heights[i] / 2f - offsets[i];
+                position[axis] = at + direction * sizes[i] / 2f - offsets[i];
                 children[i].localPosition = position;
-                y -= heights[i] + spacing;
+                at += direction * (sizes[i] + spacing);
             }
         }
 
