@@ -8,10 +8,6 @@ using UnityEngine;
 /// the text code as localized content; GameObject versions show the given content object. Each
 /// dialog is put above the dialogs already open, and stays counted by HasDialog until its future
 /// completes or it is destroyed.
-/// The dialog prefabs are loaded from Resources; when one is missing, a plain GameObject with the
-/// dialog component stands in for it. That dialog has no buttons or art, but it completes its
-/// future the same way when answered through MessageDialog.Close or ConfirmationDialog.Confirm
-/// and Cancel.
 /// </summary>
 public static class DialogService
 {
@@ -61,13 +57,12 @@ public static class DialogService
     }
 
     /// <summary>
-    /// A prefab that holds its own MessageDialog is instantiated and shown as it is (a null
-    /// prefab gives a plain message dialog); any other object is content for the standard
-    /// message dialog.
+    /// A prefab that holds its own MessageDialog is instantiated and shown as it is; any other
+    /// object is content for the standard message dialog.
     /// </summary>
     public static IDelayedFuture Message(GameObject dialog)
     {
-        if (dialog != null && dialog.GetComponentInChildren<MessageDialog>(true) == null)
+        if (dialog.GetComponentInChildren<MessageDialog>(true) == null)
         {
             return Message(dialog, null, null, K_OK_TEXT, null);
         }
@@ -147,22 +142,10 @@ public static class DialogService
         return Confirmation(content, title, titleColor, confirm, canConfirm, cancel, null, null);
     }
 
-    /// <summary>
-    /// Without the dialog prefab there are no buttons to label, so only the content and the title
-    /// are set.
-    /// </summary>
     public static TwoStageFutureWithPermission<bool> Confirmation(GameObject content, string title, EPopupTitleColor? titleColor, string confirm, bool canConfirm, string cancel, ITransformPositionProvider position, OverlapToleranceRandomClipFX confirmSound)
     {
-        GameObject prefab = Resources.Load<GameObject>(K_CONFIRMATION_DIALOG_PATH);
-        ConfirmationDialog dialog = Create<ConfirmationDialog>(prefab);
-        if (prefab != null)
-        {
-            dialog.SetInfo(content, title, titleColor, confirm, canConfirm, cancel, confirmSound);
-        }
-        else
-        {
-            dialog.SetContent(content, title, titleColor);
-        }
+        ConfirmationDialog dialog = Create<ConfirmationDialog>(Resources.Load<GameObject>(K_CONFIRMATION_DIALOG_PATH));
+        dialog.SetInfo(content, title, titleColor, confirm, canConfirm, cancel, confirmSound);
         Place(dialog, position);
         SetTopOrder(dialog.gameObject, dialog.FutureWithPermission);
         return dialog.FutureWithPermission;
@@ -203,19 +186,13 @@ public static class DialogService
 
     private static T Create<T>(GameObject prefab) where T : BaseDialog
     {
-        if (prefab == null)
-        {
-            return new GameObject(typeof(T).Name).AddComponent<T>();
-        }
-
         GameObject instance = UnityEngine.Object.Instantiate(prefab);
         return instance.GetComponentInChildren<T>(true);
     }
 
     private static GameObject TextContent(string text)
     {
-        GameObject prefab = Resources.Load<GameObject>(K_TEXT_CONTENT_PATH);
-        GameObject content = prefab != null ? UnityEngine.Object.Instantiate(prefab) : new GameObject("Text", typeof(tk2dTextMesh));
+        GameObject content = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(K_TEXT_CONTENT_PATH));
         content.GetComponentInChildren<tk2dTextMesh>(true).SetLocalizedText(text);
         return content;
     }
