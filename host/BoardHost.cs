@@ -7,7 +7,7 @@ using UnityEngine;
 /// <summary>
 /// Does with the run what the Main scene's CBoard does, leaving out its views: it creates the run,
 /// ticks the game stack each frame, counts the level's time and handles part end, level completion,
-/// level failure and retry. What happens is written to Output.
+/// level failure, the party's revival on a tutorial level, a piece's description and retry. What happens is written to Output.
 /// </summary>
 public class BoardHost : MonoBehaviour
 {
@@ -59,6 +59,8 @@ public class BoardHost : MonoBehaviour
         Output = Console.Out;
         TimeCounter.Sync();
         CBoard.s_scoreboardVikings.Clear();
+        NotificationSystemCanvas.Request();
+        QuestUpdater.Request();
         foreach (IVikingData data in PartyManager.Party.Pool)
         {
             CBoard.s_levelBeginXP[data] = data.XP;
@@ -72,6 +74,8 @@ public class BoardHost : MonoBehaviour
     private void RegisterListeners(CRun run)
     {
         run.OnPartyDestruction.Register(OnPartyDestruction);
+        run.OnPartyRessurection.Register(OnPartyRessurected);
+        run.OnDescriptionRequest.Register(piece => PieceDescriptionDialogInfo.OpenDescription(piece, true));
         run.Events.OnPartEnd.Register(OnPartEnd);
         run.Events.OnLevelCompleted.Register(OnLevelCompleted);
         run.Events.OnLevelFail.Register(OnLevelFail);
@@ -148,6 +152,21 @@ public class BoardHost : MonoBehaviour
         Output.WriteLine("the party is dead");
         Failed = true;
         EndGame();
+    }
+
+    private void OnPartyRessurected()
+    {
+        Output.WriteLine("the party is revived");
+        IsInGame = false;
+        Backpack.Instance.Load();
+        foreach (IVikingData data in PartyManager.Party.Pool)
+        {
+            data.RevertXP();
+        }
+        DialogService.Message("CantDieReviveMessage").OnCompletion = delegate
+        {
+            IsInGame = true;
+        };
     }
 
     private void EndGame()

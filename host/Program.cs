@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -11,6 +12,9 @@ public static class Program
 {
     public const float FRAME_SECONDS = 0.1f;
     private const string USAGE = "moves: drag X1 Y1 X2 Y2 | tap X Y | item N | wait N | retry (after a fail)";
+    private const string HELP_MESSAGE = "HelpMessage(Clone)";
+
+    private static readonly HashSet<tk2dTextMesh> s_helpShown = new HashSet<tk2dTextMesh>();
 
     public static int Main(string[] args)
     {
@@ -125,7 +129,7 @@ public static class Program
     private static void Settle(BoardHost host)
     {
         RunFrames(1);
-        for (int i = 0; i < 1000 && host.Busy; i++)
+        for (int i = 0; i < 1000 && (host.Busy || DialogService.HasDialog); i++)
         {
             AnswerDialogs(host.Output);
             RunFrames(1);
@@ -170,6 +174,13 @@ public static class Program
 
     private static void PrintBoard(BoardHost host, TextWriter output)
     {
+        foreach (tk2dTextMesh help in UnityEngine.Object.FindObjectsOfType(typeof(tk2dTextMesh)))
+        {
+            if (help.name == HELP_MESSAGE && s_helpShown.Add(help))
+            {
+                output.WriteLine("message: " + help.text);
+            }
+        }
         ILogicBoard board = host.Run.Board;
         TextWriter error = Console.Error;
         var log = new StringWriter();

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -108,6 +109,30 @@ public class LevelFlowTests : GameTest
         Assert.Contains("level completed: Act1Level1-1", output.Skip(death));
         Assert.True(host.Completed);
         Assert.False(host.Failed);
+    }
+
+    [Fact]
+    public void OnATutorialLevelTheDeadPartyIsRevivedWithTheXpItHadWhenThePartStarted()
+    {
+        LevelInstance level = Resources.Load<LevelInstance>("Data/Levels/Act1Level1-1");
+        typeof(LevelInstance).GetField("_tutorial", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(level, true);
+        IVikingData thork = Party.Pool[0];
+        int? xpAtPartStart = null;
+        string[] output;
+        BoardHost host = Play("Act1Level1-1", Lines(h =>
+        {
+            if (h.Run.Level.Stage == 1 && xpAtPartStart == null)
+            {
+                xpAtPartStart = thork.XP;
+            }
+        }, FailInput.Split('\n')), out output);
+
+        Assert.Contains("the party is revived", output);
+        Assert.Contains("message: Your vikings cannot fall here yet: the part starts again.", output);
+        Assert.DoesNotContain("the party is dead", output);
+        Assert.False(host.Failed);
+        Assert.Equal(1, host.Run.Level.Stage);
+        Assert.Equal(xpAtPartStart, thork.XP);
     }
 
     [Fact]
@@ -277,6 +302,7 @@ public class LevelFlowTests : GameTest
         Assert.Equal(5, output.Count(l => l == "destroyed LogicBeastSnailPiece at [8,2]"));
         Assert.Contains("destroyed LogicPutridPiece at [4,4]", output);
         Assert.Equal(5, output.Count(l => l.StartsWith("message: A giant snail.")));
+        Assert.Equal(5, output.Count(l => l == "message: The Beast is coming! Strike it before it strikes you."));
         Assert.True(xp.Count(d => d == 50) >= 5);
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<DialogBallonController>());
     }

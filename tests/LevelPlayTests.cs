@@ -211,6 +211,14 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
+    public void TappingAMonsterShowsItsDescription()
+    {
+        string output;
+        LevelHost.Play(LevelHost.FirstLevel, out output, "tap 7 0");
+        Assert.Contains("message: Steals a backpack item from a viking beside it.", output);
+    }
+
+    [Fact]
     public void MonstersStrikeAVikingBesideThemAndReactToItsHits()
     {
         LevelHost.PlutoInSlot(3);
