@@ -10,7 +10,7 @@ public enum EDirection {
 }
 
 public enum EHatSelection {
-    EQUIP, RECYCLE, SELECT, VIEW
+    EQUIP, RECYCLE, SELECT
 }
 
 public enum EHatType {

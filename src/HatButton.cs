@@ -119,14 +119,14 @@ public class HatButton : MonoBehaviour
     }
 
     /// <summary>
-    /// Without a dialog, or in any mode not listed, the hat's info is shown. In VIEW mode, a hat
+    /// Without a dialog, or in any mode not listed, the hat's info is shown. In EQUIP mode, a hat
     /// whose Onwner equals this viking's GUID shows info, and any other hat starts an equip.
     /// </summary>
     public void OpenAction()
     {
         if (_dialog != null)
         {
-            if (_dialog.Type == EHatSelection.VIEW)
+            if (_dialog.Type == EHatSelection.EQUIP)
             {
                 if (_hatData.Onwner == _data.GUID)
                 {
