@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +17,82 @@ public class PartyTests : GameTest
     {
         Party.AddVikingToPool(CStore.Shooter(name, VikingColors.RandomColors, trait));
         return Party.Pool.Last();
+    }
+
+    /// <summary>
+    /// The party screen's viking list as the ship scene holds it, under the main camera (whose
+    /// stand-in maps screen pixels to world units): the five party slots side by side in the
+    /// upper half of the screen, on the ship's rect, and the pool's page below them.
+    /// </summary>
+    internal static VikingList ShipScreen()
+    {
+        new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+        VikingList list = new GameObject("VikingList").AddComponent<VikingList>();
+        SetField(list, "m_ship", new GameObject("Ship").AddComponent<Animator>());
+        SetField(list, "m_collection", new GameObject("Collection").AddComponent<Animator>());
+        SetField(list, "m_leftButton", new GameObject("Left").AddComponent<Animator>());
+        SetField(list, "m_leftButtonCollider", new GameObject("Left").AddComponent<BoxCollider>());
+        SetField(list, "m_rightButton", new GameObject("Right").AddComponent<Animator>());
+        SetField(list, "m_rightButtonCollider", new GameObject("Right").AddComponent<BoxCollider>());
+        SetField(list, "m_collectionAnchor", Placed(new Vector2(960, 270)));
+        SetField(list, "m_partySlots", Enumerable.Range(0, 5).Select(slot => Placed(Slot(slot))).ToList());
+        SetField(list, "m_shipRect", new Rect(0, 0.5f, 1, 0.5f));
+        Frames(1);
+        return list;
+    }
+
+    /// <summary>Taps a viking that the list shows, as its tap handler does in the ship's or the pool's rect.</summary>
+    internal static UpgradeVikingDialog OpenUpgrade(VikingList list, IVikingData viking)
+    {
+        Assert.True((bool)Call(list, "TryOpenUpgrade", Shown(list, viking)));
+        Frames(1);
+        return (UpgradeVikingDialog)DialogService.m_dialogs.Last();
+    }
+
+    internal static void Confirm()
+    {
+        ((ConfirmationDialog)DialogService.m_dialogs.Last()).Confirm();
+        Frames(5);
+    }
+
+    private static Vector2 Slot(int slot)
+    {
+        return new Vector2(Screen.width / 2 + Screen.height * (slot - 2) / 5f, Screen.height * 3 / 4f);
+    }
+
+    private static GameObject Placed(Vector2 position)
+    {
+        var go = new GameObject("Anchor");
+        go.transform.position = position;
+        return go;
+    }
+
+    private static Vector2 Shown(VikingList list, IVikingData viking)
+    {
+        return ((Dictionary<IVikingData, MagnetInfo>)Field(list, "m_dict"))[viking].GO.transform.position;
+    }
+
+    private static void DragTo(VikingList list, IVikingData viking, Vector2 to)
+    {
+        var drag = new DragGesture(Shown(list, viking));
+        Assert.True((bool)Call(list, "OnDrag", drag));
+        drag.Complete(to);
+        Frames(1);
+    }
+
+    private static object Field(object target, string name)
+    {
+        return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+    }
+
+    private static void SetField(object target, string name, object value)
+    {
+        target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    private static object Call(object target, string name, params object[] args)
+    {
+        return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
     }
 
     [Fact]
@@ -71,20 +148,37 @@ public class PartyTests : GameTest
     {
         IVikingData thork = Party.Pool[0];
         IVikingData pluto = Party.Pool[1];
-        Assert.Equal(new[] { false, false, true, true, false }, Enumerable.Range(0, 5).Select(Party.IsOpenSlot));
+        VikingList list = ShipScreen();
         Assert.Same(thork, Party.GetVikingData(2));
 
-        Party.SetViking(3, 2);
+        DragTo(list, pluto, Slot(3));
         Assert.Same(pluto, Party.GetVikingData(3));
         Assert.Equal(2, Party.PartySize);
 
-        Party.SetViking(2, 2);
+        DragTo(list, pluto, Slot(0));
+        Assert.Same(pluto, Party.GetVikingData(3));
+        Assert.Equal(2, Party.PartySize);
+        List<GameObject> slots = (List<GameObject>)Field(list, "m_partySlots");
+        Assert.Equal(new[] { true, true, false, false, true }, slots.Select(slot => slot.GetComponentInChildren<LockAnimatorGuide>() != null));
+
+        DragTo(list, pluto, Slot(2));
         Assert.Same(pluto, Party.GetVikingData(2));
         Assert.False(Party.IsInUse(thork));
         Assert.Equal(1, Party.PartySize);
 
-        Party.RemoveViking(2);
+        DragTo(list, pluto, new Vector2(960, 100));
         Assert.True(Party.IsEmpty);
+    }
+
+    [Fact]
+    public void HatAttackBonusAddsToTheDamageOfTheVikingsHit()
+    {
+        LevelHost.PlutoInSlot(3);
+        HatManager.Set(Hat.CreateNew(EHatType.BUFFALO, 2), Party.Pool[1]);
+        BoardHost host = LevelHost.Play("drag 0 3 9 3", "drag 3 3 9 3");
+
+        Assert.Equal("+ + + + + + T V +", LevelHost.Rows(host)[3]);
+        Assert.Equal(Constants.K_VULCAN_LIFE - (1 + 2 - 1), LevelHost.Life(host, 7, 3));
     }
 
     [Fact]
@@ -154,19 +248,21 @@ public class PartyTests : GameTest
     public void SkillUpgradeSpendsACreditAndGoldAndRaisesTheStats()
     {
         IVikingData thork = Party.GetVikingData(2);
-        List<VikingUpgradeTier> tiers = thork.GetUpgradeTiers();
         new XpReward(17000).Give();
         Party.Economy.GiveGold(1000);
         int life = thork.CalculateMaxLife();
         int energy = thork.CalculateMaxEnergy();
         Assert.Equal(2, thork.CalculateUpgradeCredits());
+        SkillUpgradeButton[] buttons = OpenUpgrade(ShipScreen(), thork).GetComponentsInChildren<SkillUpgradeButton>();
 
-        Assert.True(thork.ApplyUpgrade(tiers[0].Attribute));
-        Assert.True(thork.ApplyUpgrade(tiers[1].Attribute));
+        buttons.Single(button => button.name == "Tier1Attribute").BuyUpgrade();
+        Confirm();
+        buttons.Single(button => button.name == "Tier2Attribute").BuyUpgrade();
+        Confirm();
 
         Assert.Equal(life + 1, thork.CalculateMaxLife());
         Assert.Equal(energy + 1, thork.CalculateMaxEnergy());
-        Assert.Equal(700ul, Party.Economy.Gold);
+        Assert.Equal(1000ul - 300, Party.Economy.Gold);
         Assert.Equal(0, thork.CalculateUpgradeCredits());
     }
 
