@@ -151,32 +151,48 @@ public class EconomyTests : GameTest
         IVikingData thork = Party.GetVikingData(2);
         int life = thork.CalculateMaxLife();
         Party.Economy.GiveFuel(20);
+        HatOMaticDialog.OpenNew();
+        Frames(1);
+        BaseDialog hatOMatic = DialogService.m_dialogs.Last();
 
-        Assert.True(Party.Economy.Make(new FuelTransaction(6)).Successful);
-        Hat crafted = Hat.Random(1);
-        HatManager.Add(crafted);
-        Assert.Equal(1, HatManager.Count);
-        Assert.Equal(0, HatManager.Recycle(Hat.CreateNew(EHatType.VOR, 2)));
-        Assert.Equal(1, HatManager.Recycle(crafted));
-        Assert.Equal(15ul, Party.Economy.Fuel);
+        Click(hatOMatic, "CreateButton");
+        PartyTests.Confirm();
+        Assert.Equal(20ul - 6, Party.Economy.Fuel);
+        Hat crafted = Assert.Single(HatManager.All);
+        Assert.Equal(1, crafted.Rank);
+
+        Click(hatOMatic, "RecycleButton");
+        Frames(1);
+        DialogService.m_dialogs.Last().GetComponentInChildren<HatButton>().OpenAction();
+        PartyTests.Confirm();
+        Assert.Equal(20ul - 6 + 1, Party.Economy.Fuel);
         Assert.Equal(0, HatManager.Count);
 
         Hat[] hats = { Hat.CreateNew(EHatType.BACOSMIC, 1), Hat.CreateNew(EHatType.BACOSMIC, 1), Hat.CreateNew(EHatType.BACOSMIC, 1) };
-        HatManager.Set(hats[1], thork);
-        Assert.Equal(life + 1, thork.CalculateMaxLife());
         foreach (Hat hat in hats)
         {
             HatManager.Add(hat);
         }
+        PartyTests.OpenUpgrade(PartyTests.ShipScreen(), thork).OpenHatSelection();
+        Frames(1);
+        DialogService.m_dialogs.Last().GetComponentsInChildren<HatButton>().Single(button => button.Data == hats[1]).OpenAction();
+        PartyTests.Confirm();
+        Assert.Same(hats[1], HatManager.GetHat(thork));
+        Assert.Equal(life + 1, thork.CalculateMaxLife());
 
         int price = HatManager.CombineFuelPrice(hats[0], hats[1], hats[2]);
         Assert.True(Party.Economy.Make(new FuelTransaction((uint)price)).Successful);
         Hat combined = HatManager.Combine(hats[0], hats[1], hats[2]);
-        Assert.Equal(9ul, Party.Economy.Fuel);
+        Assert.Equal(20ul - 6 + 1 - 6, Party.Economy.Fuel);
         Assert.Equal(EHatType.BACOSMIC, combined.Type);
         Assert.Equal(2, combined.Rank);
         Assert.Same(combined, HatManager.GetHat(thork));
         Assert.Equal(life + 2, thork.CalculateMaxLife());
         Assert.Equal(1, HatManager.Count);
+    }
+
+    private static void Click(BaseDialog dialog, string button)
+    {
+        dialog.GetComponentsInChildren<ButtonView>().Single(view => view.name == button).gameObject.SendMessage("OnClick");
     }
 }
