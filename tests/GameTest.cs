@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Reflection;
 using Fungus;
@@ -52,6 +53,7 @@ public abstract class GameTest
         WorldScreenData.Clear();
         DialogService.m_dialogs.Clear();
         QuestSystem.ReloadResources();
+        ((IList)typeof(QuestUpdater).GetField("_dialogs", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
     }
 
     /// <summary>Sets a static field of the game back to null, so the game loads it again when asked.</summary>

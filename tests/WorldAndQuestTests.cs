@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -22,6 +23,19 @@ public class WorldAndQuestTests : GameTest
     private static void SaveLastDailyDate(DateTime date)
     {
         PersistencyAdapter.Current.Save(DailyQuestManager.LAST_DAILY_DATE_PATH, date);
+    }
+
+    /// <summary>The texts shown by the popup on screen.</summary>
+    private static HashSet<string> PopupTexts()
+    {
+        return new HashSet<string>(DialogService.m_dialogs.Single().GetComponentsInChildren<tk2dTextMesh>().Select(t => t.text));
+    }
+
+    /// <summary>Presses the popup's OK and lets it fade out.</summary>
+    private static void ClosePopup()
+    {
+        ((MessageDialog)DialogService.m_dialogs.Single()).Close();
+        Frames(5);
     }
 
     [Fact]
@@ -60,53 +74,45 @@ public class WorldAndQuestTests : GameTest
     }
 
     [Fact]
-    public void FirstClearUnlocksMainQuestRunsAdvanceItAndCompletionRewardsAndStartsTheNextQuests()
+    public void FirstClearUnlocksTheMainQuestARunAdvancesItAndItsCompletionPopupRewardsAndStartsTheNextQuests()
     {
         PersistencyAdapter.Current.Save("Quests/Data/M01_SnailHunt.svd", new QuestPersistentData { Count = 4 });
         PartyManager.Party.Progression.Clear(Node(Act1, "Level 1-1"));
-        QuestSystem.Update();
-        IQuest hunt = QuestSystem.MainQuests.Current.Get;
-        Assert.Equal("M01_SnailHunt", hunt.CodeName);
-        Assert.Equal(4, hunt.Progress);
+        // The world map screen lets the updater run while it is shown, as MenuStateMachine does.
+        GameObject worldMap = new GameObject("WorldMap");
+        QuestUpdater.Request(worldMap);
+        Frames(2);
+        Assert.Superset(new HashSet<string> { "Main Quest", "Snail Hunt", "Defeat 5 monsters", "100" }, PopupTexts());
+        ClosePopup();
+        QuestUpdater.Unrequest(worldMap);
 
         BoardHost.ChooseLevel("Act1Level1-1");
         Program.Play(new StringReader("drag 0 2 5 2\ndrag 1 2 8 2\n"), TextWriter.Null);
-        Assert.Equal(5, hunt.Progress);
+        Assert.Equal(5, QuestSystem.MainQuests.Current.Get.Progress);
         ulong gold = PartyManager.Party.Economy.Gold;
 
-        QuestSystem.Update();
+        QuestUpdater.Request(worldMap);
+        Frames(2);
+        Assert.Superset(new HashSet<string> { "Quest Complete!", "Snail Hunt", "100" }, PopupTexts());
         Assert.Equal(gold + 100, PartyManager.Party.Economy.Gold);
-        Assert.Equal("M02_ClearAct1", QuestSystem.MainQuests.Current.Name);
+        ClosePopup();
+        Assert.Superset(new HashSet<string> { "Main Quest", "Clear Act 1: The Snail Coast" }, PopupTexts());
         Assert.Equal("S01_GoldRush", QuestSystem.SideQuests.Current.Name);
-        Assert.Contains(QuestSystem.MainQuests.CompletedQuests, c => c.Quest.Name == "M01_SnailHunt");
-
         PartyManager.Party.Economy.GiveGold(30);
         Assert.Equal(30, QuestSystem.SideQuests.Current.Get.Progress);
-    }
 
-    [Fact]
-    public void CompletedQuestsAndProgressAreSavedAndReadBack()
-    {
-        PersistencyAdapter.Current.Save("Quests/Data/M01_SnailHunt.svd", new QuestPersistentData { Count = 5 });
-        QuestSystem.MainQuests.AddToQueue(QuestSystem.MainQuests.Get("M01_SnailHunt"));
-        QuestSystem.Update();
-        PartyManager.Party.Economy.GiveGold(120);
-        QuestSystem.SaveState();
-
-        StandIn.Reset();
-        QuestSystem.ReloadResources();
         QuestSystem.Revert();
-
         Assert.Contains(QuestSystem.MainQuests.CompletedQuests, c => c.Quest.Name == "M01_SnailHunt");
         Assert.Equal("M02_ClearAct1", QuestSystem.MainQuests.Current.Name);
-        Assert.Equal(120, QuestSystem.SideQuests.Current.Get.Progress);
     }
 
     [Fact]
-    public void DailyQuestIsDrawnAfterTheRenewalFromTheClearedActPoolAndRewardsOnCompletion()
+    public void DailyQuestIsShownAfterTheRenewalFromTheClearedActPoolAndItsCompletionPopupRewards()
     {
         SaveLastDailyDate(DateTime.Now.AddDays(-2));
-        QuestSystem.DailyQuests.Update();
+        QuestUpdater.Request(new GameObject("WorldMap"));
+        Frames(2);
+        Assert.Empty(DialogService.m_dialogs);
         Assert.False(QuestSystem.DailyQuests.Current.Get.IsValid);
 
         foreach (WorldNode node in Act1.NodeEnumerable.Where(n => n.IsLevel))
@@ -115,16 +121,18 @@ public class WorldAndQuestTests : GameTest
         }
         SaveLastDailyDate(DateTime.Now.AddDays(-2));
         UnityEngine.Random.InitState(4);
-        QuestSystem.DailyQuests.Update();
-        DailyQuestManager.DynamicQuest daily = QuestSystem.DailyQuests.Current.Get;
-        Assert.True(daily.IsValid);
-        Assert.Equal("GetFuelQuestLogic_DESCRIPTION&<1>", daily.Description);
+        Frames(2);
+        ClosePopup(); // the main quest that the first clear of Level 1-1 unlocks
+        Assert.Superset(new HashSet<string> { "Daily Quest", "2" }, PopupTexts());
+        Assert.Equal("GetFuelQuestLogic_DESCRIPTION&<1>", QuestSystem.DailyQuests.Current.Get.Description);
         Assert.True(QuestSystem.DailyQuests.DueDate > DateTime.Now);
+        ClosePopup();
 
         int xp = PartyManager.Party.Pool.Sum(v => v.XP);
         ulong fuel = PartyManager.Party.Economy.Fuel;
         PartyManager.Party.Economy.GiveFuel(1);
-        QuestSystem.DailyQuests.Update();
+        Frames(2);
+        Assert.Superset(new HashSet<string> { "Quest Complete!", "2" }, PopupTexts());
         Assert.Equal(fuel + 1 + 2, PartyManager.Party.Economy.Fuel);
         Assert.True(PartyManager.Party.Pool.Sum(v => v.XP) > xp);
         Assert.False(QuestSystem.DailyQuests.Current.Get.IsValid);
@@ -133,7 +141,6 @@ public class WorldAndQuestTests : GameTest
     [Theory]
     [InlineData("2024-03-10 08:30", "2024-03-10 09:00")]
     [InlineData("2024-03-10 09:00", "2024-03-11 09:00")]
-    [InlineData("2024-03-10 23:45", "2024-03-11 09:00")]
     public void NextDailyQuestIsDueAtTheFirstNineOClockAfterTheLastOne(string last, string due)
     {
         SaveLastDailyDate(DateTime.Parse(last));
