@@ -41,7 +41,8 @@ public class PartyTests : GameTest
         Assert.Equal(ETrait.EAGER, Party.Pool[2].TraitType);
         Assert.Same(ItemFactory.Teleport, Backpack.Instance.GetItem(0));
 
-        new GameObject("Options").AddComponent<OptionsHandler>().ClearProgress();
+        new GameObject("Menu", typeof(OptionsLinkHandler)).SendMessage("GoToOptions");
+        DialogService.m_dialogs.Last().GetComponentInChildren<OptionsHandler>().ClearProgress();
         ((ConfirmationDialog)DialogService.m_dialogs.Last()).Confirm();
         Frames(5);
         Drop(typeof(PartyManager), "s_party");

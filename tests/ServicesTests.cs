@@ -51,14 +51,16 @@ public class ServicesTests : GameTest
         Frames(1);
         Assert.Equal("Main Quest", label.GetComponent<tk2dTextMesh>().text);
 
-        GameObject options = new GameObject("Options", typeof(OptionsHandler));
-        options.SendMessage("ChangeLanguage");
+        new GameObject("Menu", typeof(OptionsLinkHandler)).SendMessage("GoToOptions");
+        GameObject language = DialogService.m_dialogs.Last().GetComponentsInChildren<UIButtonMessage>()
+            .Single(b => b.functionName == "ChangeLanguage").gameObject;
+        language.SendMessage("OnClick");
         Assert.Equal("pt", PlayerPrefs.GetString("CULTURE"));
         Assert.Equal("Missão Principal", label.GetComponent<tk2dTextMesh>().text);
 
         Drop(typeof(RosettaStone), "_currentCulture");
         Assert.Equal("Missão Principal", "MAIN_QUEST".Interpret());
-        options.SendMessage("ChangeLanguage");
+        language.SendMessage("OnClick");
         Assert.Equal("en", RosettaStone.CurrentCulture);
         Assert.Equal("Main Quest", label.GetComponent<tk2dTextMesh>().text);
     }
