@@ -99,9 +99,15 @@ public class ServicesTests : GameTest
     [Fact]
     public void TipIsLearnedOnceAndKeptWithTheParty()
     {
+        Transform button = new GameObject("ShipButton").transform;
         GenericTip tip = new GenericTip("CLICK_TO_SHIP_SCREEN");
-        Assert.False(tip.IsLearned);
+        tip.TryShow(button);
+        Assert.Equal("CLICK_TO_SHIP_SCREEN", button.GetComponentInChildren<TextMeshLocalizerTextSetter>().TextCode);
         tip.NotifyLearn();
+        Frames(1);
+        tip.TryShow(button);
+        Assert.False(tip.IsShowing);
+        Assert.Null(button.GetComponentInChildren<GenericTipController>());
         PartyManager.ForceSaveToDisk();
 
         Drop(typeof(PartyManager), "s_party");
