@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Fungus;
 using Galaxy.Api;
 using GALLAVEL.Localization;
@@ -171,7 +172,14 @@ public class ServicesTests : GameTest
     [Fact]
     public void MainMenuQuitsOnlyWhenConfirmedAndWarnsOfABrokenSaveOnStart()
     {
-        MainMenuController menu = new GameObject("Menu").AddComponent<MainMenuController>();
+        GameObject scene = new GameObject("Menu");
+        scene.SetActive(false);
+        MenuStateMachine states = scene.AddComponent<MenuStateMachine>();
+        Set(states, "_menu", new GameObject("MainMenu", typeof(MainMenuController)));
+        Set(states, "_worldMap", new GameObject("WorldMap"));
+        scene.SetActive(true);
+        MainMenuController menu = GameObject.Find("MainMenu(Clone)").GetComponent<MainMenuController>();
+
         menu.Quit();
         ((ConfirmationDialog)DialogService.m_dialogs.Last()).Cancel();
         Frames(4);
@@ -185,7 +193,15 @@ public class ServicesTests : GameTest
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "partyData.svd"), "{ broken");
         Assert.False(PartyManager.CheckDataConsistency());
         menu.StartGame();
-        Assert.IsType<MessageDialog>(DialogService.m_dialogs.Single());
+        ((MessageDialog)DialogService.m_dialogs.Single()).Close();
+        Frames(4);
+        Assert.Null(GameObject.Find("MainMenu(Clone)"));
+        Assert.NotNull(GameObject.Find("WorldMap(Clone)"));
+    }
+
+    private static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }
 
     [Fact]
