@@ -207,17 +207,52 @@ public class ServicesTests : GameTest
     [Fact]
     public void ScoreboardXpBarGrowsFromTheXpAtLevelStartToTheXpWon()
     {
+        IVikingData thork = PartyManager.Party.GetVikingData(2);
+        thork.GainXP(4000, null, false);
         BoardHost.ChooseLevel("Act1Level1-1");
-        Program.Play(new StringReader("drag 0 2 5 2\ndrag 1 2 8 2\n"), TextWriter.Null);
-        IVikingData viking = PartyManager.Party.Pool.First(v => v.XP > 0);
+        Program.Play(new StringReader(LevelFlowTests.WinInput), TextWriter.Null);
 
+        // The Scoreboard scene: Thork's panel in his slot, and the XP bar and label it spawns.
         AnimatedScoreboardXpBar bar = new GameObject("XpBar").AddComponent<AnimatedScoreboardXpBar>();
-        bar.SetData(viking, null, null);
-        Assert.True(bar.GrowSpeed > 0);
-        Frames(30);
-        Assert.Equal(0, bar.GrowSpeed);
+        Set(bar, "_bar", bar.gameObject.AddComponent<tk2dClippedSprite>());
+        Set(bar, "_level", bar.gameObject.AddComponent<tk2dTextMesh>());
+        VikingScoreboardShower panel = new GameObject("VikingInfo2").AddComponent<VikingScoreboardShower>();
+        Set(panel, "m_barPosition", panel.transform);
+        Set(panel, "m_barGO", bar.gameObject);
+        Set(panel, "m_xpDeltaPosition", panel.transform);
+        Set(panel, "m_xpDeltaGO", new GameObject("XpDelta", typeof(AnimatedXpDeltaBar)));
+        XpGrowSFX sound = new XpGrowSFX();
+        Set(sound, "_sfx", new RandomClipFX());
+        GameObject scoreboard = new GameObject("Scoreboard");
+        scoreboard.SetActive(false);
+        ScoreboardController controller = scoreboard.AddComponent<ScoreboardController>();
+        Set(controller, "_xpGrowSfx", sound);
+        Set(controller, "m_vikingInfos", new[] { null, null, panel.gameObject, null, null });
+        scoreboard.SetActive(true);
 
-        LoadingScreenManager.LoadScene("Menu");
+        MessageDialog rewards = (MessageDialog)DialogService.m_dialogs.Single();
+        Frames(4);
+        RewardResultInfo[] slots = rewards.GetComponentsInChildren<RewardResultInfo>(true);
+        Assert.Equal(new[] { true, false, false }, slots.Select(r => r.gameObject.activeSelf));
+        Assert.Equal("HealthMinor", slots[0].GetComponentInChildren<TextMeshLocalizerTextSetter>().TextCode);
+        Assert.Null(panel.GetComponentInChildren<AnimatedScoreboardXpBar>());
+
+        rewards.Close();
+        Frames(2);
+        tk2dClippedSprite shownBar = panel.GetComponentInChildren<tk2dClippedSprite>();
+        tk2dTextMesh shownLevel = panel.GetComponentInChildren<tk2dTextMesh>();
+        Animator dancer = panel.GetComponentInChildren<Animator>();
+        Assert.Equal(4000f / 4800f, shownBar.ClipRect.width, 3);
+        Assert.Equal("1", shownLevel.text);
+        Assert.False(dancer.GetBool("Jump"));
+
+        Frames(10);
+        Assert.Equal((thork.XP - 4800) / (17000f - 4800f), shownBar.ClipRect.width, 3);
+        Assert.Equal("2", shownLevel.text);
+        Assert.True(dancer.GetBool("Jump"));
+
+        scoreboard.SendMessage("Continue");
+        Frames(20);
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
     }
 }
