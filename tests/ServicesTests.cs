@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Fungus;
 using Galaxy.Api;
 using GALLAVEL.Localization;
@@ -51,14 +52,16 @@ public class ServicesTests : GameTest
         Frames(1);
         Assert.Equal("Main Quest", label.GetComponent<tk2dTextMesh>().text);
 
-        GameObject options = new GameObject("Options", typeof(OptionsHandler));
-        options.SendMessage("ChangeLanguage");
+        new GameObject("Menu", typeof(OptionsLinkHandler)).SendMessage("GoToOptions");
+        GameObject language = DialogService.m_dialogs.Last().GetComponentsInChildren<UIButtonMessage>()
+            .Single(b => b.functionName == "ChangeLanguage").gameObject;
+        language.SendMessage("OnClick");
         Assert.Equal("pt", PlayerPrefs.GetString("CULTURE"));
         Assert.Equal("Missão Principal", label.GetComponent<tk2dTextMesh>().text);
 
         Drop(typeof(RosettaStone), "_currentCulture");
         Assert.Equal("Missão Principal", "MAIN_QUEST".Interpret());
-        options.SendMessage("ChangeLanguage");
+        language.SendMessage("OnClick");
         Assert.Equal("en", RosettaStone.CurrentCulture);
         Assert.Equal("Main Quest", label.GetComponent<tk2dTextMesh>().text);
     }
@@ -97,9 +100,15 @@ public class ServicesTests : GameTest
     [Fact]
     public void TipIsLearnedOnceAndKeptWithTheParty()
     {
+        Transform button = new GameObject("ShipButton").transform;
         GenericTip tip = new GenericTip("CLICK_TO_SHIP_SCREEN");
-        Assert.False(tip.IsLearned);
+        tip.TryShow(button);
+        Assert.Equal("CLICK_TO_SHIP_SCREEN", button.GetComponentInChildren<TextMeshLocalizerTextSetter>().TextCode);
         tip.NotifyLearn();
+        Frames(1);
+        tip.TryShow(button);
+        Assert.False(tip.IsShowing);
+        Assert.Null(button.GetComponentInChildren<GenericTipController>());
         PartyManager.ForceSaveToDisk();
 
         Drop(typeof(PartyManager), "s_party");
@@ -163,7 +172,14 @@ public class ServicesTests : GameTest
     [Fact]
     public void MainMenuQuitsOnlyWhenConfirmedAndWarnsOfABrokenSaveOnStart()
     {
-        MainMenuController menu = new GameObject("Menu").AddComponent<MainMenuController>();
+        GameObject scene = new GameObject("Menu");
+        scene.SetActive(false);
+        MenuStateMachine states = scene.AddComponent<MenuStateMachine>();
+        Set(states, "_menu", new GameObject("MainMenu", typeof(MainMenuController)));
+        Set(states, "_worldMap", new GameObject("WorldMap"));
+        scene.SetActive(true);
+        MainMenuController menu = GameObject.Find("MainMenu(Clone)").GetComponent<MainMenuController>();
+
         menu.Quit();
         ((ConfirmationDialog)DialogService.m_dialogs.Last()).Cancel();
         Frames(4);
@@ -177,23 +193,66 @@ public class ServicesTests : GameTest
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "partyData.svd"), "{ broken");
         Assert.False(PartyManager.CheckDataConsistency());
         menu.StartGame();
-        Assert.IsType<MessageDialog>(DialogService.m_dialogs.Single());
+        ((MessageDialog)DialogService.m_dialogs.Single()).Close();
+        Frames(4);
+        Assert.Null(GameObject.Find("MainMenu(Clone)"));
+        Assert.NotNull(GameObject.Find("WorldMap(Clone)"));
+    }
+
+    private static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }
 
     [Fact]
     public void ScoreboardXpBarGrowsFromTheXpAtLevelStartToTheXpWon()
     {
+        IVikingData thork = PartyManager.Party.GetVikingData(2);
+        thork.GainXP(4000, null, false);
         BoardHost.ChooseLevel("Act1Level1-1");
-        Program.Play(new StringReader("drag 0 2 5 2\ndrag 1 2 8 2\n"), TextWriter.Null);
-        IVikingData viking = PartyManager.Party.Pool.First(v => v.XP > 0);
+        Program.Play(new StringReader(LevelFlowTests.WinInput), TextWriter.Null);
 
+        // The Scoreboard scene: Thork's panel in his slot, and the XP bar and label it spawns.
         AnimatedScoreboardXpBar bar = new GameObject("XpBar").AddComponent<AnimatedScoreboardXpBar>();
-        bar.SetData(viking, null, null);
-        Assert.True(bar.GrowSpeed > 0);
-        Frames(30);
-        Assert.Equal(0, bar.GrowSpeed);
+        Set(bar, "_bar", bar.gameObject.AddComponent<tk2dClippedSprite>());
+        Set(bar, "_level", bar.gameObject.AddComponent<tk2dTextMesh>());
+        VikingScoreboardShower panel = new GameObject("VikingInfo2").AddComponent<VikingScoreboardShower>();
+        Set(panel, "m_barPosition", panel.transform);
+        Set(panel, "m_barGO", bar.gameObject);
+        Set(panel, "m_xpDeltaPosition", panel.transform);
+        Set(panel, "m_xpDeltaGO", new GameObject("XpDelta", typeof(AnimatedXpDeltaBar)));
+        XpGrowSFX sound = new XpGrowSFX();
+        Set(sound, "_sfx", new RandomClipFX());
+        GameObject scoreboard = new GameObject("Scoreboard");
+        scoreboard.SetActive(false);
+        ScoreboardController controller = scoreboard.AddComponent<ScoreboardController>();
+        Set(controller, "_xpGrowSfx", sound);
+        Set(controller, "m_vikingInfos", new[] { null, null, panel.gameObject, null, null });
+        scoreboard.SetActive(true);
 
-        LoadingScreenManager.LoadScene("Menu");
+        MessageDialog rewards = (MessageDialog)DialogService.m_dialogs.Single();
+        Frames(4);
+        RewardResultInfo[] slots = rewards.GetComponentsInChildren<RewardResultInfo>(true);
+        Assert.Equal(new[] { true, false, false }, slots.Select(r => r.gameObject.activeSelf));
+        Assert.Equal("HealthMinor", slots[0].GetComponentInChildren<TextMeshLocalizerTextSetter>().TextCode);
+        Assert.Null(panel.GetComponentInChildren<AnimatedScoreboardXpBar>());
+
+        rewards.Close();
+        Frames(2);
+        tk2dClippedSprite shownBar = panel.GetComponentInChildren<tk2dClippedSprite>();
+        tk2dTextMesh shownLevel = panel.GetComponentInChildren<tk2dTextMesh>();
+        Animator dancer = panel.GetComponentInChildren<Animator>();
+        Assert.Equal(4000f / 4800f, shownBar.ClipRect.width, 3);
+        Assert.Equal("1", shownLevel.text);
+        Assert.False(dancer.GetBool("Jump"));
+
+        Frames(10);
+        Assert.Equal((thork.XP - 4800) / (17000f - 4800f), shownBar.ClipRect.width, 3);
+        Assert.Equal("2", shownLevel.text);
+        Assert.True(dancer.GetBool("Jump"));
+
+        scoreboard.SendMessage("Continue");
+        Frames(20);
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
     }
 }
