@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -21,28 +22,102 @@ public class EconomyTests : GameTest
         get { return Resources.Load<ShopInstance>("Data/Shops/Act1Shop"); }
     }
 
+    private static void Confirm()
+    {
+        ((ConfirmationDialog)DialogService.m_dialogs.Last()).Confirm();
+    }
+
+    private static uint Price(LevelRequirement.EVikingClass vikingClass, ETrait trait)
+    {
+        return CStore.Evaluate(Party, new TavernInstance.TaverVikingData(vikingClass, trait).CreateData()).GoldPrice;
+    }
+
+    /// <summary>
+    /// Opens the tavern as WorldShower.OpenTavern does, with the popup that its _tavernPopUp holds.
+    /// </summary>
+    private static TavernPopUp OpenTavern(TavernInstance tavern)
+    {
+        TavernPopUp popup = Part<TavernPopUp>(Prefabs(), "TavernPopUp");
+        PopupTitleController title = Part<PopupTitleController>(popup.transform, "Title");
+        Set(title, "_background", Part<tk2dSlicedSprite>(title.transform, "Background"));
+        Set(title, "_additiveBackground", Part<tk2dSlicedSprite>(title.transform, "Additive"));
+        TavernVikingList list = new TavernVikingList();
+        Set(list, "_leftButton", Arrow(popup.transform));
+        Set(list, "_rightButton", Arrow(popup.transform));
+        Set(popup, "_title", title);
+        Set(popup, "_list", list);
+
+        DialogService.Message<TavernPopUp>(popup.gameObject, d => d.SetTavern(tavern));
+        return (TavernPopUp)DialogService.m_dialogs.Last();
+    }
+
+    /// <summary>
+    /// An inactive holder for the objects that the screens instantiate: they wake only as copies.
+    /// </summary>
+    private static Transform Prefabs()
+    {
+        GameObject prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        return prefabs.transform;
+    }
+
+    private static Animator Arrow(Transform parent)
+    {
+        Animator arrow = Part<Animator>(parent, "Arrow");
+        arrow.gameObject.AddComponent<BoxCollider>();
+        return arrow;
+    }
+
+    private static T Part<T>(Transform parent, string name) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        return go.AddComponent<T>();
+    }
+
+    /// <summary>Sets a serialized field as the scene sets it.</summary>
+    private static void Set(object target, string field, object value)
+    {
+        Type type = target.GetType();
+        while (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic) == null)
+        {
+            type = type.BaseType;
+        }
+        type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
     [Fact]
     public void HiringFromTheTavernPaysTheEvaluatedPriceGrowsThePoolAndSavesTheStock()
     {
         TavernInstance tavern = Tavern;
-        List<TavernInstance.TaverVikingData> stock = tavern.List();
-        Assert.Equal(3, stock.Count);
-        Assert.Equal(stock, tavern.List());
+        List<TavernInstance.TaverVikingData> offers = new List<TavernInstance.TaverVikingData>
+        {
+            new TavernInstance.TaverVikingData(LevelRequirement.EVikingClass.TANK, ETrait.VETERAN),
+            new TavernInstance.TaverVikingData(LevelRequirement.EVikingClass.SHOOTER, ETrait.EAGER)
+        };
+        TavernInstance.TavernStock stock = new TavernInstance.TavernStock();
+        stock.SetNewStock(offers);
+        PersistencyAdapter.Current.Save(TavernInstance.TAVERN_DATA_PATH + "/" + tavern.name + ".svd", stock);
         Party.Economy.GiveGold(2500);
 
-        TavernInstance.TaverVikingData offer = stock[0];
-        IVikingData data = offer.CreateData();
-        IEconomyTransaction price = CStore.Evaluate(Party, data);
-        Assert.True(Party.Economy.Make(price).Successful);
-        Party.AddVikingToPool(data);
-        Assert.True(tavern.RemoveViking(offer));
+        TavernPopUp popup = OpenTavern(tavern);
+        Frames(1);
+        popup.GetComponentInChildren<K10Button>().gameObject.SendMessage("OnClick");
+        Confirm();
 
-        Assert.True(price.GoldPrice >= 500);
-        Assert.Equal(2500ul - price.GoldPrice, Party.Economy.Gold);
+        Assert.Equal(1500ul, Party.Economy.Gold);
         Assert.Equal(3, Party.Pool.Count);
-        Assert.Equal(data.Name, Party.Pool[2].Name);
-        Assert.Equal(offer.Trait, Party.Pool[2].TraitType);
-        Assert.Equal(stock.Skip(1), tavern.List());
+        Assert.Equal(offers[0].Name, Party.Pool[2].Name);
+        Assert.Equal(ETrait.VETERAN, Party.Pool[2].TraitType);
+        Assert.Equal(offers.Skip(1), tavern.List());
+    }
+
+    [Fact]
+    public void TavernPriceIsFiveHundredForAnyClassPlusTheTraitsShare()
+    {
+        Assert.Equal(600u, Price(LevelRequirement.EVikingClass.SHOOTER, ETrait.EAGER));
+        Assert.Equal(1100u, Price(LevelRequirement.EVikingClass.SNEAKY, ETrait.VAMPIRE));
+        Assert.Equal(2500u, Price(LevelRequirement.EVikingClass.TANK, ETrait.LEGENDARY));
     }
 
     [Fact]
