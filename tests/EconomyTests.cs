@@ -52,6 +52,51 @@ public class EconomyTests : GameTest
     }
 
     /// <summary>
+    /// Opens the Act 1 shop as WorldShower.OpenShop does, with the popup that its _shopPopUp holds:
+    /// the item and upgrade lists, their tabs, the seller and the backpack row.
+    /// </summary>
+    private static ShopPopUp OpenShop()
+    {
+        Transform prefabs = Prefabs();
+        ShopPopUp popup = Part<ShopPopUp>(prefabs, "ShopPopUp");
+        ShopFigureController seller = Part<ShopFigureController>(popup.transform, "Seller");
+        Set(seller, "_character", Part<Animator>(seller.transform, "Character"));
+        Set(seller, "_dialogBallon", Part<Animator>(seller.transform, "Ballon"));
+        Set(seller, "_dialogTextMesh", Part<tk2dTextMesh>(seller.transform, "Line"));
+        OverlapToleranceRandomClipFX buySound = Part<OverlapToleranceRandomClipFX>(popup.transform, "BuySound");
+        PageableItemList items = Part<ShopItemList>(popup.transform, "Items");
+        PageableItemList upgrades = Part<ShopUpgradesList>(popup.transform, "Upgrades");
+        Set(items, "_itemPrefab", Slot<ItemShopSlot>(prefabs));
+        Set(upgrades, "_itemPrefab", Slot<UpgradeShopSlot>(prefabs));
+        foreach (PageableItemList list in new[] { items, upgrades })
+        {
+            Set(list, "_leftButton", Arrow(list.transform));
+            Set(list, "_rightButton", Arrow(list.transform));
+            Set(list, "_buySFX", buySound);
+        }
+        foreach (string field in new[] { "_itemsTab", "_upgradesTab" })
+        {
+            TabView tab = new TabView();
+            Set(tab, "_bkg", Part<tk2dSlicedSprite>(popup.transform, field));
+            Set(tab, "_label", Part<tk2dTextMesh>(popup.transform, field));
+            Set(popup, field, tab);
+        }
+        BackpackSlot cell = Part<BackpackSlot>(prefabs, "BackpackSlot");
+        Set(cell, "m_emptySlotBkg", Part<SpriteRenderer>(cell.transform, "Empty").gameObject);
+        Set(cell, "m_spriteIcon", Part<SpriteRenderer>(cell.transform, "Icon"));
+        Part<DragMagnet>(cell.transform, "Magnet");
+        ShopBackpackViewController backpack = Part<ShopBackpackViewController>(popup.transform, "Backpack");
+        Set(backpack, "m_itemSlotPrefab", cell.gameObject);
+        Set(backpack, "_seller", seller);
+        Set(popup, "_items", items);
+        Set(popup, "_upgrades", upgrades);
+        Set(popup, "_seller", seller);
+
+        DialogService.Message<ShopPopUp>(popup.gameObject, d => d.SetShop(Shop));
+        return (ShopPopUp)DialogService.m_dialogs.Last();
+    }
+
+    /// <summary>
     /// An inactive holder for the objects that the screens instantiate: they wake only as copies.
     /// </summary>
     private static Transform Prefabs()
@@ -59,6 +104,14 @@ public class EconomyTests : GameTest
         GameObject prefabs = new GameObject("Prefabs");
         prefabs.SetActive(false);
         return prefabs.transform;
+    }
+
+    private static GameObject Slot<T>(Transform prefabs) where T : ShopSlot
+    {
+        T slot = Part<T>(prefabs, typeof(T).Name);
+        Set(slot, "_sprite", Part<SpriteRenderer>(slot.transform, "Icon"));
+        Set(slot, "_priceLabel", Part<tk2dTextMesh>(slot.transform, "Price"));
+        return slot.gameObject;
     }
 
     private static Animator Arrow(Transform parent)
@@ -146,15 +199,17 @@ public class EconomyTests : GameTest
     {
         ItemShopDetails offer = Shop.Items.First(i => i.Item == ItemFactory.Teleport);
         Party.Economy.GiveGold(1000);
+        ShopPopUp popup = OpenShop();
+        Frames(1);
 
-        Assert.True(Party.Economy.Make(new GoldTransaction(offer.Price)).Successful);
-        Backpack.Instance.GiveItem(offer.Item);
-        Backpack.Instance.Save();
+        popup.GetComponentsInChildren<ItemShopSlot>().First(s => s.Info.Item == offer.Item).TryBuy();
+        Confirm();
         Assert.Equal(1000ul - offer.Price, Party.Economy.Gold);
-
         Backpack.ResetDefaultStub();
         Assert.Same(offer.Item, Backpack.Instance.GetItem(0));
-        Backpack.Instance.SellItem(0);
+
+        popup.GetComponentInChildren<BackpackSlot>().gameObject.SendMessage("OpenDetails");
+        Confirm();
         Assert.Equal(1000ul - offer.Price + offer.Item.SellPrice, Party.Economy.Gold);
         Assert.True(Backpack.Instance.IsEmpty);
     }
