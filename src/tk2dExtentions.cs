@@ -14,6 +14,6 @@ public static class tk2dExtentions
         {
             localizer = textMesh.gameObject.AddComponent<TextMeshLocalizerTextSetter>();
         }
-        localizer.TextCode = textCode;
+        localizer.TextCode = textCode ?? string.Empty;
     }
 }

@@ -236,15 +236,19 @@ public class EconomyTests : GameTest
         Assert.Equal(3, Backpack.Instance.OpenSlots);
         Assert.Equal(2500ul, Party.Economy.MaxGold);
 
+        ShopPopUp popup = OpenShop();
+        popup.UpgradesTab();
+        Frames(1);
         foreach (UpgradeShopDetails offer in Shop.Upgrades)
         {
             Party.Economy.GiveGold(offer.Price);
-            Assert.False(Party.Ship.Contains(offer.Upgrade));
-            Assert.True(Party.Economy.Make(new GoldTransaction(offer.Price)).Successful);
-            Party.Ship.Acquire(offer.Upgrade);
+            popup.GetComponentInChildren<UpgradeShopSlot>().TryBuy();
+            Confirm();
             Assert.Equal(0ul, Party.Economy.Gold);
         }
+        Frames(1);
 
+        Assert.Null(popup.GetComponentInChildren<UpgradeShopSlot>());
         Assert.True(Party.IsOpenSlot(1));
         Assert.Equal(4, Backpack.Instance.OpenSlots);
         Assert.Equal(5000ul, Party.Economy.MaxGold);
