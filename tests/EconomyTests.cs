@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -21,28 +22,155 @@ public class EconomyTests : GameTest
         get { return Resources.Load<ShopInstance>("Data/Shops/Act1Shop"); }
     }
 
+    private static void Confirm()
+    {
+        ((ConfirmationDialog)DialogService.m_dialogs.Last()).Confirm();
+    }
+
+    private static uint Price(LevelRequirement.EVikingClass vikingClass, ETrait trait)
+    {
+        return CStore.Evaluate(Party, new TavernInstance.TaverVikingData(vikingClass, trait).CreateData()).GoldPrice;
+    }
+
+    /// <summary>
+    /// Opens the tavern as WorldShower.OpenTavern does, with the popup that its _tavernPopUp holds.
+    /// </summary>
+    private static TavernPopUp OpenTavern(TavernInstance tavern)
+    {
+        TavernPopUp popup = Part<TavernPopUp>(Prefabs(), "TavernPopUp");
+        PopupTitleController title = Part<PopupTitleController>(popup.transform, "Title");
+        Set(title, "_background", Part<tk2dSlicedSprite>(title.transform, "Background"));
+        Set(title, "_additiveBackground", Part<tk2dSlicedSprite>(title.transform, "Additive"));
+        TavernVikingList list = new TavernVikingList();
+        Set(list, "_leftButton", Arrow(popup.transform));
+        Set(list, "_rightButton", Arrow(popup.transform));
+        Set(popup, "_title", title);
+        Set(popup, "_list", list);
+
+        DialogService.Message<TavernPopUp>(popup.gameObject, d => d.SetTavern(tavern));
+        return (TavernPopUp)DialogService.m_dialogs.Last();
+    }
+
+    /// <summary>
+    /// Opens the Act 1 shop as WorldShower.OpenShop does, with the popup that its _shopPopUp holds:
+    /// the item and upgrade lists, their tabs, the seller and the backpack row.
+    /// </summary>
+    private static ShopPopUp OpenShop()
+    {
+        Transform prefabs = Prefabs();
+        ShopPopUp popup = Part<ShopPopUp>(prefabs, "ShopPopUp");
+        ShopFigureController seller = Part<ShopFigureController>(popup.transform, "Seller");
+        Set(seller, "_character", Part<Animator>(seller.transform, "Character"));
+        Set(seller, "_dialogBallon", Part<Animator>(seller.transform, "Ballon"));
+        Set(seller, "_dialogTextMesh", Part<tk2dTextMesh>(seller.transform, "Line"));
+        OverlapToleranceRandomClipFX buySound = Part<OverlapToleranceRandomClipFX>(popup.transform, "BuySound");
+        PageableItemList items = Part<ShopItemList>(popup.transform, "Items");
+        PageableItemList upgrades = Part<ShopUpgradesList>(popup.transform, "Upgrades");
+        Set(items, "_itemPrefab", Slot<ItemShopSlot>(prefabs));
+        Set(upgrades, "_itemPrefab", Slot<UpgradeShopSlot>(prefabs));
+        foreach (PageableItemList list in new[] { items, upgrades })
+        {
+            Set(list, "_leftButton", Arrow(list.transform));
+            Set(list, "_rightButton", Arrow(list.transform));
+            Set(list, "_buySFX", buySound);
+        }
+        foreach (string field in new[] { "_itemsTab", "_upgradesTab" })
+        {
+            TabView tab = new TabView();
+            Set(tab, "_bkg", Part<tk2dSlicedSprite>(popup.transform, field));
+            Set(tab, "_label", Part<tk2dTextMesh>(popup.transform, field));
+            Set(popup, field, tab);
+        }
+        BackpackSlot cell = Part<BackpackSlot>(prefabs, "BackpackSlot");
+        Set(cell, "m_emptySlotBkg", Part<SpriteRenderer>(cell.transform, "Empty").gameObject);
+        Set(cell, "m_spriteIcon", Part<SpriteRenderer>(cell.transform, "Icon"));
+        Part<DragMagnet>(cell.transform, "Magnet");
+        ShopBackpackViewController backpack = Part<ShopBackpackViewController>(popup.transform, "Backpack");
+        Set(backpack, "m_itemSlotPrefab", cell.gameObject);
+        Set(backpack, "_seller", seller);
+        Set(popup, "_items", items);
+        Set(popup, "_upgrades", upgrades);
+        Set(popup, "_seller", seller);
+
+        DialogService.Message<ShopPopUp>(popup.gameObject, d => d.SetShop(Shop));
+        return (ShopPopUp)DialogService.m_dialogs.Last();
+    }
+
+    /// <summary>
+    /// An inactive holder for the objects that the screens instantiate: they wake only as copies.
+    /// </summary>
+    private static Transform Prefabs()
+    {
+        GameObject prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        return prefabs.transform;
+    }
+
+    private static GameObject Slot<T>(Transform prefabs) where T : ShopSlot
+    {
+        T slot = Part<T>(prefabs, typeof(T).Name);
+        Set(slot, "_sprite", Part<SpriteRenderer>(slot.transform, "Icon"));
+        Set(slot, "_priceLabel", Part<tk2dTextMesh>(slot.transform, "Price"));
+        return slot.gameObject;
+    }
+
+    private static Animator Arrow(Transform parent)
+    {
+        Animator arrow = Part<Animator>(parent, "Arrow");
+        arrow.gameObject.AddComponent<BoxCollider>();
+        return arrow;
+    }
+
+    private static T Part<T>(Transform parent, string name) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        return go.AddComponent<T>();
+    }
+
+    /// <summary>Sets a serialized field as the scene sets it.</summary>
+    private static void Set(object target, string field, object value)
+    {
+        Type type = target.GetType();
+        while (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic) == null)
+        {
+            type = type.BaseType;
+        }
+        type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
     [Fact]
     public void HiringFromTheTavernPaysTheEvaluatedPriceGrowsThePoolAndSavesTheStock()
     {
         TavernInstance tavern = Tavern;
-        List<TavernInstance.TaverVikingData> stock = tavern.List();
-        Assert.Equal(3, stock.Count);
-        Assert.Equal(stock, tavern.List());
+        List<TavernInstance.TaverVikingData> offers = new List<TavernInstance.TaverVikingData>
+        {
+            new TavernInstance.TaverVikingData(LevelRequirement.EVikingClass.TANK, ETrait.VETERAN),
+            new TavernInstance.TaverVikingData(LevelRequirement.EVikingClass.SHOOTER, ETrait.EAGER)
+        };
+        TavernInstance.TavernStock stock = new TavernInstance.TavernStock();
+        stock.SetNewStock(offers);
+        PersistencyAdapter.Current.Save(TavernInstance.TAVERN_DATA_PATH + "/" + tavern.name + ".svd", stock);
         Party.Economy.GiveGold(2500);
 
-        TavernInstance.TaverVikingData offer = stock[0];
-        IVikingData data = offer.CreateData();
-        IEconomyTransaction price = CStore.Evaluate(Party, data);
-        Assert.True(Party.Economy.Make(price).Successful);
-        Party.AddVikingToPool(data);
-        Assert.True(tavern.RemoveViking(offer));
+        TavernPopUp popup = OpenTavern(tavern);
+        Frames(1);
+        popup.GetComponentInChildren<K10Button>().gameObject.SendMessage("OnClick");
+        Confirm();
 
-        Assert.True(price.GoldPrice >= 500);
-        Assert.Equal(2500ul - price.GoldPrice, Party.Economy.Gold);
+        Assert.Equal(1500ul, Party.Economy.Gold);
         Assert.Equal(3, Party.Pool.Count);
-        Assert.Equal(data.Name, Party.Pool[2].Name);
-        Assert.Equal(offer.Trait, Party.Pool[2].TraitType);
-        Assert.Equal(stock.Skip(1), tavern.List());
+        Assert.Equal(offers[0].Name, Party.Pool[2].Name);
+        Assert.Equal(ETrait.VETERAN, Party.Pool[2].TraitType);
+        Assert.Equal(offers.Skip(1), tavern.List());
+    }
+
+    [Fact]
+    public void TavernPriceIsFiveHundredForAnyClassPlusTheTraitsShare()
+    {
+        Assert.Equal(600u, Price(LevelRequirement.EVikingClass.SHOOTER, ETrait.EAGER));
+        Assert.Equal(1100u, Price(LevelRequirement.EVikingClass.SNEAKY, ETrait.VAMPIRE));
+        Assert.Equal(2500u, Price(LevelRequirement.EVikingClass.TANK, ETrait.LEGENDARY));
     }
 
     [Fact]
@@ -71,15 +199,17 @@ public class EconomyTests : GameTest
     {
         ItemShopDetails offer = Shop.Items.First(i => i.Item == ItemFactory.Teleport);
         Party.Economy.GiveGold(1000);
+        ShopPopUp popup = OpenShop();
+        Frames(1);
 
-        Assert.True(Party.Economy.Make(new GoldTransaction(offer.Price)).Successful);
-        Backpack.Instance.GiveItem(offer.Item);
-        Backpack.Instance.Save();
+        popup.GetComponentsInChildren<ItemShopSlot>().First(s => s.Info.Item == offer.Item).TryBuy();
+        Confirm();
         Assert.Equal(1000ul - offer.Price, Party.Economy.Gold);
-
         Backpack.ResetDefaultStub();
         Assert.Same(offer.Item, Backpack.Instance.GetItem(0));
-        Backpack.Instance.SellItem(0);
+
+        popup.GetComponentInChildren<BackpackSlot>().gameObject.SendMessage("OpenDetails");
+        Confirm();
         Assert.Equal(1000ul - offer.Price + offer.Item.SellPrice, Party.Economy.Gold);
         Assert.True(Backpack.Instance.IsEmpty);
     }
@@ -106,15 +236,19 @@ public class EconomyTests : GameTest
         Assert.Equal(3, Backpack.Instance.OpenSlots);
         Assert.Equal(2500ul, Party.Economy.MaxGold);
 
+        ShopPopUp popup = OpenShop();
+        popup.UpgradesTab();
+        Frames(1);
         foreach (UpgradeShopDetails offer in Shop.Upgrades)
         {
             Party.Economy.GiveGold(offer.Price);
-            Assert.False(Party.Ship.Contains(offer.Upgrade));
-            Assert.True(Party.Economy.Make(new GoldTransaction(offer.Price)).Successful);
-            Party.Ship.Acquire(offer.Upgrade);
+            popup.GetComponentInChildren<UpgradeShopSlot>().TryBuy();
+            Confirm();
             Assert.Equal(0ul, Party.Economy.Gold);
         }
+        Frames(1);
 
+        Assert.Null(popup.GetComponentInChildren<UpgradeShopSlot>());
         Assert.True(Party.IsOpenSlot(1));
         Assert.Equal(4, Backpack.Instance.OpenSlots);
         Assert.Equal(5000ul, Party.Economy.MaxGold);
