@@ -24,8 +24,6 @@ public class AudioSourceConfiguration
     [Range(0, 3)]
     private float _maxPitch = 1f;
 
-    public float Volume => _volume;
-
     public float MinPitch => _minPitch;
 
     public bool IsValid => _volume > 0f && _minPitch > 0f && _minPitch <= _maxPitch;

@@ -9,10 +9,6 @@ using UnityEngine;
 [Serializable]
 public class CircularFloatAnimator : FloatAnimator
 {
-    private CircularFloatAnimator()
-    {
-    }
-
     public CircularFloatAnimator(float min, float max, float acceleration, float deacceleration, float maximumSpeed)
         : base(min, max, acceleration, deacceleration, maximumSpeed)
     {

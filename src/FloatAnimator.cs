@@ -61,7 +61,6 @@ public class FloatAnimator : IUpdatableOnDemand
 
     public IUpdaterOnDemand Updater
     {
-        get { return _updater; }
         set
         {
             _updater = value;

@@ -1,17 +1,7 @@
-/*
- * Plays music tracks, their intro once and then their loop, on two sources of a single object kept
- * across scene loads. A track that caches its execution is remembered when played, and asking for
- * the same music again while it is remembered leaves it playing instead of restarting it.
- * ClearExecutionCache forgets it, so the next request starts the music over.
- */
-using UnityEngine;
-
-public class K10MusicController : MonoBehaviour
+// The music controller as MainMenuController calls it: no track is cached here, so there is nothing to clear.
+public class K10MusicController
 {
-    private static IMusicData _executed;
-
     public static void ClearExecutionCache()
     {
-        _executed = null;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the GOG Galaxy SDK's GlobalAuthListener: an IAuthListener that registers itself when built and unregisters on Dispose.
+// Stand-in for the GOG Galaxy SDK's GlobalAuthListener: an IAuthListener that registers itself when built.
 namespace Galaxy.Api
 {
     public abstract class GlobalAuthListener : IAuthListener
@@ -6,12 +6,6 @@ namespace Galaxy.Api
         protected GlobalAuthListener()
         {
             GalaxyInstance.ListenerRegistrar().Register(ListenerType.AUTH, this);
-        }
-
-        public override void Dispose()
-        {
-            GalaxyInstance.ListenerRegistrar().Unregister(ListenerType.AUTH, this);
-            base.Dispose();
         }
     }
 }

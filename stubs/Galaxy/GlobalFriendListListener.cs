@@ -1,4 +1,4 @@
-// Stand-in for the GOG Galaxy SDK's GlobalFriendListListener: an IFriendListListener that registers itself when built and unregisters on Dispose.
+// Stand-in for the GOG Galaxy SDK's GlobalFriendListListener: an IFriendListListener that registers itself when built.
 namespace Galaxy.Api
 {
     public abstract class GlobalFriendListListener : IFriendListListener
@@ -6,12 +6,6 @@ namespace Galaxy.Api
         protected GlobalFriendListListener()
         {
             GalaxyInstance.ListenerRegistrar().Register(ListenerType.FRIEND_LIST_RETRIEVE, this);
-        }
-
-        public override void Dispose()
-        {
-            GalaxyInstance.ListenerRegistrar().Unregister(ListenerType.FRIEND_LIST_RETRIEVE, this);
-            base.Dispose();
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the GOG Galaxy SDK's GlobalLeaderboardEntriesRetrieveListener: an ILeaderboardEntriesRetrieveListener that registers itself when built and unregisters on Dispose.
+// Stand-in for the GOG Galaxy SDK's GlobalLeaderboardEntriesRetrieveListener: an ILeaderboardEntriesRetrieveListener that registers itself when built.
 namespace Galaxy.Api
 {
     public abstract class GlobalLeaderboardEntriesRetrieveListener : ILeaderboardEntriesRetrieveListener
@@ -6,12 +6,6 @@ namespace Galaxy.Api
         protected GlobalLeaderboardEntriesRetrieveListener()
         {
             GalaxyInstance.ListenerRegistrar().Register(ListenerType.LEADERBOARD_ENTRIES_RETRIEVE, this);
-        }
-
-        public override void Dispose()
-        {
-            GalaxyInstance.ListenerRegistrar().Unregister(ListenerType.LEADERBOARD_ENTRIES_RETRIEVE, this);
-            base.Dispose();
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the GOG Galaxy SDK's GlobalLeaderboardRetrieveListener: an ILeaderboardRetrieveListener that registers itself when built and unregisters on Dispose.
+// Stand-in for the GOG Galaxy SDK's GlobalLeaderboardRetrieveListener: an ILeaderboardRetrieveListener that registers itself when built.
 namespace Galaxy.Api
 {
     public abstract class GlobalLeaderboardRetrieveListener : ILeaderboardRetrieveListener
@@ -6,12 +6,6 @@ namespace Galaxy.Api
         protected GlobalLeaderboardRetrieveListener()
         {
             GalaxyInstance.ListenerRegistrar().Register(ListenerType.LEADERBOARD_RETRIEVE, this);
-        }
-
-        public override void Dispose()
-        {
-            GalaxyInstance.ListenerRegistrar().Unregister(ListenerType.LEADERBOARD_RETRIEVE, this);
-            base.Dispose();
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the GOG Galaxy SDK's GlobalLeaderboardScoreUpdateListener: an ILeaderboardScoreUpdateListener that registers itself when built and unregisters on Dispose.
+// Stand-in for the GOG Galaxy SDK's GlobalLeaderboardScoreUpdateListener: an ILeaderboardScoreUpdateListener that registers itself when built.
 namespace Galaxy.Api
 {
     public abstract class GlobalLeaderboardScoreUpdateListener : ILeaderboardScoreUpdateListener
@@ -6,12 +6,6 @@ namespace Galaxy.Api
         protected GlobalLeaderboardScoreUpdateListener()
         {
             GalaxyInstance.ListenerRegistrar().Register(ListenerType.LEADERBOARD_SCORE_UPDATE, this);
-        }
-
-        public override void Dispose()
-        {
-            GalaxyInstance.ListenerRegistrar().Unregister(ListenerType.LEADERBOARD_SCORE_UPDATE, this);
-            base.Dispose();
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the GOG Galaxy SDK's GlobalLeaderboardsRetrieveListener: an ILeaderboardsRetrieveListener that registers itself when built and unregisters on Dispose.
+// Stand-in for the GOG Galaxy SDK's GlobalLeaderboardsRetrieveListener: an ILeaderboardsRetrieveListener that registers itself when built.
 namespace Galaxy.Api
 {
     public abstract class GlobalLeaderboardsRetrieveListener : ILeaderboardsRetrieveListener
@@ -6,12 +6,6 @@ namespace Galaxy.Api
         protected GlobalLeaderboardsRetrieveListener()
         {
             GalaxyInstance.ListenerRegistrar().Register(ListenerType.LEADERBOARDS_RETRIEVE, this);
-        }
-
-        public override void Dispose()
-        {
-            GalaxyInstance.ListenerRegistrar().Unregister(ListenerType.LEADERBOARDS_RETRIEVE, this);
-            base.Dispose();
         }
     }
 }

@@ -64,8 +64,6 @@ namespace Galaxy.Api
 
         public void StoreStatsAndAchievements()
         {
-            GalaxyInstance.Post<IStatsAndAchievementsStoreListener>(ListenerType.STATS_AND_ACHIEVEMENTS_STORE,
-                listener => listener.OnUserStatsAndAchievementsStoreSuccess());
         }
 
         public void RequestLeaderboards()

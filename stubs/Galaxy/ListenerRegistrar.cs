@@ -36,15 +36,6 @@ namespace Galaxy.Api
             Register((ListenerType)listenerType, listener);
         }
 
-        public void Unregister(ListenerType listenerType, IGalaxyListener listener)
-        {
-            List<IGalaxyListener> list;
-            if (m_listeners.TryGetValue(listenerType, out list))
-            {
-                list.Remove(listener);
-            }
-        }
-
         internal List<T> Listeners<T>(ListenerType listenerType) where T : class
         {
             List<T> result = new List<T>();

@@ -55,18 +55,6 @@ public class EventDelegate
         }
     }
 
-    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
-    {
-        if (list == null)
-        {
-            return null;
-        }
-        EventDelegate del = new EventDelegate(callback);
-        list.Clear();
-        list.Add(del);
-        return del;
-    }
-
     public static EventDelegate Add(List<EventDelegate> list, Callback callback)
     {
         if (list == null)

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIButton: a clickable widget whose isEnabled follows its collider.
+// Stand-in for NGUI's UIButton: the component type alone, with no members.
 using UnityEngine;
 
 public class UIButton : MonoBehaviour

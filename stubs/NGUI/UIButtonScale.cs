@@ -1,10 +1,9 @@
-// Stand-in for NGUI's UIButtonScale: scales its target up while hovered or pressed, through TweenScale.
+// Stand-in for NGUI's UIButtonScale: scales its target up while pressed, through TweenScale.
 using UnityEngine;
 
 public class UIButtonScale : MonoBehaviour
 {
     public Transform tweenTarget;
-    public Vector3 hover = new Vector3(1.1f, 1.1f, 1.1f);
     public Vector3 pressed = new Vector3(1.05f, 1.05f, 1.05f);
     public float duration = 0.2f;
 
@@ -30,15 +29,6 @@ public class UIButtonScale : MonoBehaviour
         {
             Start();
             TweenScale.Begin(tweenTarget.gameObject, duration, isPressed ? Vector3.Scale(m_scale, pressed) : m_scale);
-        }
-    }
-
-    void OnHover(bool isOver)
-    {
-        if (enabled)
-        {
-            Start();
-            TweenScale.Begin(tweenTarget.gameObject, duration, isOver ? Vector3.Scale(m_scale, hover) : m_scale);
         }
     }
 }

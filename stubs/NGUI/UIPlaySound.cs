@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIPlaySound: keeps its clip, trigger, volume and pitch; it plays nothing.
+// Stand-in for NGUI's UIPlaySound: only its Trigger enum; it plays nothing.
 using UnityEngine;
 
 public class UIPlaySound : MonoBehaviour
@@ -11,6 +11,4 @@ public class UIPlaySound : MonoBehaviour
         OnPress,
         OnRelease,
     }
-    public float volume = 1f;
-    public float pitch = 1f;
 }

@@ -20,19 +20,12 @@ namespace UnityEngine
         private List<Parameter<int>> m_Integers = new List<Parameter<int>>();
         private List<Parameter<float>> m_Floats = new List<Parameter<float>>();
         private RuntimeAnimatorController m_Controller;
-        private float m_Speed = 1f;
         private string m_StateName = "";
 
         public RuntimeAnimatorController runtimeAnimatorController
         {
             get { return m_Controller; }
             set { m_Controller = value; }
-        }
-
-        public float speed
-        {
-            get { return m_Speed; }
-            set { m_Speed = value; }
         }
 
         public void SetTrigger(string name)
@@ -92,7 +85,7 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo(StringToHash(k_BaseLayer + "." + m_StateName), StringToHash(m_StateName), 1f);
+            return new AnimatorStateInfo(StringToHash(k_BaseLayer + "." + m_StateName), StringToHash(m_StateName));
         }
 
         public static int StringToHash(string name)

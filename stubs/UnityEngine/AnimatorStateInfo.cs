@@ -1,17 +1,15 @@
-// Stand-in for Unity's AnimatorStateInfo: the name hashes and progress of an Animator's current state.
+// Stand-in for Unity's AnimatorStateInfo: the name hashes of an Animator's current state.
 namespace UnityEngine
 {
     public struct AnimatorStateInfo
     {
         private readonly int m_FullPath;
         private readonly int m_Name;
-        private readonly float m_NormalizedTime;
 
-        internal AnimatorStateInfo(int fullPathHash, int shortNameHash, float normalizedTime)
+        internal AnimatorStateInfo(int fullPathHash, int shortNameHash)
         {
             m_FullPath = fullPathHash;
             m_Name = shortNameHash;
-            m_NormalizedTime = normalizedTime;
         }
 
         public int fullPathHash

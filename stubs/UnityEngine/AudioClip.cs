@@ -1,4 +1,4 @@
-// Stand-in for Unity's AudioClip: a named placeholder with a length in seconds and no samples.
+// Stand-in for Unity's AudioClip: a named placeholder, 0 seconds long, with no samples.
 namespace UnityEngine
 {
     public sealed class AudioClip : Object
@@ -7,6 +7,9 @@ namespace UnityEngine
         {
         }
 
-        public float length { get; internal set; }
+        public float length
+        {
+            get { return 0f; }
+        }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's AudioSource: keeps its settings and a playback clock on Time.time; outputs no sound.
+// Stand-in for Unity's AudioSource: keeps its settings; playing and stopping output no sound.
 using UnityEngine.Audio;
 
 namespace UnityEngine
@@ -10,9 +10,6 @@ namespace UnityEngine
         private float m_Pitch = 1f;
         private bool m_Loop;
         private AudioMixerGroup m_OutputAudioMixerGroup;
-        private bool m_Playing;
-        private float m_StartTime;
-        private float m_OneShotEnd = float.NegativeInfinity;
 
         public AudioClip clip
         {
@@ -46,27 +43,18 @@ namespace UnityEngine
 
         public void Play()
         {
-            PlayDelayed(0f);
         }
 
         public void PlayDelayed(float delay)
         {
-            m_Playing = true;
-            m_StartTime = Time.time + delay;
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
-            if (clip != null)
-            {
-                m_OneShotEnd = Mathf.Max(m_OneShotEnd, Time.time + clip.length);
-            }
         }
 
         public void Stop()
         {
-            m_Playing = false;
-            m_OneShotEnd = float.NegativeInfinity;
         }
     }
 }

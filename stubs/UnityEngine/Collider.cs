@@ -1,4 +1,4 @@
-// Stand-in for Unity's Collider: an enabled flag, a trigger flag and world-space axis-aligned bounds for Physics' ray tests.
+// Stand-in for Unity's Collider: an enabled flag and world-space axis-aligned bounds for Physics' ray tests.
 namespace UnityEngine
 {
     public class Collider : Component

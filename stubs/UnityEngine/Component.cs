@@ -15,12 +15,6 @@ namespace UnityEngine
             get { return m_gameObject.transform; }
         }
 
-        public string tag
-        {
-            get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
-        }
-
         internal override string GetName()
         {
             return m_gameObject.name;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Cursor and CursorMode: the cursor image and visibility are only stored.
+// Stand-in for Unity's Cursor and CursorMode: SetCursor only stores the image, hotspot and mode.
 namespace UnityEngine
 {
     public enum CursorMode

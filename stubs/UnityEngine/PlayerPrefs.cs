@@ -1,4 +1,4 @@
-// Stand-in for Unity's PlayerPrefs: int, float and string values kept in PlayerPrefs.json under Application.persistentDataPath.
+// Stand-in for Unity's PlayerPrefs: float and string values kept in PlayerPrefs.json under Application.persistentDataPath.
 using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -29,11 +29,6 @@ namespace UnityEngine
             get { return m_Id; }
         }
 
-        public string name
-        {
-            get { return m_Name; }
-        }
-
         public static SortingLayer[] layers
         {
             get { return (SortingLayer[])s_layers.Clone(); }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's SpriteRenderer: keeps its sprite, colour and flips; draws nothing.
+// Stand-in for Unity's SpriteRenderer: keeps its sprite and colour; draws nothing.
 namespace UnityEngine
 {
     public sealed class SpriteRenderer : Renderer

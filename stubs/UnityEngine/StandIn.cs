@@ -1,4 +1,4 @@
-// The stand-in's own entry points (no Unity counterpart): the host or a test runs frames, resets the engine state and sets input through it.
+// The stand-in's own entry points (no Unity counterpart): the host or a test runs frames and resets the engine state through it.
 namespace UnityEngine
 {
     public static class StandIn
@@ -26,7 +26,6 @@ namespace UnityEngine
             Object.ClearPendingDestroys();
             SceneManagement.SceneManager.Reset();
             Time.Reset();
-            Input.Reset();
             Resources.DropCache();
             PlayerPrefs.DropCache();
             QuitRequested = false;

@@ -1,6 +1,4 @@
-// Stand-in for Unity's TextAsset: the bytes of a text or binary resource and their UTF-8 text.
-using System.Text;
-
+// Stand-in for Unity's TextAsset: the bytes of a text or binary resource.
 namespace UnityEngine
 {
     public class TextAsset : Object
@@ -16,16 +14,6 @@ namespace UnityEngine
         public byte[] bytes
         {
             get { return (byte[])m_Bytes.Clone(); }
-        }
-
-        public string text
-        {
-            get { return Encoding.UTF8.GetString(m_Bytes); }
-        }
-
-        public override string ToString()
-        {
-            return text;
         }
     }
 }

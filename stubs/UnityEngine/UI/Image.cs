@@ -1,15 +1,7 @@
-// Stand-in for Unity UI's Image: keeps the sprite it shows.
+// Stand-in for Unity UI's Image: a graphic with no members of its own.
 namespace UnityEngine.UI
 {
     public class Image : MaskableGraphic
     {
-        [SerializeField]
-        private Sprite m_Sprite;
-
-        public Sprite sprite
-        {
-            get { return m_Sprite; }
-            set { m_Sprite = value; }
-        }
     }
 }
