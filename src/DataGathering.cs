@@ -140,38 +140,33 @@ public static class DataGathering
         private static readonly int[] VALHALLA_RANK_STEPS = { 1, 10, 25 };
 
         /// <summary>
-        /// The world nodes (save names, "node_level") of the levels of each act, in order; the last
-        /// one ends the act. Act n is the world Data/Worlds/Actn.
+        /// The save names of the level nodes of each act, in the order of its world Data/Worlds/Actn;
+        /// the last one ends the act. An act whose world is not shipped holds one null, a node never cleared.
         /// </summary>
-        public static readonly string[] ACT1_LEVELS =
-        {
-            "Level 1-1_Act1Level1-1",
-            "Level 1-2_Act1Level1-2",
-            "Level 1-3_Act1Level1-3"
-        };
-
-        public static readonly string[] ACT2_LEVELS =
-        {
-            "Level 2-1_Act2Level2-1",
-            "Level 2-2_Act2Level2-2",
-            "Level 2-3_Act2Level2-3"
-        };
-
-        public static readonly string[] ACT3_LEVELS =
-        {
-            "Level 3-1_Act3Level3-1",
-            "Level 3-2_Act3Level3-2",
-            "Level 3-3_Act3Level3-3"
-        };
-
-        public static readonly string[] ACT4_LEVELS =
-        {
-            "Level 4-1_Act4Level4-1",
-            "Level 4-2_Act4Level4-2",
-            "Level 4-3_Act4Level4-3"
-        };
+        public static readonly string[] ACT1_LEVELS = LevelsOf(1);
+        public static readonly string[] ACT2_LEVELS = LevelsOf(2);
+        public static readonly string[] ACT3_LEVELS = LevelsOf(3);
+        public static readonly string[] ACT4_LEVELS = LevelsOf(4);
 
         private static readonly string[][] ACTS = { ACT1_LEVELS, ACT2_LEVELS, ACT3_LEVELS, ACT4_LEVELS };
+
+        private static string[] LevelsOf(int act)
+        {
+            WorldInstance world = Resources.Load<WorldInstance>("Data/Worlds/Act" + act);
+            if (world == null)
+            {
+                return new string[1];
+            }
+            List<string> levels = new List<string>();
+            foreach (WorldNode node in world.NodeEnumerable)
+            {
+                if (node != null && node.IsLevel)
+                {
+                    levels.Add(node.SaveName);
+                }
+            }
+            return levels.ToArray();
+        }
 
         /// <summary>
         /// The act, from 1, holding the node, or 0 when none does.
