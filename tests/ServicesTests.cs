@@ -4,6 +4,7 @@ using Fungus;
 using Galaxy.Api;
 using GALLAVEL.Localization;
 using UnityEngine;
+using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -146,16 +147,24 @@ public class ServicesTests : GameTest
     [Fact]
     public void MusicFollowsTheWorldTheLevelThemeAndTheScoreboard()
     {
-        Object.Instantiate(WorldScreenData.AllWorlds.Single(w => w.CodeName == "Act1").gameObject);
+        GameObject world = Object.Instantiate(WorldScreenData.AllWorlds.Single(w => w.CodeName == "Act1").gameObject);
         Frames(1);
         Assert.Equal("Map1", IntroloopPlayer.Instance.CurrentAudio.name);
+        AudioMixer mixer = Resources.Load<AudioMixerSnapshot>("Audio/Snapshots/WorldMap").audioMixer;
+        SnapshotController.Request(SnapshotController.ESnapshot.WorldMap, world);
+        Assert.Equal("WorldMap", mixer.currentSnapshot.name);
 
         BoardHost.ChooseLevel("Act1Level1-1");
         GameScenarioManager.StartMusic(LevelManager.RequestChosen().Level.MusicTheme);
         Assert.Equal("Vikings", IntroloopPlayer.Instance.CurrentAudio.name);
+        // As CBoard starts a part of a level on the ship background.
+        SnapshotController.Request(SnapshotController.ESnapshot.Ship);
+        Assert.Equal("GameShip", mixer.currentSnapshot.name);
 
         IntroLoopPlayManager.Play(MusicCollection.GetMusic(ScoreboardController.s_nextTheme));
         Assert.Equal("VictoryShort", IntroloopPlayer.Instance.CurrentAudio.name);
+        SnapshotController.Request(SnapshotController.ESnapshot.Menu);
+        Assert.Equal("MenuAndScoreboard", mixer.currentSnapshot.name);
         GameScenarioManager.StopMusic();
         Assert.Null(IntroloopPlayer.Instance.CurrentAudio);
     }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Resources: assets read from the Resources folder beside the program (.json prefabs and data, .txt/.bytes text) and blank placeholders for art.
+// Stand-in for Unity's Resources: assets read from the Resources folder beside the program (.json prefabs and data, .txt/.bytes text) and blank placeholders for art; a mixer snapshot's mixer is the placeholder of its folder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -73,6 +73,11 @@ namespace UnityEngine
                     string trimmed = path.Replace('\\', '/').Trim('/');
                     asset.name = trimmed.Substring(trimmed.LastIndexOf('/') + 1);
                     s_placeholders[placeholderKey] = asset;
+                    Audio.AudioMixerSnapshot snapshot = asset as Audio.AudioMixerSnapshot;
+                    if (snapshot != null)
+                    {
+                        snapshot.audioMixer = Load<Audio.AudioMixer>(trimmed.Substring(0, Math.Max(0, trimmed.LastIndexOf('/'))));
+                    }
                 }
             }
             return asset;

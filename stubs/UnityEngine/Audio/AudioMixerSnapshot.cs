@@ -1,4 +1,4 @@
-// Stand-in for Unity's AudioMixerSnapshot: a named mixer state; TransitionTo makes it its mixer's current snapshot.
+// Stand-in for Unity's AudioMixerSnapshot: a named state of its mixer (set by Resources); TransitionTo makes it the mixer's current snapshot.
 namespace UnityEngine.Audio
 {
     public class AudioMixerSnapshot : Object
