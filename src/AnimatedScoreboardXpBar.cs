@@ -1,9 +1,6 @@
 /*
- * The experience bar of one viking on the scoreboard. It starts from the XP the viking had when
- * the level began (CBoard.s_levelBeginXP) and grows to the XP it has now, at _growSpeed bars per
- * second, carrying over into the next bar on every level gained; each level gained calls the
- * level-up action. The gained XP is written once on the delta label. GrowSpeed is the current
- * speed, zero once the bar has caught up, and paces the growing sound.
+ * A viking's experience bar on the scoreboard: it grows from the XP at the level's start
+ * (CBoard.s_levelBeginXP) to the XP now, calling the level-up action on each level gained.
  */
 using System;
 using UnityEngine;
@@ -20,10 +17,7 @@ public class AnimatedScoreboardXpBar : MonoBehaviour
     private IVikingData _data;
     private Action _onLevelUp;
     private int _endXp;
-    /// <summary>
-    /// Level plus progression inside it, e.g. 3.25 is a quarter into level 3.
-    /// </summary>
-    private float _current;
+    private float _current; // level plus the progression inside it
     private float _target;
     private int _shownLevel;
 

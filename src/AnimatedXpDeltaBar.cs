@@ -1,7 +1,3 @@
-/*
- * The label beside a scoreboard XP bar that shows how much XP the viking gained in the level,
- * e.g. "+120", and plays its entry animation.
- */
 using UnityEngine;
 
 public class AnimatedXpDeltaBar : MonoBehaviour

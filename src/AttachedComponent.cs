@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Base for behaviours that drive another component of their own GameObject. Attached is that
-/// component, looked up once and cached.
+/// Base for behaviours that drive another component of their own GameObject.
 /// </summary>
 public abstract class AttachedComponent<T> : MonoBehaviour where T : Component
 {

@@ -1,9 +1,6 @@
 /*
- * A looping sound asset: a clip, the configuration it plays with and the fade used when it ends.
- * Instantiate creates a new playing object for it (an ILoopSFX) that follows an anchor and fades
- * out when finished. Acquire and Release drive one instance of its own: the loop plays from an
- * Acquire until the next Release, and repeating either call in between changes nothing, so a user
- * may call them on every frame.
+ * A looping sound asset. Instantiate creates a new playing object for it; Acquire and Release drive
+ * one instance of its own, and repeating either call changes nothing, so a user may call them every frame.
  */
 using UnityEngine;
 
@@ -15,9 +12,6 @@ public class AudioLoop : ScriptableObject
     [SerializeField]
     private AudioSourceConfiguration _config = new AudioSourceConfiguration();
 
-    /// <summary>
-    /// Seconds the loop takes to fade out when finished without a duration of its own.
-    /// </summary>
     [SerializeField]
     private float _fadeOut = 0.5f;
 
@@ -28,16 +22,13 @@ public class AudioLoop : ScriptableObject
     public AudioClip Clip => _clip;
 
     /// <summary>
-    /// Creates a new, silent instance of the loop; Init or Replay starts it.
+    /// Silent until Init or Replay.
     /// </summary>
     public ILoopSFX Instantiate()
     {
         return Create();
     }
 
-    /// <summary>
-    /// Starts the loop on the anchor unless it already plays.
-    /// </summary>
     public void Acquire(Transform anchor)
     {
         if (_instance == null)
@@ -52,9 +43,6 @@ public class AudioLoop : ScriptableObject
         }
     }
 
-    /// <summary>
-    /// Fades the loop out if it plays.
-    /// </summary>
     public void Release()
     {
         if (_acquired && _instance != null)
@@ -74,8 +62,7 @@ public class AudioLoop : ScriptableObject
     }
 
     /// <summary>
-    /// The playing object: one AudioSource that follows its anchor and fades to silence on Finish.
-    /// It stays alive after finishing so it can be played again.
+    /// Stays alive after finishing so it can be played again.
     /// </summary>
     private class LoopInstance : MonoBehaviour, ILoopSFX
     {
@@ -85,10 +72,7 @@ public class AudioLoop : ScriptableObject
 
         private float _defaultFadeOut;
 
-        /// <summary>
-        /// Length of the running fade; zero when no fade runs.
-        /// </summary>
-        private float _fadeDuration;
+        private float _fadeDuration; // 0 when no fade runs
 
         private float _fadeTime;
 

@@ -1,7 +1,5 @@
 /*
- * Plays one-shot clips, each on a GameObject of its own carrying one AudioSource. The object sits
- * at the given position, or under the given parent so the sound follows it, and is destroyed once
- * the clip has played out: after the delay plus the clip's length at the picked pitch.
+ * Plays one-shot clips, each on a GameObject of its own, destroyed once the clip has played out.
  */
 using UnityEngine;
 using UnityEngine.Audio;
@@ -21,9 +19,6 @@ public class AudioManager : MonoBehaviour
         return source;
     }
 
-    /// <summary>
-    /// Plays a clip at the origin, at the given volume and normal pitch, with no configuration.
-    /// </summary>
     public AudioSource PlayOnce(AudioClip clip, float volume, AudioMixerGroup group = null, float delay = 0f)
     {
         AudioSource source = CreateSource(clip, Vector3.zero, null);

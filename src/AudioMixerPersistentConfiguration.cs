@@ -1,8 +1,5 @@
 /*
- * Keeps the levels of an audio mixer's exposed parameters (its volumes) between runs. Save writes
- * each parameter's current value to PlayerPrefs under "AudioMixer.<parameter>"; when the component
- * starts, the saved values are set back on the mixer. Parameters never saved keep the mixer's own
- * value.
+ * Keeps the mixer's exposed volumes between runs, in PlayerPrefs.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -20,9 +17,6 @@ public class AudioMixerPersistentConfiguration : MonoBehaviour
     [SerializeField]
     private List<string> _parameters = new List<string> { "MusicVolume", "SFXVolume" };
 
-    /// <summary>
-    /// Saves the volumes of the mixer of the configuration in use; nothing happens without one.
-    /// </summary>
     public static void Save()
     {
         if (_instance == null)
@@ -45,9 +39,7 @@ public class AudioMixerPersistentConfiguration : MonoBehaviour
         _instance = this;
     }
 
-    /// <summary>
-    /// The mixer takes values from Start on, not in Awake.
-    /// </summary>
+    // The mixer takes values from Start on, not in Awake.
     private void Start()
     {
         foreach (string parameter in _parameters)

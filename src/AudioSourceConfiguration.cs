@@ -1,8 +1,3 @@
-/*
- * Settings shared by the sources an effect plays: the mixer group it goes to, its volume and the
- * range its pitch is picked from on each play. A configuration is valid when it can be heard: a
- * positive volume and a positive, ordered pitch range.
- */
 using UnityEngine;
 using UnityEngine.Audio;
 
@@ -29,8 +24,7 @@ public class AudioSourceConfiguration
     public bool IsValid => _volume > 0f && _minPitch > 0f && _minPitch <= _maxPitch;
 
     /// <summary>
-    /// Sets up a source for one play: group (or defaultGroup when none is set), volume, and a
-    /// pitch picked between MinPitch and MaxPitch.
+    /// The pitch is picked between the minimum and maximum pitch on each play.
     /// </summary>
     public void Apply(AudioSource source, AudioMixerGroup defaultGroup)
     {

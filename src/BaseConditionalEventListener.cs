@@ -1,6 +1,5 @@
 /// <summary>
-/// Validity shared by the conditional listeners: IsValid calls the condition on every read, so a
-/// listener stops being valid as soon as its condition returns false.
+/// Validity shared by the conditional listeners: the condition is asked on every read.
 /// </summary>
 public abstract class BaseConditionalEventListener
 {

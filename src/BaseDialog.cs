@@ -2,17 +2,12 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Base of the pop-up dialogs. SetContent places a content object in the dialog, sets the title
-/// and fits the background to the content. FadeAndDestroy closes in two stages: Warning(delay) is
-/// asked first and may refuse, in which case the dialog stays open; otherwise OnClose fires, and
-/// once the fade time has passed Complete() is called and the dialog is destroyed.
+/// Base of the pop-up dialogs. FadeAndDestroy closes in two stages: Warning may refuse and keep the
+/// dialog open; otherwise OnClose fires, and Complete is called once the fade is over.
 /// </summary>
 public abstract class BaseDialog : MonoBehaviour
 {
-    /// <summary>
-    /// Sprite pixels per world unit, as PopupTitleController measures its text.
-    /// </summary>
-    private const float K_PIXELS_PER_UNIT = 32f;
+    private const float K_PIXELS_PER_UNIT = 32f; // as PopupTitleController measures its text
 
     [SerializeField]
     protected PopupTitleController _title;
@@ -67,9 +62,6 @@ public abstract class BaseDialog : MonoBehaviour
         UpdateSize();
     }
 
-    /// <summary>
-    /// Sizes the background to the bounds of the content's renderers plus the margin.
-    /// </summary>
     public void UpdateSize()
     {
         if (m_bkg == null || _content == null)
@@ -97,9 +89,6 @@ public abstract class BaseDialog : MonoBehaviour
         m_bkg.dimensions = new Vector2(size.x / totalScale.x, size.y / totalScale.y);
     }
 
-    /// <summary>
-    /// Starts closing. A second call while closing does nothing.
-    /// </summary>
     protected void FadeAndDestroy()
     {
         if (_closing)
@@ -126,13 +115,7 @@ public abstract class BaseDialog : MonoBehaviour
         Destroy(gameObject);
     }
 
-    /// <summary>
-    /// First close stage, told how long the fade lasts. Returning false keeps the dialog open.
-    /// </summary>
     protected abstract bool Warning(float delay);
 
-    /// <summary>
-    /// Last close stage, called when the fade is over, just before the dialog is destroyed.
-    /// </summary>
     protected abstract void Complete();
 }

@@ -1,6 +1,5 @@
 /// <summary>
-/// Validity shared by the expirable triggers: valid until Expire() is called, and never valid again
-/// afterwards.
+/// Validity shared by the expirable triggers: valid until Expire() is called.
 /// </summary>
 public abstract class BaseExpirableEvent
 {

@@ -1,8 +1,6 @@
 /*
- * A Bezier curve over the points of any Vector3 sequence, read again on every call, so a curve
- * built over a live list or over moving transforms follows them. Two points give a line, four a
- * cubic curve, and so on. GetPoint takes t in 0..1, from the first point to the last; values out
- * of that range are held at the ends.
+ * A Bezier curve over a sequence of points, read again on every call, so a curve built over a live
+ * list or over moving transforms follows them.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -38,9 +36,6 @@ public class Bezier
         return _work[0];
     }
 
-    /// <summary>
-    /// Draws the curve as segments, and the control points when asked.
-    /// </summary>
     public void OnDrawGizmos(bool drawControlPoints, int segments)
     {
         Vector3 previous = GetPoint(0f);

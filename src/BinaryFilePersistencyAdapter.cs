@@ -3,9 +3,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 /// <summary>
 /// Stores each object in its own file under the base path, serialized with a BinaryFormatter, so
-/// the stored graphs must be [Serializable]. The path given to each call is relative to the base
-/// path and already holds the file name and extension, e.g. "Hats/List.svd"; missing folders are
-/// created on save. A missing file loads as default(T), or as new T() through LoadOrNew.
+/// the stored graphs must be [Serializable].
 /// </summary>
 public class BinaryFilePersistencyAdapter : IPersistencyAdapter
 {

@@ -2,8 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// A 2D button: OnClick is raised when NGUI reports the press on it released while the component
-/// is enabled.
+/// A 2D button: OnClick is raised when NGUI reports the press released while the component is enabled.
 /// </summary>
 public class Button2d : MonoBehaviour
 {

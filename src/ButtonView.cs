@@ -1,9 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A dialog button. Like K10Button, it turns NGUI's click message into OnClickEvent while the
-/// component is enabled and its object active, so disabling the component blocks the button.
-/// SetLocalizedText writes the button's label.
+/// A dialog button. Like K10Button, it turns NGUI's click message into OnClickEvent while enabled,
+/// so disabling the component blocks the button.
 /// </summary>
 public class ButtonView : MonoBehaviour
 {

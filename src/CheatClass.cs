@@ -1,6 +1,5 @@
 /*
- * The switch of the developers' cheat keys. It is off in this build, so every cheat the code tests
- * for stays closed.
+ * The switch of the developers' cheat keys, off in this build.
  */
 public static class CheatClass
 {

@@ -1,7 +1,6 @@
 /*
- * A FloatAnimator on a circle: the range from minimum to maximum wraps around, as angles do, so a
- * value leaving one end comes back at the other and the desired value is always reached the short
- * way. From -PI..PI, going from 3 to -3 turns about 0.28 forward instead of 6 backward.
+ * A FloatAnimator on a circle: the range from minimum to maximum wraps around, as angles do, and
+ * the desired value is always reached the short way.
  */
 using System;
 using UnityEngine;

@@ -1,8 +1,5 @@
 /*
- * Animates a colour channel by channel, each channel a FloatAnimator over 0..1 with the same
- * acceleration, deacceleration and maximum speed. SetColor aims at a new RGB and keeps the desired
- * alpha, SetAlpha aims at a new alpha and keeps the desired RGB, and Start jumps to a colour at
- * once. Every change is sent to OnColorUpdate. The updater given at construction drives it.
+ * Animates a colour channel by channel, each channel a FloatAnimator over 0..1.
  */
 using UnityEngine;
 

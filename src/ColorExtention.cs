@@ -1,7 +1,3 @@
-/*
- * Colour helpers: FromInt builds a colour from 0-255 channel values, e.g. (255, 128, 0, 255) is an
- * opaque orange.
- */
 using UnityEngine;
 
 public static class ColorExtention

@@ -1,6 +1,6 @@
 /*
- * Base of the flowchart commands that play a sound: where the sound sits, and the volume and pitch
- * it plays with. A null _transform leaves the choice of anchor to the command.
+ * Base of the flowchart commands that play a sound. A null _transform leaves the choice of anchor
+ * to the command.
  */
 using UnityEngine;
 

@@ -1,9 +1,7 @@
 /*
- * Gathers what the player achieves and turns it into achievements. The game notifies it of first
- * clears, combos, hats, quests, leaderboard friends and the acts entered, and asks it to check the
- * party (viking levels, hats worn, ship upgrades, Valhalla ranks). Each achievement is unlocked
- * once, kept with the counters behind it under Achievements/Data.svd, and, while GOG is signed in,
- * set on GOG and stored there; InitGog sends all those already unlocked after a sign-in.
+ * Turns what the game reports (first clears, combos, hats, quests, acts entered) and what it asks to
+ * check (viking levels, hats worn, ship upgrades, Valhalla ranks) into achievements, each unlocked
+ * once and kept with its counters under Achievements/Data.svd; while GOG is signed in they are set there too.
  */
 using System;
 using System.Collections.Generic;
@@ -39,17 +37,11 @@ public static class DataGathering
         }
     }
 
-    /// <summary>
-    /// Reads what was gathered so far, anew on every call.
-    /// </summary>
     public static void Init()
     {
         s_data = PersistencyAdapter.Current.LoadOrNew<GatheredData>(K_DATA_PATH);
     }
 
-    /// <summary>
-    /// Sends every achievement unlocked so far to GOG, as after a sign-in.
-    /// </summary>
     public static void InitGog()
     {
         if (!APIs.GOG)
@@ -64,9 +56,6 @@ public static class DataGathering
         GalaxyInstance.Stats().StoreStatsAndAchievements();
     }
 
-    /// <summary>
-    /// The act of a world is the one whose levels it holds.
-    /// </summary>
     public static void NotifyEnterAct(WorldInstance world)
     {
         foreach (WorldNode node in world.NodeEnumerable)
@@ -111,9 +100,6 @@ public static class DataGathering
     public static class Achievements
     {
         public const string FIRST_VICTORY = "FIRST_VICTORY";
-        /// <summary>
-        /// Formats with the act number: ACT2_COMPLETE.
-        /// </summary>
         public const string ACT_COMPLETE = "ACT{0}_COMPLETE";
         public const string ENTER_ACT = "ENTER_ACT{0}";
         public const string COMBO = "COMBO_{0}";
@@ -168,9 +154,6 @@ public static class DataGathering
             return levels.ToArray();
         }
 
-        /// <summary>
-        /// The act, from 1, holding the node, or 0 when none does.
-        /// </summary>
         public static int ActOf(string saveName)
         {
             for (int act = 0; act < ACTS.Length; act++)
@@ -226,9 +209,6 @@ public static class DataGathering
             UnlockSteps(HATS_ACQUIRED, HATS_ACQUIRED_STEPS, data.HatsAcquired);
         }
 
-        /// <summary>
-        /// Owning a hat of the top rank, and owning one hat of every type.
-        /// </summary>
         public static void CheckHatAcheivements()
         {
             HashSet<EHatType> types = new HashSet<EHatType>();
@@ -252,9 +232,6 @@ public static class DataGathering
             }
         }
 
-        /// <summary>
-        /// Every viking of the party wearing a hat.
-        /// </summary>
         public static void CheckPartyHatAcheivements()
         {
             IVikingParty party = PartyManager.Party;
@@ -279,9 +256,6 @@ public static class DataGathering
             }
         }
 
-        /// <summary>
-        /// The prefix tells the quest line: QuestSystem.MAIN_QUEST_PREFIX, SIDE_ or DAILY_.
-        /// </summary>
         public static void NotifyQuestComplete(IQuest quest, string prefix)
         {
             GatheredData data = Data;
@@ -306,9 +280,6 @@ public static class DataGathering
             }
         }
 
-        /// <summary>
-        /// The highest level among all the hired vikings.
-        /// </summary>
         public static void CheckVikingLevelsAcheivements()
         {
             int best = 0;
@@ -341,7 +312,7 @@ public static class DataGathering
         }
 
         /// <summary>
-        /// The number of friends seen on the Valhalla leaderboard.
+        /// friends: how many friends the Valhalla leaderboard lists.
         /// </summary>
         public static void NotifyFriendsCount(int friends)
         {

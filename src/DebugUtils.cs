@@ -1,7 +1,3 @@
-/*
- * Scene-view debug marks drawn with Debug.DrawLine for one frame: an X cross and a circle lying in
- * the plane that faces the given normal, turned so that "up" points along the given direction.
- */
 using UnityEngine;
 
 public static class DebugUtils

@@ -1,7 +1,3 @@
-/*
- * Destroys its game object once _life seconds have passed since it was added; the adder usually
- * sets _life right away, to the longest effect still playing on the object.
- */
 using UnityEngine;
 
 public class DelayedDestroy : MonoBehaviour

@@ -1,7 +1,5 @@
 /*
- * Destroys its game object once the given animator's base layer plays the "Out" state, so an
- * object told to leave (IsActive false) goes away when its exit animation is reached. Without an
- * animator it goes at once.
+ * Destroys its game object once its animator plays the "Out" state.
  */
 using UnityEngine;
 

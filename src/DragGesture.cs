@@ -1,7 +1,5 @@
 /*
- * One press-move-release of the pointer, in screen pixels. FirstPoint is where the press began and
- * LastPoint where the pointer is now; OnDrag fires on every move and OnDragComplete once, on
- * release. The gesture interpreter creates it and moves it; whoever claims it listens.
+ * One press-move-release of the pointer, in screen pixels.
  */
 using UnityEngine;
 

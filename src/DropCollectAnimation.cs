@@ -1,7 +1,6 @@
 /*
- * Flies a collected drop to the place its reward goes (the gold counter, the fuel gauge, the
- * backpack) and destroys it on arrival. The path is a cubic Bezier: out from the drop along the
- * burst direction, then in toward the target from the given side, eased in and out.
+ * Flies a collected drop to where its reward goes (gold counter, fuel gauge, backpack) on a cubic
+ * Bezier, and destroys it on arrival.
  */
 using System.Collections.Generic;
 using UnityEngine;

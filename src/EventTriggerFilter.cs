@@ -1,6 +1,5 @@
 /// <summary>
-/// Lets a trigger without arguments listen to an event that passes one. The argument is filtered
-/// out and the wrapped trigger fires; the filter is valid as long as the wrapped trigger is.
+/// Lets a trigger without arguments listen to an event that passes one.
 /// </summary>
 public class EventTriggerFilter<T> : IEventTrigger<T>
 {

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A set of named flags. A flag is locked while at least one object holds it: Lock adds the
-/// object to the flag's holders, Release removes it. OnChangeState passes the flag name and its
-/// new locked state each time a flag turns on or off.
+/// A set of named flags, each locked while at least one object holds it.
 /// </summary>
 public class FlagSemaphore : IFlagSemaphore
 {
@@ -60,8 +58,7 @@ public class FlagSemaphore : IFlagSemaphore
     }
 
     /// <summary>
-    /// Unlocks every flag first, then reports each one that was locked, so listeners already see
-    /// all flags cleared.
+    /// Unlocks every flag before reporting any, so listeners already see all flags cleared.
     /// </summary>
     public void Clear()
     {

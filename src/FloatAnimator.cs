@@ -1,9 +1,7 @@
 /*
- * Moves a float toward a desired value the way a body moves toward a mark: it speeds up by the
- * acceleration, never goes faster than the maximum speed, and slows down by the deacceleration
- * early enough to stop on the mark. Values are kept between a minimum and a maximum. Each step is
- * taken by Update(delta), called by the owner or by the updater given in Updater, and every change
- * of the value is sent to OnValueUpdate.
+ * Moves a float toward a desired value as a body moves toward a mark: it speeds up by the
+ * acceleration up to the maximum speed, and slows down by the deacceleration early enough to stop
+ * on the mark. Steps are taken by Update, called by the owner or by the Updater.
  */
 using System;
 using UnityEngine;
@@ -88,9 +86,6 @@ public class FloatAnimator : IUpdatableOnDemand
         _deacceleration = deacceleration;
     }
 
-    /// <summary>
-    /// Jumps to the value at once, without speed, and reports it.
-    /// </summary>
     public virtual void Start(float value)
     {
         _value = Constrain(value);
@@ -106,7 +101,7 @@ public class FloatAnimator : IUpdatableOnDemand
     }
 
     /// <summary>
-    /// Takes one step of delta seconds; returns false once the value rests on the desired one.
+    /// Returns false once the value rests on the desired one.
     /// </summary>
     public virtual bool Update(float delta)
     {
@@ -117,7 +112,7 @@ public class FloatAnimator : IUpdatableOnDemand
 
         float diff = _desired - _value;
         float direction = Mathf.Sign(diff);
-        // The fastest speed that still lets the value stop on the mark: v² = 2·d·a.
+        // The fastest speed that still lets the value stop on the mark.
         float stopSpeed = Mathf.Sqrt(2f * _deacceleration * Mathf.Abs(diff));
         float targetSpeed = direction * Mathf.Min(_maximumSpeed, stopSpeed);
         bool speedingUp = Mathf.Sign(_speed) == direction && Mathf.Abs(targetSpeed) > Mathf.Abs(_speed);
@@ -127,7 +122,6 @@ public class FloatAnimator : IUpdatableOnDemand
         float next = _value + _speed * delta;
         if (Mathf.Sign(_desired - next) != direction || next == _desired)
         {
-            // Reaching or passing the mark within this step lands on it.
             next = _desired;
             _speed = 0f;
         }
@@ -149,8 +143,7 @@ public class FloatAnimator : IUpdatableOnDemand
     }
 
     /// <summary>
-    /// An ease-in-ease-out curve over t in 0..1: it starts and ends slowly and keeps 0, 0.5 and 1
-    /// in place. A higher power bends it more; 0 gives the straight line.
+    /// Over t in 0..1; a higher power bends the curve more, 0 gives the straight line.
     /// </summary>
     public static float EasyInEasyOut(float t, float power)
     {

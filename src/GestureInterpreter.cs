@@ -1,9 +1,6 @@
 /*
- * Turns the engine's mouse input (left button) into gestures for its subscribers. A press that
- * moves farther than _dragDistance pixels becomes a DragGesture, moved every frame and completed
- * on release; a press released without moving that far, within _tapTime seconds, becomes a
- * TapGesture. Each gesture is offered to the subscribers, the latest first, until one claims it by
- * returning true.
+ * Turns the left mouse button into drags and taps. Each gesture is offered to the subscribers, the
+ * latest first, until one claims it by returning true.
  */
 using System;
 using System.Collections.Generic;

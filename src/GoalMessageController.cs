@@ -1,7 +1,3 @@
-/*
- * Content of the goals message shown when a level starts: one line per objective, its explanation
- * interpreted. Popping makes the message call attention to itself, as on the very first level.
- */
 using GALLAVEL.Localization;
 using UnityEngine;
 
@@ -21,7 +17,7 @@ public class GoalMessageController : MonoBehaviour
             return;
         }
 
-        // Already interpreted lines go in as literals: "<first><\n><second".
+        // Already interpreted lines go in as literals.
         string text = "<";
         for (int i = 0; i < goals.Count; i++)
         {

@@ -1,9 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Gives the scene's component of type T, and makes sure there is one: when none exists, a new
-/// GameObject named after T is created with that component. The instance is cached; once it is
-/// destroyed, the next read finds or creates it again.
+/// The scene's component of type T, created on a new GameObject when none exists.
 /// </summary>
 public static class Guaranteed<T> where T : Component
 {

@@ -1,7 +1,6 @@
 /*
- * The hat tutorial: it is needed while the player owns hats but has never put one on a viking;
- * the first worn hat marks it learned in the party's tips for good. Its opening message shows at
- * most once per visit of the menu, until ResetShowedPopup.
+ * The hat tutorial: needed while the player owns hats but has never put one on a viking. Its
+ * message shows at most once until ResetShowedPopup.
  */
 using System;
 

@@ -1,7 +1,5 @@
 /*
- * Puts on a viking model the hat its viking wears: the model comes from the hat collection (a class
- * hat for the default one), is placed on the anchor, coloured with the viking's colours and drawn
- * just above the head. Setting another viking replaces it.
+ * Puts on a viking model the hat its viking wears (a class hat for the default one).
  */
 using UnityEngine;
 using GALLAVEL.Utils.Unity;

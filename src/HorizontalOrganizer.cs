@@ -1,7 +1,3 @@
-/*
- * Organizer that lines up the active children of its object in a centred row, as wide as their
- * renderers and _spacing apart, in child order or reversed.
- */
 using UnityEngine;
 using GALLAVEL.Utils.Unity;
 

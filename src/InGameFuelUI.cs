@@ -1,7 +1,5 @@
 /*
- * The fuel gauge of the level screen, hidden until fuel is collected: ShowSeconds brings it in
- * for a while (the longest request wins) and it leaves when the time is up. Without a gauge on
- * screen the request is ignored.
+ * The level screen's fuel gauge, shown for a while when fuel is collected (the longest request wins).
  */
 using UnityEngine;
 

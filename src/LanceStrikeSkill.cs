@@ -27,7 +27,6 @@ public class LanceStrikeSkill : LeapSkill {
 	public override ESkillUseResult Use(params PiecePosition[] positions) {
 		ESkillUseResult result = base.Use(positions);
 		if(result == ESkillUseResult.USED) {
-			// The leap's target is the first position that is not the viking's own.
 			PiecePosition target = System.Array.Find(positions, (p) => !p.Equals(Viking.Position));
 			PiecePosition strikePosition = new PiecePosition(2 * target.X - Viking.Position.X, 2 * target.Y - Viking.Position.Y);
 			if(Board.Contains(strikePosition))

@@ -1,6 +1,5 @@
 /*
- * Drives the animator of a locked party slot: it enters active, shows or hides the unlock price
- * (shown while the collection is open), and leaves when the slot is unlocked.
+ * Drives the animator of a locked party slot.
  */
 using UnityEngine;
 

@@ -1,6 +1,6 @@
 /*
  * A music track asset: an intro clip played once and a clip looped after it. Two tracks are the
- * same music when they have the same intro and loop clips, whatever the assets are called.
+ * same music when they have the same clips, whatever the assets are called.
  */
 using UnityEngine;
 

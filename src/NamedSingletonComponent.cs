@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Gives the component T of the scene's GameObject with the given name, or null when there is no
-/// such object. The component is cached until it is destroyed.
+/// The component T of the scene's GameObject with the given name, cached until it is destroyed.
 /// </summary>
 public class NamedSingletonComponent<T> where T : Component
 {

@@ -1,7 +1,5 @@
 /// <summary>
-/// A value kept in a file at a full path, e.g. under StarVikingsFileInfo.PERSISTENT_PATH. Get
-/// reads the file each time (default(T) when it is missing) and Set writes it; setting null
-/// deletes the file.
+/// A value kept in a file at a full path; setting null deletes the file.
 /// </summary>
 public class Persistent<T> : IValueCapsule<T>
 {

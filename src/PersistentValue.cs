@@ -1,7 +1,5 @@
 /// <summary>
-/// A value kept under a key of the current persistency adapter (PersistencyAdapter.Current), so
-/// relative keys land under the persistency folder and are removed with DeleteAll. Get reads it
-/// each time (default(T) when it is missing) and Set writes it; setting null deletes it.
+/// A value kept under a key of the current persistency adapter; setting null deletes it.
 /// </summary>
 public class PersistentValue<T> : IValueCapsule<T>
 {

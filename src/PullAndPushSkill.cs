@@ -14,7 +14,7 @@ public class PullAndPushSkill : TwoStepSkill {
 		return !piece.IsEmpty && !piece.IsViking && !piece.IsBoss && piece.IsDestructable;
 	}
 
-	// Pushed away when adjacent to the viking, pulled to a free cell beside the viking otherwise.
+	// Any free cell beside the target when the target is beside the viking; otherwise one beside the viking too.
 	protected override bool IsSecond(PiecePosition target, PiecePosition destination) {
 		return destination.IsAdjacent(target) && IsFree(destination)
 			&& (target.IsAdjacent(Viking.Position) || destination.IsAdjacent(Viking.Position));

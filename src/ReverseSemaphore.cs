@@ -1,7 +1,5 @@
 /// <summary>
 /// A Semaphore read the other way round: Requested is true while some object holds a request.
-/// OnRequest fires when the first request arrives, OnIgnore when the last one is removed, and
-/// OnStateChange passes the new Requested value.
 /// </summary>
 public class ReverseSemaphore : IReverseSemaphore
 {

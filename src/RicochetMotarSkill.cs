@@ -29,7 +29,6 @@ public class RicochetMotarSkill : TwoStepSkill {
 	}
 
 	protected override void Cast(PiecePosition target, PiecePosition ricochet) {
-		// Hits the target, then bounces to the chosen adjacent cell.
 		IHitInfo hit = HitInfo.DefaultVikingHit(Damage);
 		Board.GameStack.AddCommand(Board.CommandFactory.CreateHitCommand(Viking, target, hit, -1));
 		Board.GameStack.AddCommand(Board.CommandFactory.CreateHitCommand(Viking, ricochet, hit, -1));

@@ -13,7 +13,7 @@ public class ScoutAheadSkill : LeapSkill {
 			PiecePosition p = Viking.Position;
 			l.Add(p);
 
-			// Any free cell ahead on the viking's lane, slipping past what stands between.
+			// Slips past what stands between.
 			for(int x = p.X + 1; x < Board.Columns; x++) {
 				PiecePosition aimPos = new PiecePosition(x, p.Y);
 				if(Board.Contains(aimPos) && Board.GetPiece(aimPos).IsEmpty)

@@ -1,7 +1,5 @@
 /*
- * One splash screen of the SplashScreenController: the prefab shown, how long it fades in, stays
- * and fades out, the backdrop colours before, during and after it, and the background skin
- * requested while it shows.
+ * One splash screen of the SplashScreenController.
  */
 using System;
 using UnityEngine;

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Counts the blocks of each requesting object. It is Free while no object holds a block. Block
-/// adds one block for the object, BlockButDoNotIncrease adds one only if the object holds none,
-/// and Release removes one. OnBlock fires when it stops being free, OnRelease when it becomes free
-/// again, and OnStateChange passes the new Free value on both changes.
+/// Counts the blocks of each requesting object; it is Free while no object holds a block.
 /// </summary>
 public class Semaphore : ISemaphore
 {
@@ -43,9 +40,6 @@ public class Semaphore : ISemaphore
         }
     }
 
-    /// <summary>
-    /// Releasing an object that holds no block does nothing.
-    /// </summary>
     public void Release(object obj)
     {
         int count;

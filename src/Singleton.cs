@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Gives the scene's component of type T, or null when the scene has none. Nothing is created.
-/// A found instance is cached until it is destroyed.
+/// The scene's component of type T, or null; unlike Guaranteed, nothing is created.
 /// </summary>
 public static class Singleton<T> where T : Component
 {

@@ -1,7 +1,6 @@
 /*
- * The tk2d text twin of SpriteColorControl: the text mesh colour is the product of its own specific
- * colour, the colour an animator or controller sets, a power for the RGB and an alpha, and it is
- * committed to the mesh whenever one of them changes.
+ * The tk2d text twin of SpriteColorControl: the mesh colour is the product of its own colour, the
+ * colour an animator sets, a power for the RGB and an alpha.
  */
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 /*
- * A Bezier curve whose control points are the world positions of a list of transforms, set in the
- * inspector; moving a transform bends the curve at once.
+ * A Bezier curve over the world positions of a list of transforms.
  */
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,7 +1,6 @@
 /*
- * Names a transform of the current screen by a tag, so code that has no reference to it can find
- * it: the gold counter, the fuel gauge and the backpack, where collected drops fly. A tagged
- * transform is found while its object is enabled; the last one enabled with a tag wins.
+ * Names a transform of the current screen by a tag, so code without a reference to it can find it
+ * while it is enabled; the last one enabled with a tag wins.
  */
 using System.Collections.Generic;
 using UnityEngine;

@@ -15,7 +15,6 @@ public class TrapMasterSkill : TwoStepSkill {
 	}
 
 	protected override void Cast(PiecePosition target, PiecePosition aim) {
-		// Turns the trap towards the chosen cell, then springs it.
 		LogicDirectionalTrapPiece trap = (LogicDirectionalTrapPiece)Board.GetPiece(target);
 		if(aim.X > target.X)
 			trap.Direction = EDirection.EAST;

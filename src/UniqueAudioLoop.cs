@@ -1,7 +1,6 @@
 /*
  * A looping sound shared by every object that requests it: it plays while at least one requester
- * holds a request and fades out when the last one lets go. A requester counts once however often
- * it asks, and unrequesting twice is harmless.
+ * holds a request.
  */
 using System.Collections.Generic;
 

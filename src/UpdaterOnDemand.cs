@@ -1,8 +1,6 @@
 /*
- * Updates, once a frame, the objects that asked for it, through a coroutine on the MonoBehaviour
- * given at construction. The coroutine runs only while someone waits: each requester is updated
- * with the frame's delta time until its Update returns false, and the coroutine ends when none is
- * left. Asking again while already waiting changes nothing.
+ * Updates, once a frame, the objects that asked for it until their Update returns false, through a
+ * coroutine that runs only while someone waits.
  */
 using System.Collections;
 using System.Collections.Generic;

@@ -1,8 +1,3 @@
-/*
- * Small helpers shared by the views: instancing prefabs from Resources, cached sprite loading, the
- * stat symbols the text font draws as icons, picking the piece under a screen point, moving whole
- * hierarchies to another sorting layer or order, parenting, and listing collections in debug text.
- */
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
@@ -21,9 +16,6 @@ public static class Utils
         return Object.Instantiate(Resources.Load<T>(path), position, rotation);
     }
 
-    /// <summary>
-    /// Loads each sprite once and hands the same one out on every later call for that path.
-    /// </summary>
     public static Sprite LoadUniqueSpriteFromResourses(string path)
     {
         Sprite sprite;
@@ -45,9 +37,6 @@ public static class Utils
         return builder.ToString();
     }
 
-    /// <summary>
-    /// The T on, or above, the first collider under the screen point, or null.
-    /// </summary>
     public static T GetHitPiece<T>(Camera camera, Vector3 screenPoint) where T : Component
     {
         if (camera == null)
@@ -81,10 +70,6 @@ public static class Utils
         }
     }
 
-    /// <summary>
-    /// Puts the child under the parent and lays it on the parent's own position, rotation and
-    /// scale.
-    /// </summary>
     public static void FullParent(Transform child, Transform parent)
     {
         child.parent = parent;
@@ -93,9 +78,6 @@ public static class Utils
         child.localScale = Vector3.one;
     }
 
-    /// <summary>
-    /// Lists the items as "{ a, b, c }", each by its ToString; null gives "null".
-    /// </summary>
     public static string Serialize(IEnumerable items)
     {
         if (items == null)

@@ -1,7 +1,5 @@
 /*
- * The recorded voice of a dialogue line, found by the line's text code under
- * Resources/Audio/VoiceOver/. A line without a recording has no VoiceOver. Play starts the clip as
- * a one-shot sound; Kill silences it before its end.
+ * The recorded voice of a dialogue line, found by the line's text code.
  */
 using UnityEngine;
 
@@ -18,9 +16,6 @@ public class VoiceOver : IVoiceOver
         _clip = clip;
     }
 
-    /// <summary>
-    /// The voice of the line with this text code, or null when it has none.
-    /// </summary>
     public static IVoiceOver GetDialog(string textCode)
     {
         AudioClip clip = Resources.Load<AudioClip>(VOICE_OVER_RESOURCES_DIRECTORY + textCode);

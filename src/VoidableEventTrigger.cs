@@ -1,6 +1,5 @@
 /// <summary>
-/// An event trigger that can be voided. After Void() is called, IsValid returns false, so the
-/// slots it is registered on drop it, and the callback is not called again.
+/// An event trigger that can be voided: the slots it is registered on then drop it.
 /// </summary>
 public class VoidableEventTrigger<T> : IEventTrigger<T>
 {

@@ -1,8 +1,5 @@
 /*
- * A value with a weight for weighted random picks: an item with weight 3 comes up three times as
- * often as one with weight 1. Weighted<T>.Random picks a value, Weighted.RandomID the index of the
- * pick and Weighted.Total sums the weights; balance entries extend Weighted<T> and can be passed
- * as they are. Draws come from UnityEngine.Random.
+ * A value with a weight for weighted random picks; balance entries extend Weighted<T>.
  */
 using System;
 using System.Collections.Generic;
@@ -26,9 +23,6 @@ public class Weighted<T>
         _weight = weight;
     }
 
-    /// <summary>
-    /// The value of a weighted pick, or default(T) when there is nothing to pick from.
-    /// </summary>
     public static T Random(IEnumerable<Weighted<T>> items)
     {
         List<Weighted<T>> list = new List<Weighted<T>>(items);
@@ -54,8 +48,6 @@ public class Weighted<T>
             return -1;
         }
 
-        // Walks the weights until the roll falls inside one: with weights 1, 3 and a roll of 2.5,
-        // the second item is picked.
         float roll = UnityEngine.Random.value * total;
         for (int i = 0; i < items.Count; i++)
         {
@@ -87,7 +79,7 @@ public static class Weighted
     }
 
     /// <summary>
-    /// The index of a weighted pick among the items, or -1 when there is nothing to pick from.
+    /// -1 when there is nothing to pick from.
     /// </summary>
     public static int RandomID<T>(IEnumerable<Weighted<T>> items)
     {

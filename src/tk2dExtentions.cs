@@ -1,7 +1,6 @@
 /*
- * SetLocalizedText for tk2d text meshes, the twin of the NGUI and uGUI ones: the mesh keeps the
- * text code in its localizer setter (one is added if it has none), which interprets it through
- * RosettaStone, writes and commits the text, and does so again when the language changes.
+ * SetLocalizedText for tk2d text meshes, the twin of the NGUI and uGUI ones: the text code is kept
+ * in a localizer setter, so the text follows a change of language.
  */
 using UnityEngine;
 

@@ -29,9 +29,6 @@ namespace Fungus
             return _executing;
         }
 
-        /// <summary>
-        /// Starts the block at its first command. Returns false when it is already executing.
-        /// </summary>
         public bool Execute()
         {
             if (_executing)

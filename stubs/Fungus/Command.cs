@@ -5,15 +5,9 @@ namespace Fungus
 {
     public abstract class Command : MonoBehaviour
     {
-        /// <summary>
-        /// True from the moment the block enters the command until it continues or the block stops.
-        /// </summary>
         [System.NonSerialized]
         public bool isExecuting;
 
-        /// <summary>
-        /// The block running this command; set by the block when it starts.
-        /// </summary>
         public Block ParentBlock { get; set; }
 
         public Flowchart GetFlowchart()
@@ -39,8 +33,7 @@ namespace Fungus
         }
 
         /// <summary>
-        /// Ends this command and lets the block go on with the next one. It may be called inside
-        /// OnEnter or later, e.g. from a coroutine or a callback.
+        /// May be called inside OnEnter or later.
         /// </summary>
         public void Continue()
         {

@@ -12,9 +12,6 @@ namespace Fungus
 
         private Action _onComplete;
 
-        /// <summary>
-        /// The active dialog; when none is set, the first one in the scene, or a new one.
-        /// </summary>
         public static SayDialog GetSayDialog()
         {
             if (activeSayDialog == null)
@@ -33,16 +30,12 @@ namespace Fungus
             _speakingCharacter = character;
         }
 
-        /// <summary>
-        /// The portrait beside the text; the console log shows no portraits.
-        /// </summary>
         public void SetCharacterImage(Sprite image)
         {
         }
 
         /// <summary>
-        /// Writes the line and calls onComplete. There is no player to click or wait for, so
-        /// waitForInput and fadeWhenDone change nothing; the voice-over clip is played.
+        /// There is no player to click or wait for, so waitForInput and fadeWhenDone change nothing.
         /// </summary>
         public void Say(string text, bool clearPrevious, bool waitForInput, bool fadeWhenDone, AudioClip voiceOverClip, Action onComplete)
         {
@@ -64,9 +57,6 @@ namespace Fungus
             Complete();
         }
 
-        /// <summary>
-        /// Ends the line being written, reporting it done.
-        /// </summary>
         public void Stop()
         {
             Complete();

@@ -1,7 +1,6 @@
 /*
- * Layout and draw-order helpers for game object hierarchies: re-running the organizers below an
- * object, lining up children in a row or a column by the size of their renderers, and moving all
- * renderers below an object to start from a given sorting order while keeping their gaps.
+ * Layout and draw-order helpers: re-running the organizers below an object, lining up children in
+ * a row or a column by the size of their renderers, and shifting the sorting orders below an object.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -11,8 +10,7 @@ namespace GALLAVEL.Utils.Unity
     public static class Algorithm
     {
         /// <summary>
-        /// Runs every organizer below the object, the deepest first, so each one lays out children
-        /// that are already laid out.
+        /// The deepest first, so each organizer lays out children that are already laid out.
         /// </summary>
         public static void UpdateChildrenOrganizers(GameObject go)
         {
@@ -24,8 +22,7 @@ namespace GALLAVEL.Utils.Unity
         }
 
         /// <summary>
-        /// Shifts the sorting orders of all renderers below the object, inactive ones too, so the
-        /// lowest becomes minOrder: orders 0 and 2 with a minOrder of 10 become 10 and 12.
+        /// Shifts the sorting orders of all renderers below the object so the lowest becomes minOrder.
         /// </summary>
         public static void SetSortingOrderUpTo(GameObject go, int minOrder)
         {
@@ -48,26 +45,18 @@ namespace GALLAVEL.Utils.Unity
             }
         }
 
-        /// <summary>
-        /// Lines up the active children left to right, each as wide as its renderers, with spacing
-        /// between them, the row centred on the parent.
-        /// </summary>
         public static void HorizontalOrganizer(Transform parent, float spacing = 0f, EOrganizerSort sort = EOrganizerSort.DIRECT)
         {
             Organize(parent, spacing, sort, 0, 1f);
         }
 
-        /// <summary>
-        /// Stacks the active children top to bottom, each as tall as its renderers, with spacing
-        /// between them, the column centred on the parent.
-        /// </summary>
         public static void VerticalOrganizer(Transform parent, float spacing = 0f, EOrganizerSort sort = EOrganizerSort.DIRECT)
         {
             Organize(parent, spacing, sort, 1, -1f);
         }
 
         /// <summary>
-        /// Lines up the active children along an axis (0 = x, 1 = y), going its way (1) or against it (-1).
+        /// axis: 0 = x, 1 = y; direction: 1 along the axis, -1 against it.
         /// </summary>
         private static void Organize(Transform parent, float spacing, EOrganizerSort sort, int axis, float direction)
         {
@@ -115,10 +104,6 @@ namespace GALLAVEL.Utils.Unity
             return children;
         }
 
-        /// <summary>
-        /// The world extent, on one axis, of the enabled renderers below the transform; a transform
-        /// without any has no size and sits on its own position.
-        /// </summary>
         private static void Extent(Transform t, int axis, out float min, out float max)
         {
             min = float.MaxValue;

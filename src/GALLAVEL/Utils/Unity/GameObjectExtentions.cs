@@ -1,8 +1,3 @@
-/*
- * Draw-order extensions on game objects: SetLayer moves every renderer below the object to a
- * sorting layer by name, and SetSortingOrderUpTo shifts their sorting orders to start from a
- * given one (see Algorithm.SetSortingOrderUpTo).
- */
 using UnityEngine;
 
 namespace GALLAVEL.Utils.Unity
