@@ -1,9 +1,7 @@
 /*
- * Gathers what the player achieves and turns it into achievements. The game notifies it of first
- * clears, combos, hats, quests, leaderboard friends and the acts entered, and asks it to check the
- * party (viking levels, hats worn, ship upgrades, Valhalla ranks). Each achievement is unlocked
- * once, kept with the counters behind it under Achievements/Data.svd, and, while GOG is signed in,
- * set on GOG and stored there; InitGog sends all those already unlocked after a sign-in.
+ * Turns what the game reports (first clears, combos, hats, quests, acts entered) and what it asks to
+ * check (viking levels, hats worn, ship upgrades, Valhalla ranks) into achievements, each unlocked
+ * once and kept with its counters under Achievements/Data.svd; while GOG is signed in they are set there too.
  */
 using System;
 using System.Collections.Generic;
@@ -39,17 +37,11 @@ public static class DataGathering
         }
     }
 
-    /// <summary>
-    /// Reads what was gathered so far, anew on every call.
-    /// </summary>
     public static void Init()
     {
         s_data = PersistencyAdapter.Current.LoadOrNew<GatheredData>(K_DATA_PATH);
     }
 
-    /// <summary>
-    /// Sends every achievement unlocked so far to GOG, as after a sign-in.
-    /// </summary>
     public static void InitGog()
     {
         if (!APIs.GOG)
@@ -64,9 +56,6 @@ public static class DataGathering
         GalaxyInstance.Stats().StoreStatsAndAchievements();
     }
 
-    /// <summary>
-    /// The act of a world is the one whose levels it holds.
-    /// </summary>
     public static void NotifyEnterAct(WorldInstance world)
     {
         foreach (WorldNode node in world.NodeEnumerable)
@@ -111,9 +100,6 @@ public static class DataGathering
     public static class Achievements
     {
         public const string FIRST_VICTORY = "FIRST_VICTORY";
-        /// <summary>
-        /// Formats with the act number: ACT2_COMPLETE.
-        /// </summary>
         public const string ACT_COMPLETE = "ACT{0}_COMPLETE";
         public const string ENTER_ACT = "ENTER_ACT{0}";
         public const string COMBO = "COMBO_{0}";
@@ -140,42 +126,34 @@ public static class DataGathering
         private static readonly int[] VALHALLA_RANK_STEPS = { 1, 10, 25 };
 
         /// <summary>
-        /// The world nodes (save names, "node_level") of the levels of each act, in order; the last
-        /// one ends the act. Act n is the world Data/Worlds/Actn.
+        /// The save names of the level nodes of each act, in the order of its world Data/Worlds/Actn;
+        /// the last one ends the act. An act whose world is not shipped holds one null, a node never cleared.
         /// </summary>
-        public static readonly string[] ACT1_LEVELS =
-        {
-            "Level 1-1_Act1Level1-1",
-            "Level 1-2_Act1Level1-2",
-            "Level 1-3_Act1Level1-3"
-        };
-
-        public static readonly string[] ACT2_LEVELS =
-        {
-            "Level 2-1_Act2Level2-1",
-            "Level 2-2_Act2Level2-2",
-            "Level 2-3_Act2Level2-3"
-        };
-
-        public static readonly string[] ACT3_LEVELS =
-        {
-            "Level 3-1_Act3Level3-1",
-            "Level 3-2_Act3Level3-2",
-            "Level 3-3_Act3Level3-3"
-        };
-
-        public static readonly string[] ACT4_LEVELS =
-        {
-            "Level 4-1_Act4Level4-1",
-            "Level 4-2_Act4Level4-2",
-            "Level 4-3_Act4Level4-3"
-        };
+        public static readonly string[] ACT1_LEVELS = LevelsOf(1);
+        public static readonly string[] ACT2_LEVELS = LevelsOf(2);
+        public static readonly string[] ACT3_LEVELS = LevelsOf(3);
+        public static readonly string[] ACT4_LEVELS = LevelsOf(4);
 
         private static readonly string[][] ACTS = { ACT1_LEVELS, ACT2_LEVELS, ACT3_LEVELS, ACT4_LEVELS };
 
-        /// <summary>
-        /// The act, from 1, holding the node, or 0 when none does.
-        /// </summary>
+        private static string[] LevelsOf(int act)
+        {
+            WorldInstance world = Resources.Load<WorldInstance>("Data/Worlds/Act" + act);
+            if (world == null)
+            {
+                return new string[1];
+            }
+            List<string> levels = new List<string>();
+            foreach (WorldNode node in world.NodeEnumerable)
+            {
+                if (node != null && node.IsLevel)
+                {
+                    levels.Add(node.SaveName);
+                }
+            }
+            return levels.ToArray();
+        }
+
         public static int ActOf(string saveName)
         {
             for (int act = 0; act < ACTS.Length; act++)
@@ -231,9 +209,6 @@ public static class DataGathering
             UnlockSteps(HATS_ACQUIRED, HATS_ACQUIRED_STEPS, data.HatsAcquired);
         }
 
-        /// <summary>
-        /// Owning a hat of the top rank, and owning one hat of every type.
-        /// </summary>
         public static void CheckHatAcheivements()
         {
             HashSet<EHatType> types = new HashSet<EHatType>();
@@ -257,9 +232,6 @@ public static class DataGathering
             }
         }
 
-        /// <summary>
-        /// Every viking of the party wearing a hat.
-        /// </summary>
         public static void CheckPartyHatAcheivements()
         {
             IVikingParty party = PartyManager.Party;
@@ -284,9 +256,6 @@ public static class DataGathering
             }
         }
 
-        /// <summary>
-        /// The prefix tells the quest line: QuestSystem.MAIN_QUEST_PREFIX, SIDE_ or DAILY_.
-        /// </summary>
         public static void NotifyQuestComplete(IQuest quest, string prefix)
         {
             GatheredData data = Data;
@@ -311,9 +280,6 @@ public static class DataGathering
             }
         }
 
-        /// <summary>
-        /// The highest level among all the hired vikings.
-        /// </summary>
         public static void CheckVikingLevelsAcheivements()
         {
             int best = 0;
@@ -346,7 +312,7 @@ public static class DataGathering
         }
 
         /// <summary>
-        /// The number of friends seen on the Valhalla leaderboard.
+        /// friends: how many friends the Valhalla leaderboard lists.
         /// </summary>
         public static void NotifyFriendsCount(int friends)
         {
