@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class WorldAndQuestTests : GameTest
@@ -24,39 +26,64 @@ public class WorldAndQuestTests : GameTest
         PersistencyAdapter.Current.Save(DailyQuestManager.LAST_DAILY_DATE_PATH, date);
     }
 
+    private static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    private static AudioLoop Loop(string clip)
+    {
+        AudioLoop loop = new AudioLoop();
+        Set(loop, "_clip", Resources.Load<AudioClip>(clip));
+        return loop;
+    }
+
     [Fact]
     public void NodeBehindAClearedOneIsBoughtWithGoldAndFuelAndItsBriefingChoosesTheLevel()
     {
-        WorldInstance world = UnityEngine.Object.Instantiate(Act1.gameObject).GetComponent<WorldInstance>();
+        new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
+        GameObject shipView = new GameObject("Ship", typeof(Animator));
+        shipView.SetActive(false);
+        new GameObject("Trail", typeof(ParticleSystem)).transform.SetParent(shipView.transform);
+        WorldMapShip shipReference = shipView.AddComponent<WorldMapShip>();
+        Set(shipReference, "_idleSFX", Loop("Idle"));
+        Set(shipReference, "_travelingSFX", Loop("Traveling"));
+        WorldShower map = new WorldShower();
+        Set(map, "_shipReference", shipReference);
+        Transform mapPlace = new GameObject("Map").transform;
+        map.SetParent(mapPlace);
+        map.Show(mapPlace, Act1);
+        WorldInstance world = mapPlace.GetComponentInChildren<WorldInstance>();
+        WorldMapShip ship = mapPlace.GetComponentInChildren<WorldMapShip>();
         WorldNode first = Node(world, "Level 1-1"), second = Node(world, "Level 1-2"), boss = Node(world, "Level 1-3");
-        IVikingParty party = PartyManager.Party;
-        IWorldProgression progression = party.Progression;
-        Assert.True(progression.CanReach(first));
+        IWorldProgression progression = PartyManager.Party.Progression;
         Assert.False(second.CanBuy);
-
         progression.Clear(first);
-        Frames(1);
         Assert.True(second.CanBuy);
         Assert.False(boss.CanBuy);
-        Assert.Equal(PATH_BUYABLE, progression.LastState(first, second));
-
-        Assert.True(party.Economy.Make(new GoldAndFuelTransaction(second.GoldCost, second.FuelCost)).Successful);
         progression.Acquire(second);
         progression.Clear(second);
-        Frames(1);
-        Assert.Equal(PATH_OWNED, progression.LastState(first, second));
         Assert.True(boss.CanBuy);
-        ulong gold = party.Economy.Gold, fuel = party.Economy.Fuel;
+        IEconomy economy = PartyManager.Party.Economy;
+        ulong gold = economy.Gold, fuel = economy.Fuel;
+        Frames(4);
+        Assert.Equal(PATH_OWNED, progression.LastState(first, second));
+        Assert.Equal(PATH_BUYABLE, progression.LastState(second, boss));
 
-        Assert.True(party.Economy.Make(new GoldAndFuelTransaction(boss.GoldCost, boss.FuelCost)).Successful);
-        progression.Acquire(boss);
-        Assert.Equal(gold - 100, party.Economy.Gold);
-        Assert.Equal(fuel - 2, party.Economy.Fuel);
+        map.Open(boss);
+        Frames(10);
+        Assert.False(DialogService.HasDialog);
+        Frames(150);
+        Assert.Equal(boss, ship.CurrentNode);
+        ((ConfirmationDialog)DialogService.m_dialogs.Single()).Confirm();
+        Assert.Equal(gold - 100, economy.Gold);
+        Assert.Equal(fuel - 2, economy.Fuel);
         Assert.True(progression.CanReach(boss));
 
-        LevelManager.Choose(boss, (LevelInstance)boss.Data);
-        IWorldLevel chosen = LevelManager.RequestChosen();
-        Assert.Equal("Act1Level1-3", chosen.Level.Name);
+        ((ConfirmationDialog)DialogService.m_dialogs.Last()).Confirm();
+        Frames(1);
+        Assert.Equal("Act1Level1-3", LevelManager.RequestChosen().Level.Name);
+        Assert.Equal("Main", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
