@@ -44,6 +44,7 @@ public abstract class GameTest
         Drop(typeof(GogLeaderboardListener), "_instance");
         Drop(typeof(SayDialog), "activeSayDialog");
 
+        Cutscenes.SKIP = false;
         TimeCounter.Clear();
         PersistencyAdapter.Current.DeleteAll();
         PartyManager.ClearProgress();

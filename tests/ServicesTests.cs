@@ -23,15 +23,16 @@ public class ServicesTests : GameTest
         Assert.True(unlocked);
 
         LeaderboardManager.UpdateScore(10, 5, 3000);
-        GogFriendListListener.Instance.Request();
-        Frames(1);
-        GogLeaderboardListener.Instance.ResetRequest();
-        Frames(1);
-        Assert.True(GogLeaderboardListener.Instance.IsValid);
-        LeaderboardUI.Entry mine = GogLeaderboardListener.Instance.Entries.Single(e => e.IsMe);
-        Assert.Equal(19003, mine.Score);
-        Assert.Equal(10, mine.Rank);
-        Assert.Equal(4, GogLeaderboardListener.Instance.Entries.IndexOf(mine));
+        ValhallaDialog.OpenValhallaDialog(ValhallaBalance.Default);
+        ((ValhallaDialog)DialogService.m_dialogs.Single()).Leaderboard();
+        Frames(5);
+        SpriteRenderer[] lines = DialogService.m_dialogs.Last().GetComponent<LeaderboardUI>().GetComponentsInChildren<SpriteRenderer>();
+        Assert.Equal(6, lines.Length);
+        Assert.Equal(4, System.Array.FindIndex(lines, l => l.enabled));
+        tk2dTextMesh[] mine = lines[4].GetComponentsInChildren<tk2dTextMesh>();
+        Assert.Equal("5", mine[0].text);
+        Assert.Equal("10", mine[2].text);
+        Assert.Equal("19,003", mine[3].text);
     }
 
     [Theory]

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Galaxy.Api;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class ValhallaTests : GameTest
@@ -33,6 +34,10 @@ public class ValhallaTests : GameTest
     [Fact]
     public void ClearingARankStoresItGivesItsRewardsAndSubmitsTheLeaderboardScore()
     {
+        for (int rank = 1; rank <= 4; rank++)
+        {
+            ValhallaManager.ClearRank(rank);
+        }
         APIs.Init(API.GOG);
         Frames(2);
         Assert.True(LeaderboardManager.Initialized);
@@ -42,8 +47,17 @@ public class ValhallaTests : GameTest
         Party.Pool[0].OnXpChange.Register(xp.Add);
         int hats = HatManager.Count;
 
+        ValhallaDialog.OpenValhallaDialog(ValhallaBalance.Default);
+        ValhallaDialog screen = (ValhallaDialog)DialogService.m_dialogs.Single();
+        Frames(1);
+        for (int rank = 1; rank < 8; rank++)
+        {
+            screen.Right();
+        }
         UnityEngine.Random.InitState(1);
-        BoardHost.ChooseValhalla(8);
+        screen.Confirm();
+        Frames(4);
+        Assert.Equal("Main", SceneManager.GetActiveScene().name);
         int turns = 0;
         BoardHost host = Program.Play(new PlayerInput(h => turns++ < 200 ? FellTheMonstersAndWalkEast(h) : null), new StringWriter());
 
