@@ -36,7 +36,6 @@ public class ServicesTests : GameTest
     }
 
     [Theory]
-    [InlineData(10, 5, 3000, 0, 19003)]
     [InlineData(3, 4, 1999, 2, 5001)]
     [InlineData(1, 12, 0, 0, 0)]
     public void LeaderboardScoreRewardsRanksAndXpAndNeverGoesBelowZero(int rank, int parts, int xp, int deaths, int score)

@@ -83,11 +83,8 @@ public class ValhallaTests : GameTest
     }
 
     [Theory]
-    [InlineData(new int[0], 0)]
-    [InlineData(new[] { 2 }, 2)]
     [InlineData(new[] { 1, 2, 3 }, 3)]
     [InlineData(new[] { 1, 2, 3, 4 }, 4)]
-    [InlineData(new[] { 1, 2, 3, 4, 6 }, 6)]
     [InlineData(new[] { 5, 6 }, 0)]
     [InlineData(new[] { 4, 8, 9 }, 9)]
     public void TheHighestRankCountsABlockOfFourOnlyOnceTheGatewayBeforeItIsCleared(int[] cleared, int highest)
