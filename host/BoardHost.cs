@@ -42,6 +42,7 @@ public class BoardHost : MonoBehaviour
                 if (level != null && level.name == levelName)
                 {
                     LevelManager.Choose(node, level);
+                    Cutscenes.SKIP = PartyManager.Party.Progression.Cleared(node);
                     return true;
                 }
             }

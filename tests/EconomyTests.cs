@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -126,17 +125,6 @@ public class EconomyTests : GameTest
         GameObject go = new GameObject(name);
         go.transform.SetParent(parent, false);
         return go.AddComponent<T>();
-    }
-
-    /// <summary>Sets a serialized field as the scene sets it.</summary>
-    private static void Set(object target, string field, object value)
-    {
-        Type type = target.GetType();
-        while (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic) == null)
-        {
-            type = type.BaseType;
-        }
-        type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }
 
     [Fact]

@@ -63,6 +63,32 @@ public abstract class GameTest
         type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, null);
     }
 
+    /// <summary>Sets a serialized field as the scene sets it.</summary>
+    protected static void Set(object target, string field, object value)
+    {
+        FieldOf(target, field).SetValue(target, value);
+    }
+
+    protected static object Field(object target, string field)
+    {
+        return FieldOf(target, field).GetValue(target);
+    }
+
+    protected static object Call(object target, string method, params object[] args)
+    {
+        return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
+    }
+
+    private static FieldInfo FieldOf(object target, string field)
+    {
+        Type type = target.GetType();
+        while (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic) == null)
+        {
+            type = type.BaseType;
+        }
+        return type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
+    }
+
     /// <summary>Runs frames of the engine stand-in, as the host does.</summary>
     protected static void Frames(int count)
     {

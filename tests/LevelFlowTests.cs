@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -114,8 +113,7 @@ public class LevelFlowTests : GameTest
     [Fact]
     public void OnATutorialLevelTheDeadPartyIsRevivedWithTheXpItHadWhenThePartStarted()
     {
-        LevelInstance level = Resources.Load<LevelInstance>("Data/Levels/Act1Level1-1");
-        typeof(LevelInstance).GetField("_tutorial", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(level, true);
+        Set(Resources.Load<LevelInstance>("Data/Levels/Act1Level1-1"), "_tutorial", true);
         IVikingData thork = Party.Pool[0];
         int? xpAtPartStart = null;
         string[] output;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -28,15 +27,15 @@ public class PartyTests : GameTest
     {
         new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
         VikingList list = new GameObject("VikingList").AddComponent<VikingList>();
-        SetField(list, "m_ship", new GameObject("Ship").AddComponent<Animator>());
-        SetField(list, "m_collection", new GameObject("Collection").AddComponent<Animator>());
-        SetField(list, "m_leftButton", new GameObject("Left").AddComponent<Animator>());
-        SetField(list, "m_leftButtonCollider", new GameObject("Left").AddComponent<BoxCollider>());
-        SetField(list, "m_rightButton", new GameObject("Right").AddComponent<Animator>());
-        SetField(list, "m_rightButtonCollider", new GameObject("Right").AddComponent<BoxCollider>());
-        SetField(list, "m_collectionAnchor", Placed(new Vector2(960, 270)));
-        SetField(list, "m_partySlots", Enumerable.Range(0, 5).Select(slot => Placed(Slot(slot))).ToList());
-        SetField(list, "m_shipRect", new Rect(0, 0.5f, 1, 0.5f));
+        Set(list, "m_ship", new GameObject("Ship").AddComponent<Animator>());
+        Set(list, "m_collection", new GameObject("Collection").AddComponent<Animator>());
+        Set(list, "m_leftButton", new GameObject("Left").AddComponent<Animator>());
+        Set(list, "m_leftButtonCollider", new GameObject("Left").AddComponent<BoxCollider>());
+        Set(list, "m_rightButton", new GameObject("Right").AddComponent<Animator>());
+        Set(list, "m_rightButtonCollider", new GameObject("Right").AddComponent<BoxCollider>());
+        Set(list, "m_collectionAnchor", Placed(new Vector2(960, 270)));
+        Set(list, "m_partySlots", Enumerable.Range(0, 5).Select(slot => Placed(Slot(slot))).ToList());
+        Set(list, "m_shipRect", new Rect(0, 0.5f, 1, 0.5f));
         Frames(1);
         return list;
     }
@@ -78,21 +77,6 @@ public class PartyTests : GameTest
         Assert.True((bool)Call(list, "OnDrag", drag));
         drag.Complete(to);
         Frames(1);
-    }
-
-    private static object Field(object target, string name)
-    {
-        return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-    }
-
-    private static void SetField(object target, string name, object value)
-    {
-        target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-    }
-
-    private static object Call(object target, string name, params object[] args)
-    {
-        return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
     }
 
     [Fact]

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Fungus;
 using Galaxy.Api;
 using GALLAVEL.Localization;
@@ -206,11 +205,6 @@ public class ServicesTests : GameTest
         Frames(4);
         Assert.Null(GameObject.Find("MainMenu(Clone)"));
         Assert.NotNull(GameObject.Find("WorldMap(Clone)"));
-    }
-
-    private static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }
 
     [Fact]

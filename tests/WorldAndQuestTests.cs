@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -38,11 +37,6 @@ public class WorldAndQuestTests : GameTest
     {
         ((MessageDialog)DialogService.m_dialogs.Single()).Close();
         Frames(5);
-    }
-
-    private static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }
 
     private static AudioLoop Loop(string clip)
