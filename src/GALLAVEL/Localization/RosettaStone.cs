@@ -237,6 +237,7 @@ namespace GALLAVEL.Localization
 
         public static int Count(string code)
         {
+            CheckData();
             code = code.ToUpper();
             int result = 0;
             while(_texts.ContainsKey(code+result))
