@@ -7,7 +7,8 @@ using UnityEngine;
 /// <summary>
 /// Does with the run what the Main scene's CBoard does, leaving out its views: it creates the run,
 /// ticks the game stack each frame, counts the level's time and handles part end, level completion,
-/// level failure, the party's revival on a tutorial level, a piece's description and retry. What happens is written to Output.
+/// level failure, the party's revival on a tutorial level, a piece's description and retry. What happens
+/// is written to Output.
 /// </summary>
 public class BoardHost : MonoBehaviour
 {
