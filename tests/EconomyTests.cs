@@ -295,22 +295,39 @@ public class EconomyTests : GameTest
         {
             HatManager.Add(hat);
         }
-        PartyTests.OpenUpgrade(PartyTests.ShipScreen(), thork).OpenHatSelection();
+        PartyTests.OpenUpgrade(PartyTests.ShipScreen(), thork).GetComponentInChildren<HatButton>().gameObject.SendMessage("OnClick");
         Frames(1);
-        DialogService.m_dialogs.Last().GetComponentsInChildren<HatButton>().Single(button => button.Data == hats[1]).OpenAction();
-        PartyTests.Confirm();
+        Pick(hats[1]);
         Assert.Same(hats[1], HatManager.GetHat(thork));
         Assert.Equal(life + 1, thork.CalculateMaxLife());
 
-        int price = HatManager.CombineFuelPrice(hats[0], hats[1], hats[2]);
-        Assert.True(Party.Economy.Make(new FuelTransaction((uint)price)).Successful);
-        Hat combined = HatManager.Combine(hats[0], hats[1], hats[2]);
+        Party.Economy.Make(new FuelTransaction(10));
+        Click(hatOMatic, "CombineButton");
+        Frames(2);
+        BaseDialog combine = DialogService.m_dialogs.OfType<HatCombineDialog>().Single();
+        Pick(hats[1]);
+        PartyTests.Confirm();
+        Pick(hats[0]);
+        Pick(hats[2]);
+        Click(combine, "CombineButton");
+        Assert.Equal(20ul - 6 + 1 - 10, Party.Economy.Fuel);
+        Assert.Equal(3, HatManager.Count);
+
+        Party.Economy.GiveFuel(10);
+        Click(combine, "CombineButton");
         Assert.Equal(20ul - 6 + 1 - 6, Party.Economy.Fuel);
+        Hat combined = Assert.Single(HatManager.All);
         Assert.Equal(EHatType.BACOSMIC, combined.Type);
         Assert.Equal(2, combined.Rank);
         Assert.Same(combined, HatManager.GetHat(thork));
         Assert.Equal(life + 2, thork.CalculateMaxLife());
-        Assert.Equal(1, HatManager.Count);
+    }
+
+    /// <summary>Taps a hat in the open selection dialog and confirms the choice.</summary>
+    private static void Pick(Hat hat)
+    {
+        DialogService.m_dialogs.Last().GetComponentsInChildren<HatButton>().Single(button => button.Data == hat).gameObject.SendMessage("OnClick");
+        PartyTests.Confirm();
     }
 
     private static void Click(BaseDialog dialog, string button)
