@@ -10,6 +10,8 @@ namespace Fungus
 
         public List<Command> commandList = new List<Command>();
 
+        public EventHandler _EventHandler;
+
         private bool _executing;
 
         private Command _activeCommand;

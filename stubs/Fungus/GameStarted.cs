@@ -1,0 +1,7 @@
+// Stand-in for Fungus's GameStarted: the event handler whose Block starts when its Flowchart starts.
+namespace Fungus
+{
+    public class GameStarted : EventHandler
+    {
+    }
+}
