@@ -45,8 +45,9 @@ public class ServicesTests : GameTest
     }
 
     [Fact]
-    public void OptionsCycleTheLanguageKeepItInPlayerPrefsAndRelocalizeTheTexts()
+    public void OptionsCycleTheLanguageKeepItInPlayerPrefsRelocalizeTheTextsAndPlayTheCredits()
     {
+        SceneManager.LoadScene("Menu");
         GameObject label = new GameObject("Label", typeof(tk2dTextMesh));
         label.AddComponent<TextMeshLocalizerTextSetter>().TextCode = "MAIN_QUEST";
         Frames(1);
@@ -64,6 +65,19 @@ public class ServicesTests : GameTest
         language.SendMessage("OnClick");
         Assert.Equal("en", RosettaStone.CurrentCulture);
         Assert.Equal("Main Quest", label.GetComponent<tk2dTextMesh>().text);
+
+        DialogService.m_dialogs.Last().GetComponentsInChildren<UIButtonMessage>()
+            .Single(b => b.functionName == "OpenCredits").gameObject.SendMessage("OnClick");
+        Assert.Equal("FungusStage", SceneManager.GetActiveScene().name);
+        StringWriter written = new StringWriter();
+        TextWriter console = System.Console.Out;
+        System.Console.SetOut(written);
+        new GameObject("FungusStage", typeof(FungusCutsceneInstantiator));
+        Frames(2);
+        System.Console.SetOut(console);
+        Assert.Equal("CREDITS".Interpret() + System.Environment.NewLine, written.ToString());
+        Frames(10);
+        Assert.Equal("Menu", SceneManager.GetActiveScene().name);
     }
 
     [Theory]
