@@ -1,4 +1,4 @@
-// Stand-in for Fungus's Flowchart: holds the Blocks on its GameObject and executes them by name.
+// Stand-in for Fungus's Flowchart: holds the Blocks on its GameObject; at its Start it executes those whose event handler is GameStarted.
 using UnityEngine;
 
 namespace Fungus
@@ -6,6 +6,17 @@ namespace Fungus
     public class Flowchart : MonoBehaviour
     {
         public Block selectedBlock;
+
+        private void Start()
+        {
+            foreach (Block block in GetComponentsInChildren<Block>())
+            {
+                if (block.eventHandler is GameStarted)
+                {
+                    block.Execute();
+                }
+            }
+        }
 
         public Block CreateBlock(Vector2 position)
         {
