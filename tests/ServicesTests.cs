@@ -103,7 +103,7 @@ public class ServicesTests : GameTest
         Transform button = new GameObject("ShipButton").transform;
         GenericTip tip = new GenericTip("CLICK_TO_SHIP_SCREEN");
         tip.TryShow(button);
-        Assert.Equal("CLICK_TO_SHIP_SCREEN", button.GetComponentInChildren<TextMeshLocalizerTextSetter>().TextCode);
+        Assert.Equal("Tap to go to the ship", button.GetComponentInChildren<tk2dTextMesh>().text);
         tip.NotifyLearn();
         Frames(1);
         tip.TryShow(button);
@@ -237,7 +237,7 @@ public class ServicesTests : GameTest
         Frames(4);
         RewardResultInfo[] slots = rewards.GetComponentsInChildren<RewardResultInfo>(true);
         Assert.Equal(new[] { true, false, false }, slots.Select(r => r.gameObject.activeSelf));
-        Assert.Equal("HealthMinor", slots[0].GetComponentInChildren<TextMeshLocalizerTextSetter>().TextCode);
+        Assert.Equal("Minor Health Potion", slots[0].GetComponentInChildren<tk2dTextMesh>().text);
         Assert.Null(panel.GetComponentInChildren<AnimatedScoreboardXpBar>());
 
         rewards.Close();

@@ -144,8 +144,7 @@ public class WorldAndQuestTests : GameTest
         UnityEngine.Random.InitState(4);
         Frames(2);
         ClosePopup(); // the main quest that the first clear of Level 1-1 unlocks
-        Assert.Superset(new HashSet<string> { "Daily Quest", "2" }, PopupTexts());
-        Assert.Equal("GetFuelQuestLogic_DESCRIPTION&<1>", QuestSystem.DailyQuests.Current.Get.Description);
+        Assert.Superset(new HashSet<string> { "Daily Quest", "Collect 1 fuel", "2" }, PopupTexts());
         Assert.True(QuestSystem.DailyQuests.DueDate > DateTime.Now);
         ClosePopup();
 
