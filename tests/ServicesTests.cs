@@ -75,7 +75,7 @@ public class ServicesTests : GameTest
         new GameObject("FungusStage", typeof(FungusCutsceneInstantiator));
         Frames(2);
         System.Console.SetOut(console);
-        Assert.Equal("CREDITS".Interpret() + System.Environment.NewLine, written.ToString());
+        Assert.Equal("Made by the game's team. Thanks for playing!" + System.Environment.NewLine, written.ToString());
         Frames(10);
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
     }
