@@ -168,10 +168,6 @@ public static class DataGathering
 
         public static void NotifyFirstClear(IWorldNode node)
         {
-            if (node == null || !node.IsLevel)
-            {
-                return;
-            }
             Unlock(FIRST_VICTORY);
 
             IWorldProgression progression = PartyManager.Party.Progression;

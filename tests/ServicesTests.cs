@@ -13,14 +13,15 @@ public class ServicesTests : GameTest
     [Fact]
     public void GogSignInSendsAchievementsAndTheSubmittedScoreIsListedAmongTheEntries()
     {
-        DataGathering.Achievements.NotifyCombo(5);
+        Assert.True(BoardHost.ChooseLevel("Act1Level1-1"));
+        Assert.True(Program.Play(new StringReader(LevelFlowTests.WinInput), TextWriter.Null).Completed);
         APIs.Init(API.GOG);
         Frames(2);
         Assert.True(APIs.GOG);
         Assert.True(LeaderboardManager.Initialized);
         bool unlocked = false;
         uint time = 0;
-        GalaxyInstance.Stats().GetAchievement("COMBO_5", ref unlocked, ref time);
+        GalaxyInstance.Stats().GetAchievement(DataGathering.Achievements.FIRST_VICTORY, ref unlocked, ref time);
         Assert.True(unlocked);
 
         LeaderboardManager.UpdateScore(10, 5, 3000);
