@@ -41,6 +41,8 @@ public class OptionsHandler : MonoBehaviour
 			PartyManager.ClearProgress();
 			QuestSystem.ClearProgress();
 			Backpack.Instance.ClearProgress();
+			HatManager.Reload();
+			ValhallaManager.ClearProgress();
 			WorldScreenData.Clear();
 
 			LoadingScreenManager.LoadScene("Menu");

@@ -57,6 +57,11 @@ public partial class ValhallaManager
         }
     }
 
+    public static void ClearProgress()
+    {
+        _valhallaData = null;
+    }
+
     public static void SaveValhallaData()
     {
         PersistencyAdapter.Current.Save(VALHALLA_FILE, new List<int>(ValhallaData));

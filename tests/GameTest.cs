@@ -29,8 +29,6 @@ public abstract class GameTest
         }
         Directory.CreateDirectory(DataPath);
         Drop(typeof(PartyManager), "s_party");
-        Drop(typeof(HatManager), "_hats");
-        Drop(typeof(ValhallaManager), "_valhallaData");
         Drop(typeof(DataGathering), "s_data");
         Drop(typeof(LevelManager), "_chosen");
         Drop(typeof(LevelManager), "_activeWorld");
@@ -51,6 +49,8 @@ public abstract class GameTest
         PartyManager.ClearProgress();
         QuestSystem.ClearProgress();
         Backpack.Instance.ClearProgress();
+        HatManager.Reload();
+        ValhallaManager.ClearProgress();
         WorldScreenData.Clear();
         DialogService.m_dialogs.Clear();
         QuestSystem.ReloadResources();

@@ -90,6 +90,8 @@ public class PartyTests : GameTest
         Hire("Eager", ETrait.EAGER);
         Backpack.Instance.GiveItem(ItemFactory.Teleport);
         Backpack.Instance.Save();
+        HatManager.Add(Hat.CreateNew(EHatType.BUFFALO, 1));
+        ValhallaManager.ClearRank(1);
         PartyManager.RequestSave();
         Frames(11);
 
@@ -106,6 +108,8 @@ public class PartyTests : GameTest
         DialogService.m_dialogs.Last().GetComponentInChildren<OptionsHandler>().ClearProgress();
         ((ConfirmationDialog)DialogService.m_dialogs.Last()).Confirm();
         Frames(5);
+        Assert.Equal(0, HatManager.Count);
+        Assert.False(ValhallaManager.RankIsCleared(1));
         Drop(typeof(PartyManager), "s_party");
         Assert.Equal(0ul, Party.Economy.Gold);
         Assert.False(Party.Ship.Contains(ShipUpgradeFactory.BunkBed));
