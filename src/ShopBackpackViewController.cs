@@ -111,6 +111,7 @@ public class ShopBackpackViewController : MonoBehaviour {
             dialog.OnCompletionWarning = (sell, delay) => {
                 if (sell) {
                     Backpack.Instance.SellItem(id);
+                    Backpack.Instance.Save();
                 }
             };
         }

@@ -199,6 +199,7 @@ public class EconomyTests : GameTest
         popup.GetComponentInChildren<BackpackSlot>().gameObject.SendMessage("OpenDetails");
         Confirm();
         Assert.Equal(1000ul - offer.Price + offer.Item.SellPrice, Party.Economy.Gold);
+        Backpack.ResetDefaultStub();
         Assert.True(Backpack.Instance.IsEmpty);
     }
 
