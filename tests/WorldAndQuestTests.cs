@@ -74,11 +74,13 @@ public class WorldAndQuestTests : GameTest
         Assert.True(boss.CanBuy);
         IEconomy economy = PartyManager.Party.Economy;
         ulong gold = economy.Gold, fuel = economy.Fuel;
-        Frames(4);
+        Frames(10);
         Assert.Equal(PATH_OWNED, progression.LastState(first, second));
         Assert.Equal(PATH_BUYABLE, progression.LastState(second, boss));
 
-        map.Open(boss);
+        // The map's camera, at the origin, shows orthographicSize world units above and below the screen's centre.
+        Vector3 at = boss.transform.position * (Screen.height / (2 * Camera.main.orthographicSize));
+        Assert.True(map.OnTap(new TapGesture(new Vector2(Screen.width / 2 + at.x, Screen.height / 2 + at.y))));
         Frames(10);
         Assert.False(DialogService.HasDialog);
         Frames(150);
