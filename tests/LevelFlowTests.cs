@@ -26,11 +26,12 @@ internal sealed class PlayerInput : TextReader
 
 public class LevelFlowTests : GameTest
 {
-    // The README's inputs for Act1Level1-1. Their outcome does not depend on UnityEngine.Random:
-    // the lane Thork walks is laid out by the level, his hits never miss nor crit, and what is
-    // random (drops, the second part's outer lanes) stays off his way.
+    // The README's inputs, a win of Act1Level1-1 and a fail of Act1Level1-3. Their outcome does not
+    // depend on UnityEngine.Random: the lane Thork walks is laid out by the level, his hits never miss
+    // nor crit, what is random (drops, the second part's outer lanes) stays off his way, and the Beast
+    // comes in a living viking's lane, Thork's alone.
     public const string WinInput = "drag 0 2 9 2\ndrag 1 2 9 2\ndrag 3 2 9 2\ndrag 5 2 9 2\ndrag 7 2 9 2\ndrag 0 1 9 1\ndrag 3 1 9 1\ndrag 3 1 9 1\ndrag 6 1 9 1\n";
-    public const string FailInput = "drag 0 2 9 2\ndrag 1 2 9 2\ndrag 3 2 9 2\ndrag 5 2 9 2\ntap 7 2\ntap 7 3\ndrag 7 2 9 2\ndrag 0 1 9 1\n";
+    public const string FailInput = "drag 0 2 7 2\ntap 7 2\ntap 4 4\ntap 7 2\ntap 3 0\n";
 
     private static IVikingParty Party
     {
@@ -99,21 +100,19 @@ public class LevelFlowTests : GameTest
     public void TheFailInputKillsThePartyAndRetryReplaysTheLevelFromItsFirstPart()
     {
         string[] output;
-        BoardHost host = Play("Act1Level1-1", FailInput + "retry\n" + WinInput, out output);
+        BoardHost host = Play("Act1Level1-3", FailInput + "retry\n", out output);
 
         int death = Array.IndexOf(output, "the party is dead");
         Assert.True(death > 0);
-        Assert.Equal("part 1 of Act1Level1-1", output.Skip(death).First(l => l.StartsWith("part ")));
-        Assert.DoesNotContain("level failed: Act1Level1-1", output);
-        Assert.Contains("level completed: Act1Level1-1", output.Skip(death));
-        Assert.True(host.Completed);
+        Assert.Equal("part 1 of Act1Level1-3", output.Skip(death).First(l => l.StartsWith("part ")));
+        Assert.DoesNotContain("level failed: Act1Level1-3", output);
+        Assert.Equal("SH + + + + + + + BS", LevelHost.Rows(host)[2]);
         Assert.False(host.Failed);
     }
 
     [Fact]
     public void OnATutorialLevelTheDeadPartyIsRevivedWithTheXpItHadWhenThePartStarted()
     {
-        Set(Resources.Load<LevelInstance>("Data/Levels/Act1Level1-1"), "_tutorial", true);
         IVikingData thork = Party.Pool[0];
         int? xpAtPartStart = null;
         string[] output;
@@ -123,7 +122,7 @@ public class LevelFlowTests : GameTest
             {
                 xpAtPartStart = thork.XP;
             }
-        }, FailInput.Split('\n')), out output);
+        }, "drag 0 2 9 2", "drag 1 2 9 2", "drag 3 2 9 2", "drag 5 2 9 2", "tap 7 2", "tap 7 3", "drag 7 2 9 2", "drag 0 1 9 1"), out output);
 
         Assert.Contains("the party is revived", output);
         Assert.Contains("message: Your vikings cannot fall here yet: the part starts again.", output);
