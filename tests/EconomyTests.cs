@@ -32,7 +32,7 @@ public class EconomyTests : GameTest
     }
 
     /// <summary>
-    /// Opens the tavern as WorldShower.OpenTavern does, with the popup that its _tavernPopUp holds.
+    /// Opens the tavern through WorldShower.OpenTavern, with the popup that its _tavernPopUp holds.
     /// </summary>
     private static TavernPopUp OpenTavern(TavernInstance tavern)
     {
@@ -46,12 +46,14 @@ public class EconomyTests : GameTest
         Set(popup, "_title", title);
         Set(popup, "_list", list);
 
-        DialogService.Message<TavernPopUp>(popup.gameObject, d => d.SetTavern(tavern));
+        WorldShower map = new WorldShower();
+        Set(map, "_tavernPopUp", popup.gameObject);
+        Call(map, "OpenTavern", null, tavern);
         return (TavernPopUp)DialogService.m_dialogs.Last();
     }
 
     /// <summary>
-    /// Opens the Act 1 shop as WorldShower.OpenShop does, with the popup that its _shopPopUp holds:
+    /// Opens the Act 1 shop through WorldShower.OpenShop, with the popup that its _shopPopUp holds:
     /// the item and upgrade lists, their tabs, the seller and the backpack row.
     /// </summary>
     private static ShopPopUp OpenShop()
@@ -91,7 +93,9 @@ public class EconomyTests : GameTest
         Set(popup, "_upgrades", upgrades);
         Set(popup, "_seller", seller);
 
-        DialogService.Message<ShopPopUp>(popup.gameObject, d => d.SetShop(Shop));
+        WorldShower map = new WorldShower();
+        Set(map, "_shopPopUp", popup.gameObject);
+        Call(map, "OpenShop", null, Shop);
         return (ShopPopUp)DialogService.m_dialogs.Last();
     }
 
