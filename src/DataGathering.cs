@@ -146,7 +146,7 @@ public static class DataGathering
             List<string> levels = new List<string>();
             foreach (WorldNode node in world.NodeEnumerable)
             {
-                if (node != null && node.IsLevel)
+                if (node.IsLevel)
                 {
                     levels.Add(node.SaveName);
                 }
