@@ -146,7 +146,7 @@ public static class DataGathering
             List<string> levels = new List<string>();
             foreach (WorldNode node in world.NodeEnumerable)
             {
-                if (node != null && node.IsLevel)
+                if (node.IsLevel)
                 {
                     levels.Add(node.SaveName);
                 }
@@ -168,10 +168,6 @@ public static class DataGathering
 
         public static void NotifyFirstClear(IWorldNode node)
         {
-            if (node == null || !node.IsLevel)
-            {
-                return;
-            }
             Unlock(FIRST_VICTORY);
 
             IWorldProgression progression = PartyManager.Party.Progression;
