@@ -86,6 +86,7 @@ public class ShopBackpackViewController : MonoBehaviour {
                     releaser();
                     if (sell) {
                         Backpack.Instance.SellItem(id);
+                        Backpack.Instance.Save();
                     }
                 };
             }
