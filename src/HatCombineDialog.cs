@@ -48,11 +48,9 @@ public class HatCombineDialog : MessageDialog
             return;
         }
 
-        var economy = PartyManager.Party.Economy;
         uint price = (uint)HatManager.CombineFuelPrice(_hats[0], _hats[1], _hats[2]);
-        if (economy.Fuel >= price)
+        if (PartyManager.Party.Economy.Make(new FuelTransaction(price)).Successful)
         {
-            economy.Make(new FuelTransaction(price));
             HatManager.Info(HatManager.Combine(_hats[0], _hats[1], _hats[2]), null);
             Close();
         }
