@@ -24,6 +24,6 @@ public class ActionAnimatorController : MonoBehaviour
     public float Kill()
     {
         m_isActive = false;
-        return 1f;
+        return m_killTime;
     }
 }
