@@ -66,7 +66,10 @@ public class AdjacentAttackMonsterSkill
 	{
 		if(m_active)
 		{
-			Board.GameStack.Events.OnPosTick.Unregister(OnPosTick);
+			if(Board != null)
+			{
+				Board.GameStack.Events.OnPosTick.Unregister(OnPosTick);
+			}
 			
 			m_active = false;
 		}

@@ -38,7 +38,8 @@ public class AdvanceOnPlayerMovementSkill
 	
 	public void Deactivate ()
 	{
-		Board.GameStack.Events.OnPosTick.Unregister(OnPosTick);
+		if (Board != null)
+			Board.GameStack.Events.OnPosTick.Unregister(OnPosTick);
 	}
 	
 	public void OnPosTick(ITickStats stats)
