@@ -109,8 +109,8 @@ public class AudioGroupController
 		// because the hold has already moved the value.
 		if (_leftTime + CLICK_TIME_INTERVAL < Time.realtimeSinceStartup)
 			return;
-		// The value after the step may fall outside 0..1; nothing here clamps it.
-		_value.Start(_value.Value - CLICK_VALUE);
+		// The value after the step is kept within 0..1.
+		_value.Start(Mathf.Max(0f, _value.Value - CLICK_VALUE));
 		if (_click != null)
 			_click.PlayUnrepeated(transform.position, null);
 	}
@@ -120,7 +120,7 @@ public class AudioGroupController
 		_rightState = false;
 		if (_rightTime + CLICK_TIME_INTERVAL < Time.realtimeSinceStartup)
 			return;
-		_value.Start(_value.Value + CLICK_VALUE);
+		_value.Start(Mathf.Min(1f, _value.Value + CLICK_VALUE));
 		if (_click != null)
 			_click.PlayUnrepeated(transform.position, null);
 	}
