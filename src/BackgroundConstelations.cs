@@ -44,8 +44,10 @@ public class ConstelationTrail
 	/// is created; the old object is not destroyed.
 	/// </summary>
 	public void DeleteIfAlreadyHas(HashSet<GameObject> hash) {
-		if (hash.Contains(_instance))
+		if (hash.Contains(_instance)) {
 			_instance = null;
+			_line = null;
+		}
 		if (_instance == null) {
 			_instance = new GameObject("Constelation");
 		}
