@@ -97,7 +97,7 @@ public class BackgroundSkinBlend
 			return _current;
 		}
 		set {
-			_current = value;
+			Set(value, _current);
 		}
 	}
 
