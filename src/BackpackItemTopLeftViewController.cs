@@ -227,10 +227,18 @@ public class BackpackItemTopLeftViewController : MonoBehaviour
             {
                 CLifeComponentView.RequestDetail(this);
             }
+            else
+            {
+                CLifeComponentView.UnrequestDetail(this);
+            }
 
             if (ItemFactory.Renergizer(item))
             {
                 CManaComponentView.RequestDetail(this);
+            }
+            else
+            {
+                CManaComponentView.UnrequestDetail(this);
             }
         }
 		else
