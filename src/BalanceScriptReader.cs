@@ -62,7 +62,7 @@ public class BalanceScriptReader
         val = 1;
         piece = PieceUtils.EType.EMPTY;
 
-        var words = data.Split(',', '|', ' ');
+        var words = data.Split(new[] { ',', '|', ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0)
             return false;
         var pie = PieceUtils.Interpret(words[0]);
