@@ -8,6 +8,7 @@ public abstract class BaseBoardEvent : IBoardEvent
 {
 	private string m_tag;
 	private PiecePosition m_position = PiecePosition.Null;
+	private PiecePosition m_registeredPosition = PiecePosition.Null;
 	private List<ILevelEvent> m_events = new List<ILevelEvent>();
 
 	private bool m_useTag = false;
@@ -98,6 +99,7 @@ public abstract class BaseBoardEvent : IBoardEvent
 		}
 
 		PiecePosition pp = new PiecePosition(m_position.X, part.virtualY(m_position.Y));
+		m_registeredPosition = pp;
 		if (m_usePos && !(object.Equals(m_position, pp)))
 			Debug.LogWarning("Convert pos real" + m_position + " to virtual " + pp);
 
@@ -146,7 +148,7 @@ public abstract class BaseBoardEvent : IBoardEvent
 
 		if (m_useTag && m_usePos)
 		{
-			Event.Unregister(m_tag, m_position, Trigger);
+			Event.Unregister(m_tag, m_registeredPosition, Trigger);
 		}
 		else if (m_useTag)
 		{
@@ -154,7 +156,7 @@ public abstract class BaseBoardEvent : IBoardEvent
 		}
 		else if (m_usePos)
 		{
-			Event.Unregister(m_position, Trigger);
+			Event.Unregister(m_registeredPosition, Trigger);
 		}
 		else
 		{
