@@ -34,6 +34,7 @@ public abstract class BaseCondition : ICondition {
     {
         if (_run != null)
             this.Unregister(_run);
+        _run = null;
     }
 
     public IEventRegister OnProgressChanged { get { return _onProgressChanged; } }
