@@ -72,8 +72,8 @@ public abstract class BasePrefabAction : BaseLevelAction
             }
         }
 
-        ActionAnimatorController animCtrlDum = m_instance.GetComponent<ActionAnimatorController>();
-        if (animCtrlDum != null)
+        ActionAnimatorController[] animCtrlDums = m_instance.GetComponentsInChildren<ActionAnimatorController>();
+        foreach (ActionAnimatorController animCtrlDum in animCtrlDums)
         {
             maxTime = Mathf.Max(maxTime, animCtrlDum.Kill());
         }

@@ -58,8 +58,8 @@ public class NewPrefabAction : BaseLevelAction {
             }
         }
 
-        ActionAnimatorController animCtrlDum = m_instance.GetComponent<ActionAnimatorController>();
-        if (animCtrlDum != null) {
+        ActionAnimatorController[] animCtrlDums = m_instance.GetComponentsInChildren<ActionAnimatorController>();
+        foreach (ActionAnimatorController animCtrlDum in animCtrlDums) {
             maxTime = Mathf.Max(maxTime, animCtrlDum.Kill());
         }
 
