@@ -871,8 +871,8 @@ public class CBoard : MonoBehaviour, IDelayedExecuteEngine
                 ComboCount = 0;
                 XpAcumulator.EventsOver();
             }
-            m_viewStack.ExecutePreTick();
-            while (!(m_viewStack.IsPreTickDone))
+            ViewStack.ExecutePreTick();
+            while (!(ViewStack.IsPreTickDone))
             {
                 yield return null;
             }
@@ -989,9 +989,14 @@ public class CBoard : MonoBehaviour, IDelayedExecuteEngine
             Tint(Color.white);
             m_selectedPieceView = null;
         }
-        else if (m_piecesViews.TryGetValue(piece, out m_selectedPieceView))
+        else
         {
-            Tint(Color.blue);
+            if (m_selectedPieceView)
+                Tint(Color.white);
+            if (m_piecesViews.TryGetValue(piece, out m_selectedPieceView))
+            {
+                Tint(Color.blue);
+            }
         }
     }
 
