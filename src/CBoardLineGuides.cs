@@ -88,11 +88,12 @@ public class CBoardLineGuides : MonoBehaviour, IBoardGuideLines {
 	}
 
 	public Vector3 GetInitialPosition(int lane) {
+        var laneScale = GetLaneScale(lane);
         lane = RealY(lane);
 
 		var camera = Camera.main;
 
-		var x = camera.transform.position.x - camera.orthographicSize * camera.aspect - GetLaneScale(lane)/2;
+		var x = camera.transform.position.x - camera.orthographicSize * camera.aspect - laneScale/2;
 
 		if (float.IsNaN(x)) x = -2;
 
