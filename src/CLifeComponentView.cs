@@ -56,7 +56,7 @@ public class CLifeComponentView : MonoBehaviour
 	
 	void OnDestroy()
 	{
-		if(this == null)
+		if(this != null)
 		{
 			_currents.Remove(this);
 		}

@@ -66,7 +66,7 @@ public class CManaComponentView : MonoBehaviour
 
   private void OnDestroy()
   {
-    if (this == null)
+    if (this != null)
     {
       _currents.Remove(this);
     }
