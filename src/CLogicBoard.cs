@@ -279,7 +279,7 @@ public class CLogicBoard : IEnumerable<IPiece>, ILogicBoard
 				return;
 			}
 			m_stats.RemovePiece(previous);
-			if (!m_brokenPieces.Contains(piece))
+			if (!m_brokenPieces.Contains(previous))
 			{
 				m_brokenPieces.Add(previous); // Break all evolution pieces
 			}
