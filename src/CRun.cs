@@ -401,7 +401,6 @@ public class CRun : IRun
             {
                 var data = ( (LogicVikingPiece) piece ).VikingData;
                 XpReward._vikingsInPart.Add( data ); 
-                XpReward._vikingsInPart.Add( data ); 
             }
         }
     }
