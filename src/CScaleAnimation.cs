@@ -11,7 +11,12 @@ public class CScaleAnimation : MonoBehaviour
 	/// <summary>
 	/// Both arguments are ints, so this picks 0 or 1, never a fraction.
 	/// </summary>
-	float m_accTime = Random.Range(0, 2);
+	float m_accTime;
+
+	void Awake ()
+	{
+		m_accTime = Random.Range(0, 2);
+	}
 	
 	void Update () 
 	{
