@@ -485,6 +485,8 @@ public class CVikingParty : IVikingParty {
                 if ((_upgradesBits & (1 << indx)) == 0)
                     return false;
                 _upgradesBits &= ~(1 << (indx & 31));
+            } else {
+                return false;
             }
             UpdateValues();
             return true;
@@ -1206,7 +1208,7 @@ public class CVikingParty : IVikingParty {
     public ITransactionResult BuyViking(IVikingData data) {
         var transaction = Economy.Make(CStore.Evaluate(this, data));
         if (transaction.Successful) {
-            AddVikingToPool(new CVikingData(data));
+            AddVikingToPool(data);
         }
         return transaction;
     }
