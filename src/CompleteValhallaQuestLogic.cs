@@ -25,7 +25,7 @@ public class CompleteValhallaQuestLogic : BasicQuestLogic
     {
         get
         {
-            return _isCompleted;
+            return _isCompleted || CurrentCount >= _desiredCount;
         }
     }
 
