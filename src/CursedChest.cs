@@ -61,8 +61,11 @@ public class CursedChest : MonsterView<LogicCursedChestPiece>
 	
 	void MonsterTransform()
 	{
-		_chest.SetActive(false);
-		Destroy(_chest);
+		if(_chest != null)
+		{
+			_chest.SetActive(false);
+			Destroy(_chest);
+		}
 		
 		_monster.SetActive(true);
 		Animator = MonsterAnimator;
