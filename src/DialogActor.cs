@@ -198,7 +198,7 @@ public class DialogActor : MonoBehaviour, ITransformPositionProvider, IDialogAct
 
         Vector3? ITransformPositionProvider.Position
         {
-                get { return _talkPoint != null ? _talkPoint.position : Vector3.zero; }
+                get { return _talkPoint != null ? _talkPoint.position : transform.position; }
         }
 
         public Transform TalkPoint
