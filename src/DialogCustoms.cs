@@ -55,7 +55,7 @@ public class PartyRequirementsReader
             if( isOk )
 			{
                 indexes[idx] ++;
-                if( indexes[idx] >= 5 )
+                while( idx >= 0 && indexes[idx] >= 5 )
                 {
                     idx --;
                     if( idx >= 0 )
@@ -83,7 +83,7 @@ public class PartyRequirementsReader
 				{
                     // desactivarlo, chequear next;
                     indexes[idx] ++;
-                    if( indexes[idx] >= 5 )
+                    while( idx >= 0 && indexes[idx] >= 5 )
                     {
                         idx --;
                         if( idx >= 0 )
