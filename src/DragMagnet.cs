@@ -88,6 +88,10 @@ public class DragMagnet : MonoBehaviour
                                          {
                                              if (!_onDrag)
                                              {
+                                                 if (sprite != null)
+                                                 {
+                                                     sprite.sortingOrder--;
+                                                 }
                                                  return;
                                              }
                                              pos = d.LastPoint;
