@@ -50,7 +50,8 @@ public class EldaLixAttackMonsterSkill
 	{
 		if (m_active)
 		{
-			Board.GameStack.Events.OnPosTick.Unregister(OnPosTick);
+			if (Board != null)
+				Board.GameStack.Events.OnPosTick.Unregister(OnPosTick);
 			m_active = false;
 		}
 	}
