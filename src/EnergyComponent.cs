@@ -54,7 +54,7 @@ public class EnergyComponent
 
     public void Recover(int val)
     {
-        if (val <= 0&& (Current < Maximum))
+        if (val <= 0 || Current >= Maximum)
             return;
 
         var oldValue = Current;
