@@ -72,7 +72,7 @@ namespace Fungus
         public override Color GetButtonColor()
         {
             // A red button marks a command with no AudioLoop assigned.
-            return _loop == null? Color.red : new Color32(242, 209, 176, 255);
+            return _loop == null? Color.red : (Color)new Color32(242, 209, 176, 255);
         }
     }
 }
