@@ -67,7 +67,8 @@ namespace Fungus
                     // GetComponentInChildren checks the parent itself before its children, so an
                     // animator on _gameObject is the one chosen.
                     var anim = _gameObject.GetComponentInChildren<Animator>(_onlyActiveChild);
-                    anim.SetBool(_boolName, _boolValue);
+                    if (anim != null)
+                        anim.SetBool(_boolName, _boolValue);
                 }
             }
 
