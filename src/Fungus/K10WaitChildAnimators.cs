@@ -75,7 +75,8 @@ namespace Fungus
                 else
                 {
                     var anim = _gameObject.GetComponentInChildren<Animator>(_onlyActiveChild);
-                    quit &= anim.GetCurrentAnimatorStateInfo(_layer).IsName(_name);
+                    if (anim != null)
+                        quit &= anim.GetCurrentAnimatorStateInfo(_layer).IsName(_name);
                 }
 
                 // The check runs before the first yield, so a state that already matches lets the
