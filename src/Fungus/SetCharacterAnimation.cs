@@ -15,9 +15,9 @@ namespace Fungus
 		{
 			Request();
 
-			Debug.Log("SetCharacterAnimation "+_character.name + " " + _triger + " " + (_instance!=null) +" "+(_instance.GetComponentInChildren<Animator>()!=null));
+			Debug.Log("SetCharacterAnimation "+(_character != null ? _character.name : "Null") + " " + _triger + " " + (_instance!=null) +" "+(_instance!=null && _instance.GetComponentInChildren<Animator>()!=null));
 
-			if(_instance.GetComponentInChildren<Animator>()==null)
+			if(_instance!=null && _instance.GetComponentInChildren<Animator>()==null)
 				Debug.LogError("^^^^");
 
 			if(_instance!=null)
