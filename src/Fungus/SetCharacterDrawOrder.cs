@@ -15,6 +15,12 @@ namespace Fungus
 		{
 			Request();
 
+			if (_instance == null)
+			{
+				Continue();
+				return;
+			}
+
 			Renderer[] _renderers = _instance.GetComponentsInChildren<Renderer>(true);
 
 			int min = int.MaxValue;
