@@ -36,7 +36,7 @@ namespace Fungus
 
 			Vector3 _initialPosition = _instance.transform.position;
 
-			if(_position!=null)
+			if(_position==null)
 			{
 				accTime = _time;
 			}
@@ -55,7 +55,7 @@ namespace Fungus
 				yield return null;
 			}
 
-			Debug.Log("Final state SetCharacterPosition " + _character.name + " " + _position.position);
+			Debug.Log("Final state SetCharacterPosition " + _character.name + " " + (_position != null ? _position.position.ToString() : "Null"));
 
 			if(_position!=null )
 			{
