@@ -40,7 +40,8 @@ namespace Fungus
         {
             // TransitionTo blends the mixer from its current values to the snapshot; with the
             // default of 0.3 the blend lasts 0.3 seconds.
-            _snapshot.TransitionTo(_transitionSeconds);
+            if (_snapshot != null)
+                _snapshot.TransitionTo(_transitionSeconds);
 
             if (waitUntilFinished)
                 Invoke("DoWait", _transitionSeconds);
