@@ -105,7 +105,7 @@ public class GameCameraController : AttachedComponent<Camera>
         // With clampLerp at 1, the first term is MaxSize.y / MinSize.y, and the second is the
         // camera's world width over MinSize.x. For example, heights of 10 and 15 give 1.5, and a
         // size 5 camera at aspect 1.6 gives 16 / 10 = 1.6, so the scale is 1.5.
-        var desiredScaling = Mathf.Min(((scenarioMinSize.y - scenarioMaxSize.y) * clampLerp + scenarioMaxSize.y) / scenarioMinSize.y, Attached.orthographicSize * GetComponent<Camera>().aspect * 2 / sMinSizeH);
+        var desiredScaling = Mathf.Min(((scenarioMaxSize.y - scenarioMinSize.y) * clampLerp + scenarioMinSize.y) / scenarioMinSize.y, Attached.orthographicSize * GetComponent<Camera>().aspect * 2 / sMinSizeH);
 
         // The scale is applied only when the scenario is a component with a transform.
         if (scenario is MonoBehaviour)
