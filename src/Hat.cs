@@ -141,7 +141,7 @@ public class Hat
         {
             if (_type == EHatType.AEGIR)
             {
-				if (_rank > 5) 	return Mathf.Max(45 + (_rank * 5), 90);
+				if (_rank > 5) 	return Mathf.Min(45 + (_rank * 5), 90);
 				return 20 + (_rank * 10);
             }
             return 0;
