@@ -315,6 +315,10 @@ public class HatButton : MonoBehaviour
             {
                 _recycleValueText.SetLocalizedText(nullString);
             }
+            if (_equippedText)
+            {
+                _equippedText.gameObject.SetActive(false);
+            }
 
             return;
         }
