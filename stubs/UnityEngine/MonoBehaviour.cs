@@ -174,5 +174,10 @@ namespace UnityEngine
         {
             Coroutine.Stop(this, c => c.m_methodName == methodName);
         }
+
+        public void StopAllCoroutines()
+        {
+            Coroutine.StopAll(this);
+        }
     }
 }
