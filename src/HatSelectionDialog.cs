@@ -47,10 +47,10 @@ public class HatSelectionDialog : MessageDialog
 	/// </summary>
 	private int ElementsByPage { get { return _rows * _columns; } }
 	/// <summary>
-	/// Integer division plus one: with 12 slots and 13 hats this gives 2 pages. Before the first
+	/// Rounded-up division, at least one: with 12 slots and 13 hats this gives 2 pages. Before the first
 	/// UpdateList, _hats is empty, so it gives 1.
 	/// </summary>
-	private int PageCount { get { return (_hats != null ? _hats.Count : 0) / ElementsByPage + 1; } }
+	private int PageCount { get { return Mathf.Max(1, ((_hats != null ? _hats.Count : 0) + ElementsByPage - 1) / ElementsByPage); } }
 	/// <summary>
 	/// -1 means no page has been shown yet, and Start uses it to trigger the first fill.
 	/// </summary>
@@ -217,7 +217,7 @@ public class HatSelectionDialog : MessageDialog
 		result.y *= scale.y;
 		
 
-		return result;
+		return transform.position + result;
 	}
 
 
