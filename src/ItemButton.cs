@@ -16,7 +16,10 @@ public class ItemButton : MonoBehaviour
 	{
 		_isLock = isLock;
 
-		_icon.enabled = (_icon != null);
+		if (_icon != null)
+		{
+			_icon.enabled = true;
+		}
 		_item = item;
 
 		if (_icon != null)
