@@ -1121,6 +1121,9 @@ public class ItemFactory
                 hasTriggered = true;
             }
 
+            if (!hasTriggered)
+                return false;
+
             _onUseInstance.Trigger();
             _onUsePositions.Trigger(posList);
 
@@ -1451,7 +1454,7 @@ public class ItemFactory
                 return false;
 
             var viking = board.GetPiece(positions[0]);
-            if (viking is T && !IsValid((T)viking))
+            if (!(viking is T) || !IsValid((T)viking))
                 return false;
 
             return UseOn((T)viking, board);
