@@ -109,7 +109,7 @@ public class K10Button : MonoBehaviour
 	{
 		if (mStarted && mHighlighted)
 		{
-			this.OnHover(UICamera.IsHighlighted(gameObject));
+			_onMouseOut.Trigger();
 		}
 
 		SetAnimatorState(false);
