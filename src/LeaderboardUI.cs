@@ -92,6 +92,7 @@ public class LeaderboardUI : MonoBehaviour
 
         _leaderboard = _gogLeaderListener.Entries;
         UpdateElements();
+        UpdateArrows();
     }
 
     void SetPonits( int pts )
@@ -183,6 +184,7 @@ public class LeaderboardUI : MonoBehaviour
         _page--;
         _page = Mathf.Max(_page, 0);
         UpdateArrows();
+        UpdateElements();
     }
 
     public void Right()
@@ -190,6 +192,7 @@ public class LeaderboardUI : MonoBehaviour
         _page++;
         _page = Mathf.Min(_page, TotalPages);
         UpdateArrows();
+        UpdateElements();
     }
 
     public void Help()
