@@ -134,6 +134,7 @@ public class LevelEvent : ILevelEvent
 			m_destroyTriggered[i] = false;
 		for (int i = 0; i < m_startTriggered.Count; i++)
 			m_startTriggered[i] = false;
+		m_started = false;
 	}
 
 	/// <summary>
@@ -403,9 +404,9 @@ public class LevelEvent : ILevelEvent
 	/// </summary>
 	private ILevelAction ReadDelayedAction(List<string> parameters)
 	{
-		float start = Convert.ToSingle(parameters[0]);
+		float start = ReadFloat(parameters[0]);
 		parameters.RemoveAt(0);
-		float destroy = Convert.ToSingle(parameters[0]);
+		float destroy = ReadFloat(parameters[0]);
 		parameters.RemoveAt(0);
 
 		ILevelAction action = ReadAction(parameters);
@@ -444,6 +445,7 @@ public class LevelEvent : ILevelEvent
 		if (parameters.Count > 0)
 		{
 			titleTextCode = parameters[0];
+			parameters.RemoveAt(0);
 		}
 
 		return new PopupAction(titleTextCode, popupContent, ReadPositionProvider(parameters));
@@ -529,7 +531,7 @@ public class LevelEvent : ILevelEvent
 			}
 			pos++;
 		}
-		return result;
+		return (s.Length > 0 && s[0] == '-') ? -result : result;
 	}
 
 	/// <summary>
