@@ -36,6 +36,8 @@ public class LevelInfoShower : MonoBehaviour, ILocalizable
 
 	private LevelInstance _level;
 
+	private Vector3? _goalsBaseLocalPosition;
+
 
 	void ILocalizable.Relocalize()
 	{
@@ -148,6 +150,11 @@ public class LevelInfoShower : MonoBehaviour, ILocalizable
 		{
 			Bounds bounds = _goalsLabel.GetComponent<Renderer>().bounds;
 			var size = bounds.size.x;
+			if (_goalsBaseLocalPosition == null)
+			{
+				_goalsBaseLocalPosition = _goals.transform.localPosition;
+			}
+			_goals.transform.localPosition = _goalsBaseLocalPosition.Value;
 			_goals.transform.position += Vector3.right * size / 2;
 		}
 
