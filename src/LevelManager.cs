@@ -152,7 +152,7 @@ public class LevelManager
         world.Level.Events.OnStart.Register(delegate
         {
             Debug.LogWarning("Start" + world.GetHashCode());
-            if (_activeWorld == world)
+            if (_activeWorld != null && _activeWorld != world)
                 Debug.LogError("You are starting a level with another level already active!");
             _activeWorld = world;
         });
