@@ -35,9 +35,9 @@ public class LevelProgressionBezier : MonoBehaviour
 
     private void Renew()
     {
-        foreach (Transform t in m_onlyHolos)
+        for (int c = m_onlyHolos.childCount - 1; c >= 0; --c)
         {
-            DestroyImmediate(t.gameObject);
+            DestroyImmediate(m_onlyHolos.GetChild(c).gameObject);
         }
         while (m_gameObjects.Count < m_interations)
         {
@@ -66,7 +66,7 @@ public class LevelProgressionBezier : MonoBehaviour
 
         while (m_gameObjects.Count > m_interations)
         {
-            DestroyImmediate(m_gameObjects[m_gameObjects.Count - 1]);
+            DestroyImmediate(m_gameObjects[m_gameObjects.Count - 1].gameObject);
             m_gameObjects.RemoveAt(m_gameObjects.Count - 1);
         }
         while (m_gameObjects.Count < m_interations)
