@@ -58,7 +58,7 @@ public class LevelScriptReader
                     {
                         line = ReadNextValidLine(sr, ref lineCount);
                         string[] slideParam = line.Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries);
-                        float time = float.Parse(slideParam[0]);
+                        float time = float.Parse(slideParam[0], System.Globalization.CultureInfo.InvariantCulture);
                         string bg = slideParam[1];
                         string textKey = slideParam[2];
 
