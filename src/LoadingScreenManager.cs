@@ -86,7 +86,7 @@ public class LoadingScreenManager : MonoBehaviour
         yield return new WaitForSeconds( _closeDelay );
 
         op.allowSceneActivation = true;
-        SceneManager.SetActiveScene( SceneManager.GetSceneByName( sceneName ) );
+        op.completed += _ => SceneManager.SetActiveScene( SceneManager.GetSceneByName( sceneName ) );
 
         IntroLoopPlayManager.Stop();
 

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public class AsyncOperation : YieldInstruction
     {
-        internal bool m_isDone;
+        private bool m_isDone;
         internal float m_progress;
         private bool m_allowSceneActivation = true;
 
@@ -21,6 +21,18 @@ namespace UnityEngine
         {
             get { return m_allowSceneActivation; }
             set { m_allowSceneActivation = value; }
+        }
+
+        public event System.Action<AsyncOperation> completed;
+
+        internal void Complete()
+        {
+            m_progress = 1f;
+            m_isDone = true;
+            if (completed != null)
+            {
+                completed(this);
+            }
         }
     }
 }

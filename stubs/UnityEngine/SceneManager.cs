@@ -112,8 +112,7 @@ namespace UnityEngine.SceneManagement
                 }
                 s_pending.Remove(load);
                 Load(load.Name, load.Mode);
-                load.Operation.m_progress = 1f;
-                load.Operation.m_isDone = true;
+                load.Operation.Complete();
             }
         }
 
