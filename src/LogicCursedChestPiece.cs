@@ -78,7 +78,7 @@ public class LogicCursedChestPiece : LogicUnreactableMonster, IPositionProvider,
 		_movementSkill = new AdvanceOnPlayerMovementSkill(Board, this, AttackHitInfo, tick => !_adjacentAttack.Used, 1);
 		_adjacentAttack.OnAboveAttack.Register(_aboveAttack);
 		_adjacentAttack.OnBelowAttack.Register(_belowAttack);
-		_adjacentAttack.OnAboveAttack.Register(_aboveAttack);
+		_adjacentAttack.OnFrontAttack.Register(_frontAttack);
 		_movementSkill.OnWalkStep.Register(_onWalkStep);
 		_adjacentAttack.Activate();
 		_movementSkill.Activate();
