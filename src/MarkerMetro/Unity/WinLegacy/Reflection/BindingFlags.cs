@@ -24,7 +24,7 @@ namespace MarkerMetro.Unity.WinLegacy.Reflection
 		/// <summary>
 		/// Search for invocable methods
 		/// </summary>
-		InvokeMethod = 3,
+		InvokeMethod = 16,
 
 		/// <summary>
 		/// Search for non-public bindings
@@ -34,17 +34,17 @@ namespace MarkerMetro.Unity.WinLegacy.Reflection
 		/// <summary>
 		/// Search for static bindings
 		/// </summary>
-		Static = 5,
+		Static = 32,
 
 		/// <summary>
 		/// Search for public and non-public hierarchical members
 		/// </summary>
-		FlattenHierarchy = 6,
+		FlattenHierarchy = 64,
 
 		/// <summary>
 		/// Search for declared members
 		/// </summary>
-		DeclaredOnly = 7,
+		DeclaredOnly = 128,
 		/// <summary>
 		/// Search for members with case insensitive names
 		/// </summary>
