@@ -121,11 +121,13 @@ public class MenuStateMachine : MonoBehaviour
     public void GoToMainMenu ()
     {
         HatTutorial.ResetShowedPopup();
+        _currentState = _lastState = EMenuScreen.MainMenu;
         ChangeScreen(_menu);
     }
 
     public void GoToShip ()
     {
+        _currentState = _lastState = EMenuScreen.Ship;
         ChangeScreen(_ship);
     }
 
@@ -145,6 +147,7 @@ public class MenuStateMachine : MonoBehaviour
 
     public void RealyGoToPlayOptions()
     {
+        _currentState = _lastState = EMenuScreen.WorldMap;
         ChangeScreen(_worldMap);
         QuestUpdater.Request(this);
     }
