@@ -61,6 +61,16 @@ public class MovimentManager : IMovimentManager, IRealMovimentManager {
     {
         bool[,] simulation = new bool[Board.Columns, Board.Rows];
 
+        for (int i = 0; i < Board.Columns; i++)
+        {
+            for (int j = 0; j < Board.Rows; j++)
+            {
+                var pos = new PiecePosition(i ,j);
+                var piece = Board.GetPiece(pos);
+				simulation [i, j] = piece.IsEmpty;
+            }
+        }
+
         foreach (var swapDesire in _swaps)
         {
             var temp = simulation[swapDesire.A.X, swapDesire.A.Y];
@@ -75,16 +85,6 @@ public class MovimentManager : IMovimentManager, IRealMovimentManager {
         }
         _swaps.Clear();
 
-        for (int i = 0; i < Board.Columns; i++)
-        {
-            for (int j = 0; j < Board.Rows; j++)
-            {
-                var pos = new PiecePosition(i ,j);
-                var piece = Board.GetPiece(pos);
-				simulation [i, j] = piece.IsEmpty;
-            }
-        }
-
         while (m_desires.Count > 0) {
             var desire = m_desires.First();
             Resolve(desire.Value, simulation);            
@@ -94,7 +94,7 @@ public class MovimentManager : IMovimentManager, IRealMovimentManager {
 
 
 		foreach(var walk in m_walks) {
-            bool destinationIsFree = simulation[walk.Piece.Position.X + 1, walk.Piece.Position.Y];
+            bool destinationIsFree = simulation[walk.Destination.X, walk.Destination.Y];
 			if(destinationIsFree) {
                 var command = WalkCommandCreator(walk.Piece, walk.Destination, walk.Steps);
 				Board.GameStack.AddCommand(command);
@@ -105,6 +105,7 @@ public class MovimentManager : IMovimentManager, IRealMovimentManager {
 
     void Resolve(MovementDesire desire, bool[,] simulation)
     {
+        m_desires.Remove(desire.Piece.Position);
         if (simulation[desire.Destination.X, desire.Destination.Y])
         {// is or became free
             Effetivate(desire, simulation);
@@ -124,7 +125,6 @@ public class MovimentManager : IMovimentManager, IRealMovimentManager {
             }
 		}
 
-        m_desires.Remove(desire.Piece.Position);
     }
 
     void Effetivate(MovementDesire desire, bool[,] simulation)
