@@ -204,7 +204,7 @@ public class NewPartActionData : ITransformPositionProvider, ILevelAction
         {
             action.Destroy();
         }
-        action = null;
+        _action = null;
     }
 
     public override string ToString()
