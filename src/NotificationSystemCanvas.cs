@@ -71,11 +71,15 @@ public class NotificationSystemCanvas : MonoBehaviour
     void OnEnable()
     {
         Register();
+        if (!_runningCoroutine && _messages.Count > 0)
+            StartCoroutine(NotificationLogic());
     }
 
     void OnDisable()
     {
         Unregister();
+        StopAllCoroutines();
+        _runningCoroutine = false;
     }
 
     void Notify(string message)
@@ -104,7 +108,10 @@ public class NotificationSystemCanvas : MonoBehaviour
             {
                 time += Time.unscaledDeltaTime;
                 if (time > _notificationTime)
+                {
                     _messages.RemoveAt(0);
+                    break;
+                }
                 yield return null;
             }
 
