@@ -73,9 +73,9 @@ public class OverlapToleranceRandomClipFX : MonoBehaviour
                 newSources.Add(_sounds[i].PlayDelayed(pos, defaultGroup, delay));
             }
             _lastSources[insertIndex] = new AudioInstance(newSources, nextStart);
-            // When the following entry starts more than _repeatTolerance after the new one, its
+            // When the following entry starts less than _repeatTolerance after the new one, its
             // sources are destroyed and it is removed.
-            if(insertIndex + 1 < _lastSources.Count && nextStart + _repeatTolerance < _lastSources[insertIndex + 1].StartTime) {
+            if(insertIndex + 1 < _lastSources.Count && _lastSources[insertIndex + 1].StartTime < nextStart + _repeatTolerance) {
                 var sources = _lastSources[insertIndex + 1].Sources;
                 for(int i = 0; i < sources.Count; i++) {
                     Destroy(sources[i]);
@@ -126,7 +126,7 @@ public class OverlapToleranceRandomClipFX : MonoBehaviour
                 newSources.Add(_sounds[i].PlayDelayed(parent, defaultGroup, delay));
             }
             _lastSources[insertIndex] = new AudioInstance(newSources, nextStart);
-            if(insertIndex + 1 < _lastSources.Count && nextStart + _repeatTolerance < _lastSources[insertIndex + 1].StartTime) {
+            if(insertIndex + 1 < _lastSources.Count && _lastSources[insertIndex + 1].StartTime < nextStart + _repeatTolerance) {
                 var sources = _lastSources[insertIndex + 1].Sources;
                 for(int i = 0; i < sources.Count; i++) {
                     Destroy(sources[i]);
@@ -146,7 +146,8 @@ public class OverlapToleranceRandomClipFX : MonoBehaviour
     /// window are refused without any sound playing.
     /// </summary>
     public void Fake() {
-        _lastSources.Add(new AudioInstance(new List<AudioSource>(), Time.time));
+        int fakeIndex = _lastSources.FindIndex(s => s.StartTime > Time.time);
+        _lastSources.Insert(fakeIndex < 0 ? _lastSources.Count : fakeIndex, new AudioInstance(new List<AudioSource>(), Time.time));
     }
 
     /// <summary>
