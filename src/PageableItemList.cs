@@ -61,6 +61,10 @@ public abstract class PageableItemList : MonoBehaviour, IItemList
 
     protected void Reset()
     {
+        if (!Application.isPlaying)
+        {
+            return;
+        }
         ForcePage(_currentPage);
     }
 
