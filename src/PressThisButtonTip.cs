@@ -36,7 +36,7 @@ public class PressThisButtonTip : MonoBehaviour
 			yield return null;
 		}
 		m_tip.SetTransform(transform);
-		m_tip.TryShow(name, m_button.transform.localScale);
+		m_tip.TryShow(name, m_button != null ? m_button.transform.localScale : transform.localScale);
 		if(m_button != null)
 		{
 			// The handler is added only once the tip has shown, so clicks made earlier record
