@@ -59,7 +59,7 @@ public class QuestCapsule : IQuestProvider, IEquatable<QuestCapsule>
         {
             if (_questDefinitionName != null)
             {
-                return GetDef() != null;
+                return !(GetDef() is NullQuestProvider);
             }
 
             return DynamicQuest.Count > _dynamicID && _dynamicID >= 0;
