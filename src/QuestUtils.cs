@@ -365,10 +365,13 @@ public class Quest : IQuest
 	public void LoadFromFileIfNeeded()
 	{
 		var persistency = _persistency;
-		if (persistency == null || persistency.IsDirty)
+		if (persistency == null)
 		{
 			_persistency = ((_dataPath != null && PersistencyAdapter.Current.Exists(_dataPath)) ? PersistencyAdapter.Current.Load<QuestPersistentData>(_dataPath) : new QuestPersistentData());
-		
+			if (_cached != null)
+			{
+				_cached.SetPersistentData(_persistency);
+			}
 		} 
 	}
 }
