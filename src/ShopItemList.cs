@@ -52,6 +52,7 @@ public class ShopItemList : PageableItemList
                 {
                     Backpack.Instance.GiveItem(info.Item);
                     Backpack.Instance.Save();          
+                    _onSell.Trigger(info);
                     _buySFX.PlayUnrepeated(transform ,null, 0);
                 }
             }
