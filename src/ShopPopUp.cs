@@ -23,6 +23,7 @@ public class TabView
     }
 
     public void ForceActivity(bool active) {
+        _active = active;
         Color color = _active ? SELECTED_COLOR : UNSELECTED_COLOR;
         
         _initialColor = color;
