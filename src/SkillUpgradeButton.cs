@@ -66,10 +66,7 @@ public class SkillUpgradeButton : AttachedComponent<UIButton>
         if (OnDialogOpen != null)
             OnDialogOpen();
 
-        if (confirm)
-            DialogService.Confirmation(content, null, null, text, confirm, "BuyUpgradeCancel").OnWarningCanClose = ConfirmUpgrade;
-        else
-            DialogService.Message(content, null, null, "BuyUpgradeCancel");
+        DialogService.Confirmation(content, null, null, text, confirm, "BuyUpgradeCancel").OnWarningCanClose = ConfirmUpgrade;
 
     }
 
