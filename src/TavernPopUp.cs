@@ -44,6 +44,9 @@ public class TavernPopUp : MessageDialog
             DateTime currentTime = DateTime.Now;
             TimeSpan timeLeft    = _nexRestock.Subtract(currentTime);
             timeLeft = timeLeft.Add(TimeSpan.FromMinutes(1));
+            if (timeLeft < TimeSpan.Zero) {
+                timeLeft = TimeSpan.Zero;
+            }
 
             int hours =  timeLeft.Hours;
             int min   =  timeLeft.Minutes;
