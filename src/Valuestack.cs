@@ -46,12 +46,14 @@ public abstract class ValueStack<T> : IValueStack<T> where T : System.IComparabl
 		get
 		{
 			T res = default(T);
+			bool first = true;
 			
 			foreach (KeyValuePair<object, T> kvp in _stack)
 			{
-				if(res.CompareTo(kvp.Value) < 0)
+				if(first || res.CompareTo(kvp.Value) < 0)
 				{
 					res = kvp.Value;
+					first = false;
 				}
 			}
 			
