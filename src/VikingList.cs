@@ -477,6 +477,7 @@ public class VikingList : MonoBehaviour
 					if (idx >= m_notUsedVikings.Count)
 					{
 						m_notUsedVikings.Add (v);
+						idx++;
 					}
 					else
 					{
