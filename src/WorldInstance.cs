@@ -205,14 +205,25 @@ public class WorldInstance : MonoBehaviour, IWorldInstance {
 
 			List<WorldPath> paths = Incoming(current);
 			for (int i = 0; i < paths.Count; i++) {
-				WorldPath path = paths[i];
-				if(!set.Contains(path.Destination))
+				WorldNode origin = Origin(paths[i]);
+				if(!set.Contains(origin))
 				{
-					bfsStack.Add(path.Destination);
+					bfsStack.Add(origin);
 				}
 			}
 		}
 		return set;
+	}
+
+	private WorldNode Origin(WorldPath path) {
+		for (int j = 0; j < NodeCount; j++) {
+			WorldNode node = Node(j);
+			for (int k = 0; k < node.PathCount; k++) {
+				if (object.Equals(node.Path(k), path))
+					return node;
+			}
+		}
+		return null;
 	}
 
 	void OnDrawGizmos() {
