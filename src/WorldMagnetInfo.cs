@@ -83,7 +83,7 @@ public class WorldMagnetInfo
 
 		if (_hollow != hollow)
 		{
-			GO.GetComponent<Collider>().enabled = !hollow;
+			GO.GetComponentInChildren<Collider>().enabled = !hollow;
 			Animator anim = Animator;
 			if (anim != null)
 			{
