@@ -15,7 +15,7 @@ public class WorldMapPathController : MonoBehaviour {
             line.SetVertexCount(pathNodes);
             float localScale = transform.lossyScale.magnitude;
 
-            line.SetWidth(localScale * scaleStartMod * transform.lossyScale.magnitude, localScale * scaleEndMod * transform.lossyScale.magnitude);
+            line.SetWidth(localScale * scaleStartMod, localScale * scaleEndMod);
 
             for (int i = 0; i < pathNodes; i++) {
                 line.SetPosition(i, bezierPath.GetPoint((i + 0.0f) / (pathNodes - 1)  ));
