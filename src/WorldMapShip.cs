@@ -95,6 +95,7 @@ public class WorldMapShip : MonoBehaviour
                         {
                             Debug.LogError("This world has two nodes with same name save could not distinguish witch ship should be placed");
                             _currentNode = _world.InitialNode;
+                            break;
                         }
 
                         if (HasPath(_world.InitialNode, node))
@@ -498,7 +499,7 @@ public class WorldMapShip : MonoBehaviour
                 float distance = 0f;
                 for (int i = 0; i < BEZIER_PRECISION; i++)
                 {
-                    Vector3 current = ray.GetPoint(i);
+                    Vector3 current = ray.GetPoint((i + 1f) / BEZIER_PRECISION);
                     distance += Vector3.Distance(prev, current);
                     prev = current;
                 }
