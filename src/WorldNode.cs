@@ -117,10 +117,10 @@ public class WorldNode : MonoBehaviour, IWorldNode
 	{
 		get
 		{
-			if(_incomingPaths == null || Application.isPlaying)
+			if(_incomingPaths == null || !Application.isPlaying)
 			{
 				var world = ParentWorld;
-				_incomingPaths = world.Incoming(this);
+				_incomingPaths = world != null ? world.Incoming(this) : new List<WorldPath>();
 				_parentWorld = GetComponentInParent<WorldInstance>();
 			}
 			return _incomingPaths;
@@ -406,7 +406,7 @@ public class WorldNode : MonoBehaviour, IWorldNode
 
 	// PRIVATE --------------------------------------------------------------------
 	// Cache of incoming paths.
-	private List<WorldPath> _incomingPaths = new List<WorldPath>();
+	private List<WorldPath> _incomingPaths;
 	// List of costs to trigger in world screen.
 	[SerializeField]
 	private List<WorldNodeCost> _costs = new List<WorldNodeCost>();
