@@ -137,8 +137,10 @@ public class PartyTests : GameTest
     {
         IVikingData thork = Party.Pool[0];
         IVikingData pluto = Party.Pool[1];
+        IVikingData[] hired = { Hire("Ask", ETrait.NONE), Hire("Embla", ETrait.NONE) };
         VikingList list = ShipScreen();
         Assert.Same(thork, Party.GetVikingData(2));
+        Assert.Equal(new HashSet<IVikingData>(hired.Prepend(pluto)), new HashSet<IVikingData>((List<IVikingData>)Field(list, "m_notUsedVikings")));
 
         DragTo(list, pluto, Slot(3));
         Assert.Same(pluto, Party.GetVikingData(3));
