@@ -1,3 +1,4 @@
+using UnityEngine;
 
 public class EvilSnailActionTell
 {
@@ -79,4 +80,18 @@ public class LogicEvilSnailPiece : CLogicEnemy
 	}
 	
 	public override uint XP { get{ return 300; } }
+}
+
+public class EvilSnail : MonsterView<LogicEvilSnailPiece>
+{
+	const string K_HOLD_PARAMETER = "HoldingAction";
+	
+	#region Metodos Predefenidos
+
+	protected override void InitPieceLogic ()
+	{
+		base.InitPieceLogic();
+	}
+
+	#endregion
 }

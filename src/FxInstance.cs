@@ -318,3 +318,12 @@ public class FxInstance
 		return string.Format ("[FxInstance:{0}]", _fxType);
 	}
 }
+
+[Serializable]
+public abstract class FxInstance<T> : FxInstance where T : IPiece
+{
+    [SerializeField]
+    private string _eventName;
+
+    public abstract void Start(T piece, UnityEngine.Transform t);
+}
