@@ -1,4 +1,4 @@
-// Stand-in for Unity's Color32: an RGBA byte colour; converts to Color implicitly and back explicitly (so C# 7.3 can type a Color/Color32 conditional).
+// Stand-in for Unity's Color32: an RGBA byte colour that converts to Color implicitly.
 using System;
 
 namespace UnityEngine
