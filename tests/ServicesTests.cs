@@ -220,6 +220,13 @@ public class ServicesTests : GameTest
         Frames(4);
         Assert.Null(GameObject.Find("MainMenu(Clone)"));
         Assert.NotNull(GameObject.Find("WorldMap(Clone)"));
+
+        states.GoToMainMenu();
+        Frames(1);
+        states.SetScreen(MenuStateMachine.EMenuScreen.WorldMap);
+        Frames(1);
+        Assert.Null(GameObject.Find("MainMenu(Clone)"));
+        Assert.NotNull(GameObject.Find("WorldMap(Clone)"));
     }
 
     [Fact]
