@@ -205,7 +205,7 @@ public class WorldInstance : MonoBehaviour, IWorldInstance {
 
 			List<WorldPath> paths = Incoming(current);
 			for (int i = 0; i < paths.Count; i++) {
-				WorldNode origin = Origin(paths[i]);
+				WorldNode origin = paths[i].Origin;
 				if(!set.Contains(origin))
 				{
 					bfsStack.Add(origin);
@@ -213,17 +213,6 @@ public class WorldInstance : MonoBehaviour, IWorldInstance {
 			}
 		}
 		return set;
-	}
-
-	private WorldNode Origin(WorldPath path) {
-		for (int j = 0; j < NodeCount; j++) {
-			WorldNode node = Node(j);
-			for (int k = 0; k < node.PathCount; k++) {
-				if (object.Equals(node.Path(k), path))
-					return node;
-			}
-		}
-		return null;
 	}
 
 	void OnDrawGizmos() {
