@@ -30,10 +30,10 @@ public class HatCombineInfo : MonoBehaviour
         _hat2 = h3;
         var val = HatManager.CombineFuelPrice(_hat0, _hat1, _hat2);
         _fuelValueText.SetLocalizedText("<" + val);
+        StopAllCoroutines();
+        cycling = false;
         if (h1.Type == h2.Type && h2.Type == h3.Type)
         {
-            StopAllCoroutines();
-            cycling = false;
             //first, show the result
             var result = Hat.Combination(_hat0, _hat1, _hat2);
             _result.SetHat(result);
@@ -48,8 +48,6 @@ public class HatCombineInfo : MonoBehaviour
             // The text quotes the rank of one sample roll, while the display keeps rolling new
             // ones.
             _text.SetLocalizedText("HAT_O_MATIC_RANDOM_HAT_COMBINE&<" + result.Rank + ">&<" + val);
-            StopAllCoroutines();
-            cycling = false;
             StartCoroutine(CombineView());
         }
     }
