@@ -37,9 +37,6 @@ public class APIs {
             return;
         }
 
-        // for testing:
-        apis = API.GOG;
-
         if( (apis & API.GOG) == API.GOG ) {
             _gog = GogManager.Instance;
         }
