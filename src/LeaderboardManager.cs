@@ -160,14 +160,10 @@ public class LeaderboardManager
         {
             Debug.Log("uploading score to gog(" + score + ") to leaderboard valhalla");
 
-            GalaxyInstance.Stats().SetLeaderboardScoreWithDetails(K_VALHALLA_LEADERBOARD, score, new byte[]{
-                (byte)rank,
-                (byte)v0,
-                (byte)v1,
-                (byte)v2,
-                (byte)v3,
-                (byte)v4,
-            }, (uint)(VALHALLA_RANK_DETAILS));
+            var details = new List<byte> { (byte)rank };
+            foreach (int viking in new[] { v0, v1, v2, v3, v4 })
+                details.AddRange(BitConverter.GetBytes(viking));
+            GalaxyInstance.Stats().SetLeaderboardScoreWithDetails(K_VALHALLA_LEADERBOARD, score, details.ToArray(), (uint)details.Count);
         }
 
         var debug = "New Valhalla run result " + score + " " + rank;
@@ -474,12 +470,12 @@ public class GogLeaderboardListener : GlobalLeaderboardEntriesRetrieveListener
                 bool userFriendly = userID == GalaxyInstance.User().GetGalaxyID();
                 friendly |= userFriendly;
 
-                var entry = new LeaderboardUI.Entry(_entries.Count + 1, score, GalaxyInstance.Friends().GetFriendPersonaName(userID), rank, userFriendly);
                 while (it < es.Length && es[it].Score > score)
                 {
                     _entries.Add(new LeaderboardUI.Entry(_entries.Count + 1, es[it]));
                     ++it;
                 }
+                var entry = new LeaderboardUI.Entry(_entries.Count + 1, score, GalaxyInstance.Friends().GetFriendPersonaName(userID), rank, userFriendly);
                 _entries.Add(entry);
             }
 

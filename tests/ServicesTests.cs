@@ -15,8 +15,9 @@ public class ServicesTests : GameTest
     {
         Assert.True(BoardHost.ChooseLevel("Act1Level1-1"));
         Assert.True(Program.Play(new StringReader(LevelFlowTests.WinInput), TextWriter.Null).Completed);
-        APIs.Init(API.GOG);
+        APIs.Init(API.STEAM | API.GOG);
         Frames(2);
+        Assert.True(APIs.Steam);
         Assert.True(APIs.GOG);
         Assert.True(LeaderboardManager.Initialized);
         bool unlocked = false;
@@ -35,6 +36,7 @@ public class ServicesTests : GameTest
         Assert.Equal("5", mine[0].text);
         Assert.Equal("10", mine[2].text);
         Assert.Equal("19,003", mine[3].text);
+        Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, GogLeaderboardListener.Instance.Entries.Select(e => e.Position));
     }
 
     [Theory]

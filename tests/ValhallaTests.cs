@@ -76,7 +76,11 @@ public class ValhallaTests : GameTest
         var user = new GalaxyID();
         GalaxyInstance.Stats().RequestLeaderboardEntriesAroundUser(LeaderboardManager.K_VALHALLA_LEADERBOARD, 0, 0);
         Frames(1);
-        GalaxyInstance.Stats().GetRequestedLeaderboardEntry(0, ref place, ref score, ref user);
+        var details = new byte[21];
+        uint size = 0;
+        GalaxyInstance.Stats().GetRequestedLeaderboardEntryWithDetails(0, ref place, ref score, details, 21, ref size, ref user);
+        Assert.Equal(8, details[0]);
+        Assert.Equal(LeaderboardManager.CodeViking(Party.GetVikingData(0), Party.IsAlive(0)), System.BitConverter.ToInt32(details, 1));
         int parts = host.Run.Level.Stage;
         Assert.InRange(score, LeaderboardManager.CalculateScore(8, parts, 0, 0), LeaderboardManager.CalculateScore(8, parts, xp.Sum() - 2000, 0));
         Assert.Equal(1u, place);
