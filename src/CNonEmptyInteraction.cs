@@ -8,7 +8,7 @@ public class CNonEmptyInteraction : PieceViewComponent
 	{
 		//pos on View is not always == pos on Logic. (think of Tileset pieces being ignored on logic).
 		PiecePosition pos = new PiecePosition(x, y);
-		PieceView bodyPiece = null;
+		PieceView bodyPiece = Guaranteed<CBoard>.Instance.GetPieceView(Guaranteed<CBoard>.Instance.CurrentMatch.Board.GetPiece(pos));
 
 		if ( bodyPiece is CEmptyPiece)
 			return false;
