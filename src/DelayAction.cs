@@ -1,3 +1,7 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
 public class DelayAction : BaseLevelAction
 {
     private ILevelAction m_actionToDelay;
@@ -13,12 +17,18 @@ public class DelayAction : BaseLevelAction
 
     protected sealed override void Start()
     {
-        m_actionToDelay.Start();
+        Guaranteed<CBoard>.Instance.StartCoroutine(Delayed(m_startDelay, m_actionToDelay.Start));
     }
 
     protected sealed override void Stop()
     {
-        m_actionToDelay.Stop();
+        Guaranteed<CBoard>.Instance.StartCoroutine(Delayed(m_stopDelay, m_actionToDelay.Stop));
+    }
+
+    private IEnumerator Delayed(float delay, Action action)
+    {
+        yield return new WaitForSeconds(delay);
+        action();
     }
 
     protected sealed override void StopImediatly()
