@@ -80,6 +80,7 @@ public class LogicCursedChestPiece : LogicUnreactableMonster, IPositionProvider,
 		_adjacentAttack.OnBelowAttack.Register(_belowAttack);
 		_adjacentAttack.OnFrontAttack.Register(_frontAttack);
 		_movementSkill.OnWalkStep.Register(_onWalkStep);
+		_movementSkill.OnAttack.Register(_OnAttack);
 		_adjacentAttack.Activate();
 		_movementSkill.Activate();
 		MonsterFase = true;

@@ -9,6 +9,7 @@ public class LogicToxicSpiderPiece : LogicUnreactableMonster, IWalkablePiece, ID
 	{
 		m_adjacentAttack = new AdjacentAttackMonsterSkill(board, this, AttackHitInfo, _OnAttack);
 		_movementSkill = new AdvanceOnPlayerMovementSkill(board, this, AttackHitInfo, (tick)=>!m_adjacentAttack.Used);
+		_movementSkill.OnAttack.Register(_OnAttack);
 		
 		m_adjacentAttack.Activate();
 		_movementSkill.Activate();

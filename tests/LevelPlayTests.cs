@@ -335,6 +335,26 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
+    public void ToxicSpiderAdvancingOnAVikingStrikesAsItsAttack()
+    {
+        LevelHost.PlutoInSlot(3);
+        BoardHost host = LevelHost.Play();
+        ILogicBoard board = host.Run.Board;
+        var spider = new LogicToxicSpiderPiece(new PiecePosition(1, 3), board);
+        board.SetPiece(spider);
+        int attacks = 0;
+        spider.OnAttack.Register(() => attacks++);
+
+        LevelHost.Tap(host, 0, 2);
+        LevelHost.Tap(host, 2, 2);
+        LevelHost.Tap(host, 2, 2);
+        LevelHost.Tap(host, 4, 2);
+
+        Assert.Equal(6 - 2 - 2, LevelHost.Life(host, 0, 3));
+        Assert.Equal(2, attacks);
+    }
+
+    [Fact]
     public void BrokenGoldPieceDropsItsBalanceAndATapCollectsIt()
     {
         string output;
