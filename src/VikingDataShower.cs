@@ -58,6 +58,8 @@ public abstract class VikingDataShower : MonoBehaviour
             if (_baseLayer != null)
                 Algorithm.SetSortingOrderUpTo(this.gameObject, _baseLayer.Value);
         }
+        else
+            this.Set(data);
     }
 
     protected abstract void Set(IVikingData data);

@@ -13,6 +13,6 @@ public class VikingNameShower : VikingDataShower
 
     protected override void Set(IVikingData data)
     {
-        _label.SetLocalizedText("<" + data.Name);
+        _label.SetLocalizedText(data != null ? "<" + data.Name : string.Empty);
     }
 }
