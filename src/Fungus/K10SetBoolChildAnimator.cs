@@ -53,10 +53,8 @@ namespace Fungus
             {
                 if (_allChilds)
                 {
-                    // _onlyActiveChild is passed as Unity's includeInactive argument. True
-                    // therefore also collects animators on inactive objects, and false limits the
-                    // search to active ones.
-                    var anims = _gameObject.GetComponentsInChildren<Animator>(_onlyActiveChild);
+                    // Unity's includeInactive argument is the opposite of _onlyActiveChild.
+                    var anims = _gameObject.GetComponentsInChildren<Animator>(!_onlyActiveChild);
                     // An empty search result sets nothing and raises no error.
                     foreach (var anim in anims)
                         anim.SetBool(_boolName, _boolValue);
@@ -66,7 +64,7 @@ namespace Fungus
                 {
                     // GetComponentInChildren checks the parent itself before its children, so an
                     // animator on _gameObject is the one chosen.
-                    var anim = _gameObject.GetComponentInChildren<Animator>(_onlyActiveChild);
+                    var anim = _gameObject.GetComponentInChildren<Animator>(!_onlyActiveChild);
                     if (anim != null)
                         anim.SetBool(_boolName, _boolValue);
                 }

@@ -66,15 +66,15 @@ namespace Fungus
                 bool quit = true;
                 if (_allChilds)
                 {
-                    // As in the other child commands, _onlyActiveChild works as Unity's
-                    // includeInactive flag. If no animator is found, quit stays true and the wait
+                    // As in the other child commands, Unity's includeInactive flag is the opposite of
+                    // _onlyActiveChild. If no animator is found, quit stays true and the wait
                     // ends on the first frame.
-                    foreach (var anim in _gameObject.GetComponentsInChildren<Animator>(_onlyActiveChild))
+                    foreach (var anim in _gameObject.GetComponentsInChildren<Animator>(!_onlyActiveChild))
                         quit &= anim.GetCurrentAnimatorStateInfo(_layer).IsName(_name);
                 }
                 else
                 {
-                    var anim = _gameObject.GetComponentInChildren<Animator>(_onlyActiveChild);
+                    var anim = _gameObject.GetComponentInChildren<Animator>(!_onlyActiveChild);
                     if (anim != null)
                         quit &= anim.GetCurrentAnimatorStateInfo(_layer).IsName(_name);
                 }
