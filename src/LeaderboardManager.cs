@@ -14,8 +14,6 @@ public class LeaderboardManager
     public const int HATS = 50;
     public const int UPGRADES = 4096;
 
-    public const int VALHALLA_RANK_DETAILS = 6;
-
     static bool s_initialized = false;
 
     public static bool Initialized
